@@ -1,0 +1,260 @@
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using System;
+using System.Collections;
+using System.Diagnostics;
+
+namespace App.Automata
+{
+    internal static class CanonTable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly FSharpRef<int> IdCounter;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly IMJEquiv.Canon ObjectLet;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly string FreshVarOne;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly string FreshVarTwo;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly string FreshVarThree;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly string FreshVarFour;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly IMJEquiv.Canon SkipLet;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly IMJEquiv.Canon WhileLoopLet;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly IMJEquiv.Canon AssignLet;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly IMJEquiv.Canon OneLet;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static int CounterValue;
+
+        /// <summary>
+        /// Orders two Canon values of the same case, field by field, and returns the first nonzero
+        /// result. Both arguments are cast to the case chosen by self.Tag, so a caller must already
+        /// have matched the tags; a mismatched obj throws InvalidCastException.
+        /// </summary>
+        internal static int CompareCanon(IMJEquiv.Canon self, IMJEquiv.Canon obj, Unit unitVar)
+        {
+            switch (self.Tag)
+            {
+                // Let sorts by bound name, then by binding, then by body. Later fields are looked
+                // at only when every earlier field ties.
+                case 3:
+                {
+                    IMJEquiv.Canon.Let leftLet = (IMJEquiv.Canon.Let)self;
+                    IMJEquiv.Canon.Let rightLet = (IMJEquiv.Canon.Let)obj;
+                    // Ordinal comparison keeps the order culture-independent, so the same programs
+                    // always sort the same way.
+                    int num = string.CompareOrdinal(leftLet.item1, rightLet.item1);
+                    if (num < 0)
+                        return num;
+                    else
+                    {
+                        if (num > 0)
+                            return num;
+                        else
+                        {
+                            IComparer comparer = LanguagePrimitives.GenericComparer;
+                            IMJEquiv.CanLet leftBinding = leftLet.item2;
+                            IMJEquiv.CanLet rightBinding = rightLet.item2;
+                            int num2 = leftBinding.CompareTo((object)rightBinding, comparer);
+                            if (num2 < 0)
+                                return num2;
+                            else
+                            {
+                                if (num2 > 0)
+                                    return num2;
+                                else
+                                {
+                                    IMJEquiv.Canon canon = leftLet.item3;
+                                    IMJEquiv.Canon canon_2 = rightLet.item3;
+                                    return canon.CompareTo((object)canon_2, LanguagePrimitives.GenericComparer);
+                                }
+                            }
+                        }
+                    }
+                }
+                // Var compares only its name, ordinally.
+                case 1:
+                {
+                    IMJEquiv.Canon.Var leftVar = (IMJEquiv.Canon.Var)self;
+                    IMJEquiv.Canon.Var rightVar = (IMJEquiv.Canon.Var)obj;
+                    return string.CompareOrdinal(leftVar.item, rightVar.item);
+                }
+                // If sorts by its name field first, then by the first branch, then by the second
+                // branch.
+                case 4:
+                {
+                    IMJEquiv.Canon.If leftIf = (IMJEquiv.Canon.If)self;
+                    IMJEquiv.Canon.If rightIf = (IMJEquiv.Canon.If)obj;
+                    int num3 = string.CompareOrdinal(leftIf.item1, rightIf.item1);
+                    if (num3 < 0)
+                        return num3;
+                    else
+                    {
+                        if (num3 > 0)
+                            return num3;
+                        else
+                        {
+                            IComparer comparer = LanguagePrimitives.GenericComparer;
+                            IMJEquiv.Canon canon = leftIf.item2;
+                            IMJEquiv.Canon canon_2 = rightIf.item2;
+                            int num4 = canon.CompareTo((object)canon_2, comparer);
+                            if (num4 < 0)
+                                return num4;
+                            else
+                            {
+                                if (num4 > 0)
+                                    return num4;
+                                else
+                                {
+                                    IMJEquiv.Canon canon_3 = leftIf.item3;
+                                    IMJEquiv.Canon canon_4 = rightIf.item3;
+                                    return canon_3.CompareTo((object)canon_4, LanguagePrimitives.GenericComparer);
+                                }
+                            }
+                        }
+                    }
+                }
+                // NewR sorts by the optional name, then by the two string fields in order, and
+                // last by the method list.
+                case 2:
+                {
+                    IMJEquiv.Canon.NewR newR = (IMJEquiv.Canon.NewR)self;
+                    IMJEquiv.Canon.NewR newR_2 = (IMJEquiv.Canon.NewR)obj;
+                    // Generic comparison on the option places None before any Some value.
+                    int num5 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, newR.item1, newR_2.item1);
+                    if (num5 < 0)
+                        return num5;
+                    else
+                    {
+                        if (num5 > 0)
+                            return num5;
+                        else
+                        {
+                            int num6 = string.CompareOrdinal(newR.item2, newR_2.item2);
+                            if (num6 < 0)
+                                return num6;
+                            else
+                            {
+                                if (num6 > 0)
+                                    return num6;
+                                else
+                                {
+                                    int num7 = string.CompareOrdinal(newR.item3, newR_2.item3);
+                                    if (num7 < 0)
+                                        return num7;
+                                    else
+                                    {
+                                        if (num7 > 0)
+                                            return num7;
+                                        else
+                                        {
+                                            IComparer comparer = LanguagePrimitives.GenericComparer;
+                                            FSharpList<IMJEquiv.CanMeth> leftMethods = newR.item4;
+                                            FSharpList<IMJEquiv.CanMeth> rightMethods = newR_2.item4;
+                                            // F# list comparison is lexicographic, so a list that
+                                            // is a strict prefix of another sorts first.
+                                            return leftMethods.CompareTo((object)rightMethods, comparer);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                // All other tags carry no fields that need comparing here, so two values with the
+                // same such tag count as equal.
+                default:
+                    return 0;
+            }
+        }
+
+        /// <summary>
+        /// Field initialisers run in order. Each newVar call draws a new name, so this order fixes
+        /// which names the fragments get.
+        /// </summary>
+        static CanonTable()
+        {
+            IdCounter = new FSharpRef<int>(0);
+            FreshVarOne = IMJEquiv.Canonical.newVar();
+            FreshVarTwo = IMJEquiv.Canonical.newVar();
+            FreshVarThree = IMJEquiv.Canonical.newVar();
+            FreshVarFour = IMJEquiv.Canonical.newVar();
+            // Binds the bound name to a skip and then returns that name.
+            SkipLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.atp, IMJEquiv.CanLet.Skip, IMJEquiv.Canon.NewVar(IMJEquiv.Canonical.atp));
+            // Binds a while loop over atm and atq, then returns the bound name.
+            WhileLoopLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.atn, IMJEquiv.CanLet.NewWhile(IMJEquiv.Canonical.atm, IMJEquiv.Canonical.atq), IMJEquiv.Canon.NewVar(IMJEquiv.Canonical.atn));
+            // Gets a fresh name that nothing else refers to; only the assignment's effect on the
+            // "_val" field of atm matters.
+            AssignLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.newVar(), IMJEquiv.CanLet.NewAssn(IMJEquiv.Canonical.atm, "_val", IMJEquiv.Canonical.ato), IMJEquiv.Canonical.atr);
+            // Binds ato to the literal 1 before the ats continuation.
+            OneLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.ato, IMJEquiv.CanLet.NewNum(1), IMJEquiv.Canonical.ats);
+            // Binds atm to a new object with field name "_VarInt" and no methods, then continues
+            // with att.
+            ObjectLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.atm, IMJEquiv.CanLet.NewNewB(IMJEquiv.Canonical.newVar(), "_VarInt", FSharpList<IMJEquiv.CanMeth>.Empty), IMJEquiv.Canonical.att);
+        }
+
+        /// <summary>
+        /// Function object mapping a CanMeth to its MethSpec, so it can be passed where F# expects
+        /// a function value.
+        /// </summary>
+        [Serializable]
+        internal class MethSpecConverter : FSharpFunc<IMJEquiv.CanMeth, IMJEquiv.MethSpec>
+        {
+            internal MethSpecConverter()
+            {
+            }
+
+            public override IMJEquiv.MethSpec Invoke(IMJEquiv.CanMeth arg00)
+            {
+                return IMJEquiv.CanMeth.ToMethSpec(arg00);
+            }
+        }
+
+        /// <summary>
+        /// Function object that wraps a name as a bound-variable Term.
+        /// </summary>
+        [Serializable]
+        internal class BoundVarFactory : FSharpFunc<string, IMJEquiv.Term>
+        {
+            internal BoundVarFactory()
+            {
+            }
+
+            public override IMJEquiv.Term Invoke(string arg0)
+            {
+                return IMJEquiv.Term.NewBVar(arg0);
+            }
+        }
+
+        /// <summary>
+        /// Does the same as MethSpecConverter.
+        /// </summary>
+        [Serializable]
+        internal class MethSpecMapper : FSharpFunc<IMJEquiv.CanMeth, IMJEquiv.MethSpec>
+        {
+            internal MethSpecMapper()
+            {
+            }
+
+            public override IMJEquiv.MethSpec Invoke(IMJEquiv.CanMeth arg00)
+            {
+                return IMJEquiv.CanMeth.ToMethSpec(arg00);
+            }
+        }
+    }
+}

@@ -1,0 +1,246 @@
+using System;
+using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Collections;
+
+namespace IMJEquiv
+{
+  public static class IMJ2AModule
+  {
+    /// <summary>
+    /// Keeps the transitions whose source equals q, in their original order, and returns an empty
+    /// list when q has none. The comparison uses F# structural equality, so an equal state built
+    /// separately also matches.
+    /// </summary>
+    public static FSharpList<Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState>> transFromState(IMJ2A a, IMJ2AState q)
+    {
+      return ListModule.Filter<Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState>>(new FromStateFilter(q), a.aek);
+    }
+    
+    /// <summary>
+    /// Returns ps when p is Player.Active and os for every other player value.
+    /// </summary>
+    internal static FSharpList<IMJAState> PickListByPlayer(Player p, FSharpList<IMJAState> ps, FSharpList<IMJAState> os)
+    {
+      var o = Player.Active;
+      if (p.Equals((object)o, LanguagePrimitives.GenericEqualityComparer))
+      {
+        return ps;
+      }
+      else
+      {
+        return os;
+      }
+    }
+    
+    internal class FromStateFilter : FSharpFunc<Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState>,bool>
+    {
+      public IMJ2AState TargetState;
+      internal FromStateFilter(IMJ2AState q)
+      {
+        this.TargetState = q;
+      }
+      public override bool Invoke(Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState> tupledArg)
+      {
+        var q2 = tupledArg.Item1;
+        var l = tupledArg.Item2;
+        var q_2 = tupledArg.Item3;
+        // Only the source component is compared; the label and target are ignored.
+        return TargetState.Equals((object)q2, LanguagePrimitives.GenericEqualityComparer);
+      }
+    }
+    
+    internal class PlayerOOwnerFilter : OptimizedClosures.FSharpFunc<IMJAState,Player,bool>
+    {
+      internal PlayerOOwnerFilter()
+      {
+      }
+      /// <summary>
+      /// Both arguments are the state and its owner; the state is ignored and the result is true
+      /// only when the owner is Player.O.
+      /// </summary>
+      public override bool Invoke(IMJAState _arg1, Player v)
+      {
+        var p = Player.O;
+        return v.Equals((object)p, LanguagePrimitives.GenericEqualityComparer);
+      }
+    }
+    
+    /// <summary>
+    /// Behaves exactly like PlayerOOwnerFilter.
+    /// </summary>
+    internal class PlayerOOwnerFilterAlt : OptimizedClosures.FSharpFunc<IMJAState,Player,bool>
+    {
+      internal PlayerOOwnerFilterAlt()
+      {
+      }
+      public override bool Invoke(IMJAState _arg2, Player v)
+      {
+        var p = Player.O;
+        return v.Equals((object)p, LanguagePrimitives.GenericEqualityComparer);
+      }
+    }
+    
+    internal class StateOwnerSelector : FSharpFunc<IMJ2AState,Player>
+    {
+      public Automaton FirstAutomaton;
+      public Automaton SecondAutomaton;
+      internal StateOwnerSelector(Automaton a1, Automaton a2)
+      {
+        this.FirstAutomaton = a1;
+        this.SecondAutomaton = a2;
+      }
+      public override Player Invoke(IMJ2AState q)
+      {
+        // The owner of a Div1 or Div2 state is looked up in the automaton that state came from.
+        if (q is IMJ2AState.Div1)
+        {
+          var q_1 = ((IMJ2AState.Div1)q).item;
+          var p = FirstAutomaton.aea[q_1];
+          return p;
+        }
+        else
+        {
+          if (q is IMJ2AState.Div2)
+          {
+            var q_2 = (IMJ2AState.Div2)q;
+            var p_1 = SecondAutomaton.aea[q_2.item];
+            return p_1;
+          }
+          else
+          {
+            // A Sim state takes its owner from its first component only. The second component's
+            // owner is never consulted, so both components are expected to agree on the player.
+            var q_3 = ((IMJ2AState.Sim)q).item1;
+            var p_2 = FirstAutomaton.aea[q_3];
+            return p_2;
+          }
+        }
+      }
+    }
+    
+    internal class MakeSimState : OptimizedClosures.FSharpFunc<IMJAState,IMJAState,IMJ2AState>
+    {
+      internal MakeSimState()
+      {
+      }
+      public override IMJ2AState Invoke(IMJAState x, IMJAState y)
+      {
+        return IMJ2AState.NewSim(x, y);
+      }
+    }
+    
+    /// <summary>
+    /// Builds the same Sim state as MakeSimState.
+    /// </summary>
+    internal class MakeSimStateAlt : OptimizedClosures.FSharpFunc<IMJAState,IMJAState,IMJ2AState>
+    {
+      internal MakeSimStateAlt()
+      {
+      }
+      public override IMJ2AState Invoke(IMJAState x, IMJAState y)
+      {
+        return IMJ2AState.NewSim(x, y);
+      }
+    }
+    
+    internal class MakeDiv1State : FSharpFunc<IMJAState,IMJ2AState>
+    {
+      internal MakeDiv1State()
+      {
+      }
+      public override IMJ2AState Invoke(IMJAState x)
+      {
+        return IMJ2AState.NewDiv1(x);
+      }
+    }
+    
+    internal class MakeDiv2State : FSharpFunc<IMJAState,IMJ2AState>
+    {
+      internal MakeDiv2State()
+      {
+      }
+      public override IMJ2AState Invoke(IMJAState x)
+      {
+        return IMJ2AState.NewDiv2(x);
+      }
+    }
+    
+    /// <summary>
+    /// Same result as MakeDiv1State; MakeDiv2StateAlt likewise matches MakeDiv2State.
+    /// </summary>
+    internal class MakeDiv1StateAlt : FSharpFunc<IMJAState,IMJ2AState>
+    {
+      internal MakeDiv1StateAlt()
+      {
+      }
+      public override IMJ2AState Invoke(IMJAState x)
+      {
+        return IMJ2AState.NewDiv1(x);
+      }
+    }
+    
+    internal class MakeDiv2StateAlt : FSharpFunc<IMJAState,IMJ2AState>
+    {
+      internal MakeDiv2StateAlt()
+      {
+      }
+      public override IMJ2AState Invoke(IMJAState x)
+      {
+        return IMJ2AState.NewDiv2(x);
+      }
+    }
+    
+    internal class ProductMapBuilder : OptimizedClosures.FSharpFunc<FSharpMap<IMJ2AState,Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>>,IMJ2AState,FSharpMap<IMJ2AState,Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>>>
+    {
+      public Automaton FirstAutomaton;
+      public Automaton SecondAutomaton;
+      internal ProductMapBuilder(Automaton a1, Automaton a2)
+      {
+        this.FirstAutomaton = a1;
+        this.SecondAutomaton = a2;
+      }
+      /// <summary>
+      /// Adds the environment pair for one combined state to the accumulated map. FSharpMap.Add
+      /// replaces an existing key, so a duplicate state keeps the pair from its last visit.
+      /// </summary>
+      public override FSharpMap<IMJ2AState,Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>> Invoke(FSharpMap<IMJ2AState,Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>> m, IMJ2AState q)
+      {
+        // Div1 and Div2 states store the one automaton's environment map twice, so every entry is
+        // a pair whether or not the state is a product. An unknown state throws
+        // KeyNotFoundException from the F# map lookup.
+        if (q is IMJ2AState.Div1)
+        {
+          var q_1 = ((IMJ2AState.Div1)q).item;
+          var tupledArg = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(FirstAutomaton.aef[q_1], FirstAutomaton.aef[q_1]);
+          var m_1 = m.Add(q, tupledArg);
+          return m_1;
+        }
+        else
+        {
+          if (q is IMJ2AState.Div2)
+          {
+            var q_2 = ((IMJ2AState.Div2)q).item;
+            var tupledArg_1 = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(SecondAutomaton.aef[q_2], SecondAutomaton.aef[q_2]);
+            var m_2 = m.Add(q, tupledArg_1);
+            return m_2;
+          }
+          else
+          {
+            // Any state that is neither Div1 nor Div2 is cast to Sim. A further union case would
+            // throw InvalidCastException here and in StateOwnerSelector.
+            var q_3 = (IMJ2AState.Sim)q;
+            var q_4 = q_3.item1;
+            var q_5 = q_3.item2;
+            // The Sim pair is ordered: the first environment comes from the first automaton and
+            // the second from the second, matching item1 and item2.
+            var f = FirstAutomaton.aef[q_4];
+            var f_1 = SecondAutomaton.aef[q_5];
+            var tupledArg_2 = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(f, f_1);
+            var m_3 = m.Add(q, tupledArg_2);
+            return m_3;
+          }
+        }
+      }
+    }
+  }
+}
