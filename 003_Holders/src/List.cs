@@ -370,6 +370,10 @@ static public partial class List {
 		internal EqualityPredicate(a x) {
 			this.Value = x;
 		}
+
+		public override bool Invoke(a y) {
+			return LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<a>(this.Value, y);
+		}
 	}
 
 	internal partial class ExclusionPredicate<a> : FSharpFunc<a, bool> {
@@ -378,6 +382,10 @@ static public partial class List {
 
 		internal ExclusionPredicate(a x) {
 			this.Value = x;
+		}
+
+		public override bool Invoke(a y) {
+			return !LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<a>(this.Value, y);
 		}
 	}
 
@@ -444,6 +452,10 @@ static public partial class List {
 
 		internal IdentityListFunc() {
 		}
+
+		public override FSharpList<c> Invoke(FSharpList<c> x) {
+			return x;
+		}
 	}
 
 	internal class ConsMapper<b, c, a> : OptimizedClosures.FSharpFunc<FSharpList<c>, b, FSharpList<c>> {
@@ -474,11 +486,19 @@ static public partial class List {
 			this.Mapper = p;
 			this.Other = ys;
 		}
+
+		public override FSharpList<c> Invoke(FSharpList<c> acc, a x) {
+			return ListModule.Fold<b, FSharpList<c>>(new ConsMapper<b, c, a>(this.Mapper, x), acc, this.Other);
+		}
 	}
 
 	internal partial class PairFunc<a, b> : OptimizedClosures.FSharpFunc<a, b, Tuple<a, b>> {
 
 		internal PairFunc() {
+		}
+
+		public override Tuple<a, b> Invoke(a x, b y) {
+			return new Tuple<a, b>(x, y);
 		}
 	}
 
