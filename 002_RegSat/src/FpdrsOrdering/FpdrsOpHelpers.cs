@@ -1,4 +1,5 @@
 using Microsoft.FSharp.Core;
+using RegSat;
 namespace FpdrsOrdering
 {
     /// <summary>

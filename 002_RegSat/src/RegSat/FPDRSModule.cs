@@ -59,8 +59,8 @@ namespace RegSat {
         }
 
         [CompilationArgumentCounts(new int[] { 1, 1 })]
-        public static string toDot(FPDRS p, FSharpList<int> finals) {
-            FPDRS p2 = p;
+        public static string toDot(PushdownRegSystem p, FSharpList<int> finals) {
+            PushdownRegSystem p2 = p;
             FSharpList<string> tail = SeqModule.ToList<string>(DotLineSequence(p2));
             string text = string.Join("\n", SeqModule.ToArray<string>(tail));
             FSharpList<string> strs = ListModule.Map<int, string>(new FinalStateLabel(), finals);
@@ -72,7 +72,7 @@ namespace RegSat {
         }
 
         [CompilationArgumentCounts(new int[] { 1, 1 })]
-        public static FPDRS ofTransitions(int n, FSharpList<Trans<int, StackOperation>> ts) {
+        public static PushdownRegSystem ofTransitions(int n, FSharpList<Trans<int, StackOperation>> ts) {
             // Transitions are grouped by their endState, not their startState. A state that is
             // only ever a source gets no key in this dictionary.
             var ht = new Dictionary<int, FSharpList<Trans<int, StackOperation>>>();
@@ -81,13 +81,20 @@ namespace RegSat {
             // Each transition is prepended to its group. For the same target, the group list
             // therefore ends up in reverse input order: a, b, c are stored as c, b, a.
             ListModule.Iterate<Trans<int, StackOperation>>(action, ts);
-            return new FPDRS(ht, n, hs.Count, ts.Length);
+            return new PushdownRegSystem(ht, n, hs.Count, ts.Length);
         }
 
-        private static IEnumerable<string> DotLineSequence(FPDRS automaton) {
+        /// <summary>
+        /// The states from which t leads to q: its start state when it ends at q, none otherwise.
+        /// </summary>
+        internal static FSharpList<int> backApply(Trans<int, StackOperation> t, int q) {
+            return t.endState == q ? FSharpList<int>.Cons(t.startState, FSharpList<int>.Empty) : FSharpList<int>.Empty;
+        }
+
+        private static IEnumerable<string> DotLineSequence(PushdownRegSystem automaton) {
             // Groups come out in whatever order the Dictionary enumerates them. Within a group,
             // transitions appear in the reverse of the order they were given in.
-            foreach (KeyValuePair<int, FSharpList<Trans<int, StackOperation>>> currentEntry in (IEnumerable<KeyValuePair<int, FSharpList<Trans<int, StackOperation>>>>)automaton.dj) {
+            foreach (KeyValuePair<int, FSharpList<Trans<int, StackOperation>>> currentEntry in (IEnumerable<KeyValuePair<int, FSharpList<Trans<int, StackOperation>>>>)automaton.transitions) {
                 // The formatter is fetched once per group. It creates a new TransitionToDot each
                 // time, and that object holds no state.
                 foreach (string currentLine in ListModule.Map<Trans<int, StackOperation>, string>(TransitionFormatter<int>(), currentEntry.Value)) {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Microsoft.FSharp.Core;
-using PUtils;
 
 namespace RegSat
 {

@@ -21,7 +21,7 @@ namespace RegSat
                     global::RegSat.RegManip r = entry.Item2;
                     // A state with no entry in TransitionMap is treated as having no outgoing
                     // transitions.
-                    global::Microsoft.FSharp.Core.FSharpOption<global::System.Collections.Generic.HashSet<global::RegSat.Trans<int, global::RegSat.RegisterOperation>>> found = global::RegSat.HashMap.tryFind<int, global::System.Collections.Generic.HashSet<global::RegSat.Trans<int, global::RegSat.RegisterOperation>>>(q, a.TransitionMap);
+                    global::Microsoft.FSharp.Core.FSharpOption<global::System.Collections.Generic.HashSet<global::RegSat.Trans<int, global::RegSat.RegisterOperation>>> found = global::HashMap.tryFind<int, global::System.Collections.Generic.HashSet<global::RegSat.Trans<int, global::RegSat.RegisterOperation>>>(q, a.TransitionMap);
                     global::System.Collections.Generic.HashSet<global::RegSat.Trans<int, global::RegSat.RegisterOperation>> ts = found != null
                         ? found.Value
                         : new global::System.Collections.Generic.HashSet<global::RegSat.Trans<int, global::RegSat.RegisterOperation>>();
@@ -81,7 +81,7 @@ namespace RegSat
             var result = new global::System.Collections.Generic.List<int>();
             foreach (int dq in fr)
             {
-                global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Collections.FSharpList<global::RegSat.Trans<int, global::RegSat.StackOperation>>> found = global::RegSat.HashMap.tryFind<int, global::Microsoft.FSharp.Collections.FSharpList<global::RegSat.Trans<int, global::RegSat.StackOperation>>>(dq, p.transitions);
+                global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Collections.FSharpList<global::RegSat.Trans<int, global::RegSat.StackOperation>>> found = global::HashMap.tryFind<int, global::Microsoft.FSharp.Collections.FSharpList<global::RegSat.Trans<int, global::RegSat.StackOperation>>>(dq, p.transitions);
                 global::Microsoft.FSharp.Collections.FSharpList<global::RegSat.Trans<int, global::RegSat.StackOperation>> ts = found != null
                     ? found.Value
                     : global::Microsoft.FSharp.Collections.FSharpList<global::RegSat.Trans<int, global::RegSat.StackOperation>>.Empty;
