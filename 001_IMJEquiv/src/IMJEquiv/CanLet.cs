@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Text;
-using PUtils;
 using App.Automata;
 
 namespace IMJEquiv
@@ -894,9 +893,9 @@ namespace IMJEquiv
                     var item6 = itemIsCall.item1;
                     var item8 = itemIsCall.item3;
                     // Each argument name is mapped, in list order, through
-                    // GlobalState.CanonTable.BoundVarFactory. An empty argument list gives an
+                    // CanonTable.BoundVarFactory. An empty argument list gives an
                     // empty term list.
-                    return Term.NewCall(Term.NewBVar(item6), itemIsCall.item2, ListModule.Map<string, Term>((FSharpFunc<string, Term>)new GlobalState.CanonTable.BoundVarFactory(), item8));
+                    return Term.NewCall(Term.NewBVar(item6), itemIsCall.item2, ListModule.Map<string, Term>((FSharpFunc<string, Term>)new CanonTable.BoundVarFactory(), item8));
                 case 10:
                     CanLet.Field itemIsFld = (CanLet.Field)cl;
                     return Term.NewVFld(itemIsFld.item1, itemIsFld.item2);
@@ -904,16 +903,16 @@ namespace IMJEquiv
                     CanLet.While itemIsWhile = (CanLet.While)cl;
                     var item9 = itemIsWhile.item1;
                     var item10 = itemIsWhile.item2;
-                    // The loop guard is built as the field "val" of the bound variable named by
+                    // The loop guard is built as the field "_val" of the bound variable named by
                     // item1. The body is converted recursively through Canon.ToTerm.
-                    return Term.NewWhile(Term.NewFld(Term.NewBVar(item9), "val"), Canon.ToTerm(item10));
+                    return Term.NewWhile(Term.NewFld(Term.NewBVar(item9), "_val"), Canon.ToTerm(item10));
                 case 12:
                     CanLet.NewB itemIsNewB = (CanLet.NewB)cl;
                     var item11 = itemIsNewB.item1;
                     var item13 = itemIsNewB.item3;
                     // The method list is mapped element by element through
-                    // GlobalState.CanonTable.MethSpecMapper, keeping its order.
-                    return Term.NewNew(item11, itemIsNewB.item2, ListModule.Map<CanMeth, MethSpec>((FSharpFunc<CanMeth, MethSpec>)new GlobalState.CanonTable.MethSpecMapper(), item13));
+                    // CanonTable.MethSpecMapper, keeping its order.
+                    return Term.NewNew(item11, itemIsNewB.item2, ListModule.Map<CanMeth, MethSpec>((FSharpFunc<CanMeth, MethSpec>)new CanonTable.MethSpecMapper(), item13));
                 default:
                     return Term.Null;
             }
@@ -1054,7 +1053,6 @@ namespace IMJEquiv
         [Serializable]
         public class NullL : CanLet
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly TypeExpr item;
             [DebuggerNonUserCode]
@@ -1082,7 +1080,6 @@ namespace IMJEquiv
         [Serializable]
         public class Num : CanLet
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly int item;
             [DebuggerNonUserCode]
@@ -1110,10 +1107,8 @@ namespace IMJEquiv
         [Serializable]
         public class Minus : CanLet
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string item1;
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string item2;
             [DebuggerNonUserCode]
@@ -1153,11 +1148,9 @@ namespace IMJEquiv
         [Serializable]
         public class Plus : CanLet
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string item1;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item2;
             [DebuggerNonUserCode]
             internal Plus(string item1, string item2)
@@ -1197,10 +1190,8 @@ namespace IMJEquiv
         public class Equal : CanLet
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item1;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item2;
             [DebuggerNonUserCode]
             internal Equal(string item1, string item2)
@@ -1239,11 +1230,9 @@ namespace IMJEquiv
         [CompilerGenerated]
         public class Greater : CanLet
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string item1;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item2;
             [DebuggerNonUserCode]
             internal Greater(string item1, string item2)
@@ -1282,14 +1271,11 @@ namespace IMJEquiv
         [CompilerGenerated]
         public class Assn : CanLet
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string item1;
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string item2;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item3;
             [DebuggerNonUserCode]
             internal Assn(string item1, string item2, string item3)
@@ -1341,9 +1327,7 @@ namespace IMJEquiv
         public class Cast : CanLet
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item1;
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string item2;
             [DebuggerNonUserCode]
@@ -1384,13 +1368,10 @@ namespace IMJEquiv
         public class Call : CanLet
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item1;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item2;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly FSharpList<string> item3;
             [DebuggerNonUserCode]
             internal Call(string item1, string item2, FSharpList<string> item3)
@@ -1442,10 +1423,8 @@ namespace IMJEquiv
         public class Field : CanLet
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item1;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item2;
             [DebuggerNonUserCode]
             internal Field(string item1, string item2)
@@ -1485,14 +1464,12 @@ namespace IMJEquiv
         public class While : CanLet
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item1;
             /// <summary>
             /// The loop body is a nested Canon, so comparison, equality and hashing of a While all
             /// recurse into it.
             /// </summary>
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly Canon item2;
             [DebuggerNonUserCode]
             internal While(string item1, Canon item2)
@@ -1531,17 +1508,14 @@ namespace IMJEquiv
         [DebuggerTypeProxy(typeof(CanLet.NewBlockDebugView))]
         public class NewB : CanLet
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string item1;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal readonly string item2;
             /// <summary>
             /// The methods are kept in list order. Equality, ordering and hashing all depend on
             /// that order, so the same methods in another order make a different binding.
             /// </summary>
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly FSharpList<CanMeth> item3;
             [DebuggerNonUserCode]
@@ -1594,7 +1568,6 @@ namespace IMJEquiv
         [CompilerGenerated]
         internal class NullLiteralDebugView
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal CanLet.NullL _obj;
 
@@ -1620,7 +1593,6 @@ namespace IMJEquiv
         internal class NumDebugView
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal CanLet.Num _obj;
 
             [DebuggerNonUserCode]
@@ -1644,7 +1616,6 @@ namespace IMJEquiv
         [CompilerGenerated]
         internal class MinusDebugView
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal CanLet.Minus _obj;
 
@@ -1681,7 +1652,6 @@ namespace IMJEquiv
         internal class PlusDebugView
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal CanLet.Plus _obj;
 
             [DebuggerNonUserCode]
@@ -1717,7 +1687,6 @@ namespace IMJEquiv
         internal class EqualDebugView
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal CanLet.Equal _obj;
 
             [DebuggerNonUserCode]
@@ -1753,7 +1722,6 @@ namespace IMJEquiv
         internal class GreaterDebugView
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            [DebuggerNonUserCode]
             internal CanLet.Greater _obj;
 
             [DebuggerNonUserCode]
@@ -1788,7 +1756,6 @@ namespace IMJEquiv
         [CompilerGenerated]
         internal class AssignDebugView
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal CanLet.Assn _obj;
 
@@ -1835,7 +1802,6 @@ namespace IMJEquiv
         [CompilerGenerated]
         internal class CastDebugView
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal CanLet.Cast _obj;
 
@@ -1871,7 +1837,6 @@ namespace IMJEquiv
         [CompilerGenerated]
         internal class CallDebugView
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal CanLet.Call _obj;
 
@@ -1918,7 +1883,6 @@ namespace IMJEquiv
         [CompilerGenerated]
         internal class FieldDebugView
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal CanLet.Field _obj;
 
@@ -1954,7 +1918,6 @@ namespace IMJEquiv
         [CompilerGenerated]
         internal class WhileDebugView
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal CanLet.While _obj;
 
@@ -1990,7 +1953,6 @@ namespace IMJEquiv
         [CompilerGenerated]
         internal class NewBlockDebugView
         {
-            [DebuggerNonUserCode]
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal CanLet.NewB _obj;
 

@@ -50,9 +50,9 @@ namespace IMJEquiv
             {
                 return 1;
             }
-            // Ordering is delegated to a shared comparer in GlobalState, so sort order is set
+            // Ordering is delegated to a shared comparer in TermComparers, so sort order is set
             // there rather than in this class.
-            return GlobalState.TermComparers.CompareContextItems(this, obj, null);
+            return TermComparers.CompareContextItems(this, obj, null);
         }
 
         public int CompareTo(object obj)
@@ -71,7 +71,7 @@ namespace IMJEquiv
             {
                 return 1;
             }
-            return GlobalState.TermComparers.CompareContextItemsWithComparer(comp, this, other, null);
+            return TermComparers.CompareContextItemsWithComparer(comp, this, other, null);
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace IMJEquiv
         /// </summary>
         public static Val defaultOfTy(TypeExpr ty)
         {
-            if (ty is TypeExpr._Int)
+            if (ty is TypeExpr.IntType)
                 return Val.NewVNum(0);
             else if (ty is TypeExpr.Iface)
                 return Val.VNul;

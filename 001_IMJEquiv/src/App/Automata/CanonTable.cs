@@ -54,8 +54,8 @@ namespace App.Automata
                 // at only when every earlier field ties.
                 case 3:
                 {
-                    IMJEquiv.Canon.Let leftLet = (IMJEquiv.Canon.Let)self;
-                    IMJEquiv.Canon.Let rightLet = (IMJEquiv.Canon.Let)obj;
+                    IMJEquiv.Canon.LetCase leftLet = (IMJEquiv.Canon.LetCase)self;
+                    IMJEquiv.Canon.LetCase rightLet = (IMJEquiv.Canon.LetCase)obj;
                     // Ordinal comparison keeps the order culture-independent, so the same programs
                     // always sort the same way.
                     int num = string.CompareOrdinal(leftLet.item1, rightLet.item1);
@@ -98,8 +98,8 @@ namespace App.Automata
                 // branch.
                 case 4:
                 {
-                    IMJEquiv.Canon.If leftIf = (IMJEquiv.Canon.If)self;
-                    IMJEquiv.Canon.If rightIf = (IMJEquiv.Canon.If)obj;
+                    IMJEquiv.Canon.IfCase leftIf = (IMJEquiv.Canon.IfCase)self;
+                    IMJEquiv.Canon.IfCase rightIf = (IMJEquiv.Canon.IfCase)obj;
                     int num3 = string.CompareOrdinal(leftIf.item1, rightIf.item1);
                     if (num3 < 0)
                         return num3;
