@@ -38,19 +38,13 @@ namespace IMJEquiv {
         // yields no maps.
         return ys.Count == 0 ? new List<Dictionary<int,int>> {new Dictionary<int,int>()} : new List<Dictionary<int,int>>();
       } else {
-        var v = new HashSet<int>(ys); // set of values not taken yet
         var newList = new List<Dictionary<int,int>>();
-        perms_surj(xs.Skip(1).ToList(),ys).ForEach(p1 => 
-          ys.ForEach(y => {
-            if (v.Contains(y)) {
-              v.Remove(y);
+        // The first variable takes each y in turn; the rest then cover either all of ys (y is
+        // taken again) or ys without y (y is taken only here), so no map comes twice.
+        ys.ForEach(y =>
+          perms_surj(xs.Skip(1).ToList(),ys).Concat(perms_surj(xs.Skip(1).ToList(),ys.Where(z => z != y).ToList())).ToList().ForEach(p1 => {
               // Copied per result; as in perms, a repeated source variable makes Add throw.
               var putpair = new Dictionary<int,int>(p1); putpair.Add(xs.ElementAt(0),y); newList.Add(putpair);
-            } else { 
-              if (p1.ContainsValue(y)) { 
-                var putpair = new Dictionary<int,int>(p1); putpair.Add(xs.ElementAt(0),y); newList.Add(putpair);
-              };
-            };
           }));
         return newList;
       }
