@@ -13,15 +13,15 @@ namespace IMJEquiv
     /// </summary>
     public static FSharpList<Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState>> transFromState(IMJ2A a, IMJ2AState q)
     {
-      return ListModule.Filter<Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState>>(new FromStateFilter(q), a.aek);
+      return ListModule.Filter<Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState>>(new FromStateFilter(q), a.transitions);
     }
     
     /// <summary>
-    /// Returns ps when p is Player.Active and os for every other player value.
+    /// Returns ps when p is Player.Second and os for every other player value.
     /// </summary>
     internal static FSharpList<IMJAState> PickListByPlayer(Player p, FSharpList<IMJAState> ps, FSharpList<IMJAState> os)
     {
-      var o = Player.Active;
+      var o = Player.Second;
       if (p.Equals((object)o, LanguagePrimitives.GenericEqualityComparer))
       {
         return ps;
@@ -56,11 +56,11 @@ namespace IMJEquiv
       }
       /// <summary>
       /// Both arguments are the state and its owner; the state is ignored and the result is true
-      /// only when the owner is Player.O.
+      /// only when the owner is Player.First.
       /// </summary>
       public override bool Invoke(IMJAState _arg1, Player v)
       {
-        var p = Player.O;
+        var p = Player.First;
         return v.Equals((object)p, LanguagePrimitives.GenericEqualityComparer);
       }
     }
@@ -75,7 +75,7 @@ namespace IMJEquiv
       }
       public override bool Invoke(IMJAState _arg2, Player v)
       {
-        var p = Player.O;
+        var p = Player.First;
         return v.Equals((object)p, LanguagePrimitives.GenericEqualityComparer);
       }
     }
@@ -95,7 +95,7 @@ namespace IMJEquiv
         if (q is IMJ2AState.Div1)
         {
           var q_1 = ((IMJ2AState.Div1)q).item;
-          var p = FirstAutomaton.aea[q_1];
+          var p = FirstAutomaton.owner[q_1];
           return p;
         }
         else
@@ -103,7 +103,7 @@ namespace IMJEquiv
           if (q is IMJ2AState.Div2)
           {
             var q_2 = (IMJ2AState.Div2)q;
-            var p_1 = SecondAutomaton.aea[q_2.item];
+            var p_1 = SecondAutomaton.owner[q_2.item];
             return p_1;
           }
           else
@@ -111,7 +111,7 @@ namespace IMJEquiv
             // A Sim state takes its owner from its first component only. The second component's
             // owner is never consulted, so both components are expected to agree on the player.
             var q_3 = ((IMJ2AState.Sim)q).item1;
-            var p_2 = FirstAutomaton.aea[q_3];
+            var p_2 = FirstAutomaton.owner[q_3];
             return p_2;
           }
         }
@@ -211,7 +211,7 @@ namespace IMJEquiv
         if (q is IMJ2AState.Div1)
         {
           var q_1 = ((IMJ2AState.Div1)q).item;
-          var tupledArg = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(FirstAutomaton.aef[q_1], FirstAutomaton.aef[q_1]);
+          var tupledArg = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(FirstAutomaton.ranks[q_1], FirstAutomaton.ranks[q_1]);
           var m_1 = m.Add(q, tupledArg);
           return m_1;
         }
@@ -220,7 +220,7 @@ namespace IMJEquiv
           if (q is IMJ2AState.Div2)
           {
             var q_2 = ((IMJ2AState.Div2)q).item;
-            var tupledArg_1 = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(SecondAutomaton.aef[q_2], SecondAutomaton.aef[q_2]);
+            var tupledArg_1 = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(SecondAutomaton.ranks[q_2], SecondAutomaton.ranks[q_2]);
             var m_2 = m.Add(q, tupledArg_1);
             return m_2;
           }
@@ -233,8 +233,8 @@ namespace IMJEquiv
             var q_5 = q_3.item2;
             // The Sim pair is ordered: the first environment comes from the first automaton and
             // the second from the second, matching item1 and item2.
-            var f = FirstAutomaton.aef[q_4];
-            var f_1 = SecondAutomaton.aef[q_5];
+            var f = FirstAutomaton.ranks[q_4];
+            var f_1 = SecondAutomaton.ranks[q_5];
             var tupledArg_2 = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(f, f_1);
             var m_3 = m.Add(q, tupledArg_2);
             return m_3;

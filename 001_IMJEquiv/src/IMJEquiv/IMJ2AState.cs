@@ -50,7 +50,7 @@ namespace IMJEquiv
         return ((object)(obj) == null) ? 0 : -1;
       }
       else
-        return ((object)obj == null) ? 1 : GlobalState.StateComparers.CompareStates(this, obj, null);
+        return ((object)obj == null) ? 1 : StateComparers.CompareStates(this, obj, null);
     }
     
     public int CompareTo(object obj)
@@ -65,7 +65,7 @@ namespace IMJEquiv
       // This cast also throws for a foreign type. The comparer is passed on so that the items are
       // compared structurally with it.
       IMJ2AState other = (IMJ2AState)obj;
-      return ((object)this == null) ? (((object)(other) == null) ? 0 : -1) : ((object)other == null) ? 1 : GlobalState.StateComparers.CompareStatesWithComparer(comp, this, other, null);
+      return ((object)this == null) ? (((object)(other) == null) ? 0 : -1) : ((object)other == null) ? 1 : StateComparers.CompareStatesWithComparer(comp, this, other, null);
     }
     
     public int GetHashCode(System.Collections.IEqualityComparer comp)
@@ -114,7 +114,7 @@ namespace IMJEquiv
     {
       // A Div1 prints as "(s,_)" and a Div2 as "(_,s)", where the underscore marks the side that
       // is no longer running. A Sim prints as "(s1,s2)".
-      return (this.Tag == 1) ? PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, string>>(new GlobalState.StateComparers.PassThroughStringFunc(), new PrintfFormat<FSharpFunc<IMJAState, string>, Unit, string, string, IMJAState>("(%O,_)")).Invoke(((IMJ2AState.Div1)(this)).item) : (this.Tag == 2) ? PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, string>>(new GlobalState.StateComparers.EchoStringFunc(), new PrintfFormat<FSharpFunc<IMJAState, string>, Unit, string, string, IMJAState>("(_,%O)")).Invoke(((IMJ2AState.Div2)(this)).item) : FSharpFunc<IMJAState, IMJAState>.InvokeFast<string>(new GlobalState.StateComparers.StateStringFuncFactory(PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, FSharpFunc<IMJAState, string>>>(new GlobalState.StateComparers.StringIdentityFunc(), new PrintfFormat<FSharpFunc<IMJAState, FSharpFunc<IMJAState, string>>, Unit, string, string, System.Tuple<IMJAState, IMJAState>>("(%O,%O)"))), ((IMJ2AState.Sim)(this)).item1, ((IMJ2AState.Sim)(this)).item2);
+      return (this.Tag == 1) ? PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, string>>(new StateComparers.PassThroughStringFunc(), new PrintfFormat<FSharpFunc<IMJAState, string>, Unit, string, string, IMJAState>("(%O,_)")).Invoke(((IMJ2AState.Div1)(this)).item) : (this.Tag == 2) ? PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, string>>(new StateComparers.EchoStringFunc(), new PrintfFormat<FSharpFunc<IMJAState, string>, Unit, string, string, IMJAState>("(_,%O)")).Invoke(((IMJ2AState.Div2)(this)).item) : FSharpFunc<IMJAState, IMJAState>.InvokeFast<string>(new StateComparers.StateStringFuncFactory(PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, FSharpFunc<IMJAState, string>>>(new StateComparers.StringIdentityFunc(), new PrintfFormat<FSharpFunc<IMJAState, FSharpFunc<IMJAState, string>>, Unit, string, string, System.Tuple<IMJAState, IMJAState>>("(%O,%O)"))), ((IMJ2AState.Sim)(this)).item1, ((IMJ2AState.Sim)(this)).item2);
     }
     
     public bool Equals(IMJ2AState obj)

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using Microsoft.FSharp.Math;
-using qct;
-using Scratch;
-using Val = qct.Val;
 
 namespace IMJEquiv{
 /// <summary>
@@ -221,7 +217,7 @@ public bool IsSecond {
     internal FSharpList<IMJAState> finalStates;
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal FSharpMap<IMJAState, FSharpMap<int,Tuple<string,FSharpMap<string,qct.Val>>>> ranks;
+    internal FSharpMap<IMJAState, FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>> ranks;
 
     [CompilationMapping(SourceConstructFlags.Field, 0)]
     public FSharpList<IMJAState> States {
@@ -262,7 +258,7 @@ public bool IsSecond {
     /// Stores the given references as they are, with no validation, so null lists or maps surface
     /// later when equality, hashing or comparison runs.
     /// </summary>
-    public Automaton(FSharpList<IMJAState> states, FSharpMap<IMJAState,IMJEquiv.Player> owner, IMJAState initS, FSharpList<IMJATransition> transRel, FSharpList<int> initR, FSharpList<IMJAState> final, FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,qct.Val>>>> rank) {
+    public Automaton(FSharpList<IMJAState> states, FSharpMap<IMJAState,IMJEquiv.Player> owner, IMJAState initS, FSharpList<IMJATransition> transRel, FSharpList<int> initR, FSharpList<IMJAState> final, FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>> rank) {
       this.states = states;
       this.owner = owner;
       this.initialState = initS;
@@ -292,7 +288,7 @@ public bool IsSecond {
               return i;
             // The remaining ordering is decided by CompareAutomata, which receives both automata
             // and the InitS comparison result.
-            return App.Automata.GlobalState.StateComparer.CompareAutomata(this, obj, i, null);
+            return App.Automata.StateComparer.CompareAutomata(this, obj, i, null);
           } else
           return 1;
         } else
@@ -322,7 +318,7 @@ public bool IsSecond {
             int i = this.InitS.CompareTo((object)a.InitS, comp);
             if (i < 0)
               return i;
-            return App.Automata.GlobalState.StateComparer.CompareAutomataWithComparer(comp, this, a, i, null);
+            return App.Automata.StateComparer.CompareAutomataWithComparer(comp, this, a, i, null);
           } else
           return 1;
         } else
@@ -340,7 +336,7 @@ public bool IsSecond {
           // Example: a starts at 0, so both shift terms are 0 and the first step gives the
           // constant plus hash(Rank). Later steps mix the previous value, shifted left 6 and right
           // 2, into the next field's hash.
-          a=(-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,qct.Val>>>>>(comp, this.Rank) + ( (a <<6) + (a >>2) )));
+          a=(-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>>(comp, this.Rank) + ( (a <<6) + (a >>2) )));
           a=(-1640531527 + (this.Final.GetHashCode(comp) + ( (a <<6) + (a >>2) )));
           a=(-1640531527 + (this.InitR.GetHashCode(comp) + ( (a <<6) + (a >>2) )));
           a=(-1640531527 + (this.TransRel.GetHashCode(comp) + ( (a <<6) + (a >>2) )));
@@ -362,7 +358,7 @@ public bool IsSecond {
             var r = b;
             // All seven fields are joined with short-circuiting &&, so evaluation stops at the
             // first field that differs; States is checked first.
-            return (((this.States.Equals(r.States, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(comp, this.Owner, r.Owner)) && this.InitS.Equals((object)r.InitS, comp)) && this.TransRel.Equals(r.TransRel, comp)) && this.InitR.Equals(r.InitR, comp) && this.Final.Equals(r.Final, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,qct.Val>>>>>(comp, this.Rank, r.Rank);
+            return (((this.States.Equals(r.States, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(comp, this.Owner, r.Owner)) && this.InitS.Equals((object)r.InitS, comp)) && this.TransRel.Equals(r.TransRel, comp)) && this.InitR.Equals(r.InitR, comp) && this.Final.Equals(r.Final, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>>(comp, this.Rank, r.Rank);
           } else
           return false;
         } else
@@ -375,7 +371,7 @@ public bool IsSecond {
           // Uses the ER equality intrinsics rather than the comparer overload, so float values
           // nested in Rank are compared under ER rules, where NaN equals NaN.
           if (obj != null)
-            return (((LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<IMJAState>>(this.States, obj.States) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(this.Owner, obj.Owner)) && this.InitS.Equals(obj.InitS)) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<IMJATransition>>(this.TransRel, obj.TransRel)) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<int>>(this.InitR, obj.InitR) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<IMJAState>>(this.Final, obj.Final) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,qct.Val>>>>>(this.Rank, obj.Rank);
+            return (((LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<IMJAState>>(this.States, obj.States) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(this.Owner, obj.Owner)) && this.InitS.Equals(obj.InitS)) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<IMJATransition>>(this.TransRel, obj.TransRel)) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<int>>(this.InitR, obj.InitR) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<IMJAState>>(this.Final, obj.Final) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>>(this.Rank, obj.Rank);
           else
           return false;
         } else

@@ -93,6 +93,13 @@ namespace IMJEquiv
     /// Case number, matching the index in each factory's CompilationMapping: PushL 0, PopL 1, NoopL
     /// 2.
     /// </summary>
+    public static class Tags
+    {
+      public const int PushL = 0;
+      public const int PopL = 1;
+      public const int NoopL = 2;
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCode]
     [global::System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public int Tag

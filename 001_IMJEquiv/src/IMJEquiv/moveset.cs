@@ -136,6 +136,12 @@ namespace IMJEquiv
                 }
             }
         }
+        public static class Tags
+        {
+            public const int MoveL = 0;
+            public const int SetL = 1;
+            public const int PermL = 2;
+        }
         [System.Diagnostics.DebuggerNonUserCode]
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public int Tag

@@ -4,17 +4,9 @@ using System.Collections.Generic;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using PEquiv;
 using IMJEquiv;
-using CPUImpEquiv;
-using QBFPF;
-using IMJ;
 using RegSat;
-using Microsoft.FSharp.Text.Lexing;
-using PUtils;
 using System;
-using Microsoft.FSharp.Text.Lexing;
-using ErrorHandling;
 namespace App.Automata {
   /// <summary>
   /// Orders automata field by field. Also holds small function objects for text output and two
@@ -38,10 +30,10 @@ namespace App.Automata {
         System.Collections.IComparer b;
         b = Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
         Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJATransition> c;
-        c = @this.Transitions;
+        c = @this.transitions;
         Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJATransition> d;
-        d = obj.Transitions;
-        // Transitions decide first. Registers, states and stores are only looked at when every
+        d = obj.transitions;
+        // Transitions decide first. Registers, final states and stores are only looked at when every
         // earlier field compares equal, so two automata with different transitions are never
         // ordered by their stores.
         a = c.CompareTo((object)d, b);
@@ -60,9 +52,9 @@ namespace App.Automata {
             b = Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
             int e;
             Microsoft.FSharp.Collections.FSharpList<int> f;
-            f = @this.Registers;
+            f = @this.initialRanks;
             Microsoft.FSharp.Collections.FSharpList<int> g;
-            g = obj.Registers;
+            g = obj.initialRanks;
             e = f.CompareTo((object)g, b);
             if (e < (int)0) {
               return e;
@@ -75,9 +67,9 @@ namespace App.Automata {
                 b = Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
                 int i;
                 Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJAState> j;
-                j = @this.States;
+                j = @this.finalStates;
                 Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJAState> k;
-                k = obj.States;
+                k = obj.finalStates;
                 i = j.CompareTo((object)k, b);
                 if (i < (int)0) {
                   return i;
@@ -89,7 +81,7 @@ namespace App.Automata {
                   else {
                     // Compared last: per-state stores, each mapping an int key to a string paired
                     // with a map from names to values. Automata equal in every field return 0.
-                    return Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Microsoft.FSharp.Collections.FSharpMap<IMJEquiv.IMJAState, Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>>>(Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.StateStores, obj.StateStores);
+                    return Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Microsoft.FSharp.Collections.FSharpMap<IMJEquiv.IMJAState, Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>>>(Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.ranks, obj.ranks);
                   }
                 }
               }
@@ -109,9 +101,9 @@ namespace App.Automata {
       else {
         int a;
         Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJATransition> b;
-        b = @this.Transitions;
+        b = @this.transitions;
         Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJATransition> c;
-        c = objTemp.Transitions;
+        c = objTemp.transitions;
         a = b.CompareTo((object)c, comp);
         if (a < (int)0) {
           return a;
@@ -123,9 +115,9 @@ namespace App.Automata {
           else {
             int d;
             Microsoft.FSharp.Collections.FSharpList<int> e;
-            e = @this.Registers;
+            e = @this.initialRanks;
             Microsoft.FSharp.Collections.FSharpList<int> f;
-            f = objTemp.Registers;
+            f = objTemp.initialRanks;
             d = e.CompareTo((object)f, comp);
             if (d < (int)0) {
               return d;
@@ -137,9 +129,9 @@ namespace App.Automata {
               else {
                 int g;
                 Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJAState> i;
-                i = @this.States;
+                i = @this.finalStates;
                 Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJAState> j;
-                j = objTemp.States;
+                j = objTemp.finalStates;
                 g = i.CompareTo((object)j, comp);
                 if (g < (int)0) {
                   return g;
@@ -149,7 +141,7 @@ namespace App.Automata {
                     return g;
                   }
                   else {
-                    return Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Microsoft.FSharp.Collections.FSharpMap<IMJEquiv.IMJAState, Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>>>(comp, @this.StateStores, objTemp.StateStores);
+                    return Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Microsoft.FSharp.Collections.FSharpMap<IMJEquiv.IMJAState, Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>>>(comp, @this.ranks, objTemp.ranks);
                   }
                 }
               }
