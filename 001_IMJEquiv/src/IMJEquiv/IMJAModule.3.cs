@@ -34,8 +34,8 @@ namespace IMJEquiv
     
     [CompilationArgumentCounts(new int[]{ 1, 1, 1 })]
     public static Automaton BuildQuotientAutomaton(FSharpMap<string, TableDefinition> _arg1, Automaton a, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> r0){
-      // The initial state of the result wraps a's a.aeb together with r0.
-      IMJAState b = IMJAState.NewHiding(a.aeb, r0);
+      // The initial state of the result wraps a's a.initialState together with r0.
+      IMJAState b = IMJAState.NewHiding(a.initialState, r0);
       // Exploration starts with r0 both as the only known register configuration and as the only
       // frontier entry, so r0 is expanded exactly once and always appears in the reachable set.
       Tuple<FSharpSet<IMJATransition>, FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>> tuple = IMJAModule.ExploreFrontier(a, SetModule.Empty<IMJATransition>(), SetModule.Singleton<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(r0), SetModule.Singleton<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(r0));
@@ -44,16 +44,16 @@ namespace IMJEquiv
       // Every state of a is paired with every reachable register configuration. With 3 states and
       // 4 configurations that gives 12 pairs, and owner, retAssoc and aex are each folded over
       // this full product.
-      FSharpSet<Tuple<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>> s = Set.product<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(new FSharpSet<IMJAState>(Enumerable.AsEnumerable<IMJAState>(a.adz)), item2);
+      FSharpSet<Tuple<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>> s = Set.product<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(new FSharpSet<IMJAState>(Enumerable.AsEnumerable<IMJAState>(a.states)), item2);
       FSharpMap<IMJAState, Player> owner = SetModule.Fold<Tuple<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpMap<IMJAState, Player>>(new OwnerMapper(a), MapModule.Empty<IMJAState, Player>(), s);
       FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> retAssoc = SetModule.Fold<Tuple<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>>(new HidingStateFilter(a), MapModule.Empty<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(), s);
       FSharpList<IMJAState> aex = SetModule.Fold<Tuple<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpList<IMJAState>>(new StateCollector(a), FSharpList<IMJAState>.Empty, s);
       // The state list of the result is taken from the domain of owner, so a state that
       // OwnerMapper never adds to owner is absent from the result's state list.
       FSharpList<IMJAState> domainList = Map.domainList<IMJAState, Player>(owner);
-      // Registers present in r0 are removed from a.aed. For example, a.aed {0,1,2} with r0 over
+      // Registers present in r0 are removed from a.initialRanks. For example, a.initialRanks {0,1,2} with r0 over
       // {1} leaves {0,2}.
-      return new Automaton(domainList, owner, b, SetModule.ToList<IMJATransition>(item), SetModule.ToList<int>(new FSharpSet<int>(Enumerable.AsEnumerable<int>(a.aed)) - Map.domain<int, Tuple<string, FSharpMap<string, Val>>>(r0)), aex, retAssoc);
+      return new Automaton(domainList, owner, b, SetModule.ToList<IMJATransition>(item), SetModule.ToList<int>(new FSharpSet<int>(Enumerable.AsEnumerable<int>(a.initialRanks)) - Map.domain<int, Tuple<string, FSharpMap<string, Val>>>(r0)), aex, retAssoc);
     }
     
     /// <summary>

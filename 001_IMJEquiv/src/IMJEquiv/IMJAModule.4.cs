@@ -30,20 +30,20 @@ namespace IMJEquiv
                     // Only registers of qState that already appear in the start pair's store, or
                     // that are listed in x, can be kept.
                     var keep = Microsoft.FSharp.Collections.SetModule.Intersect(Map.domain(sInQ1) + x, regs);
-                    // Which entries survive depends on KeptRegisterFilter applied to the keep set.
+                    // Which entries survive depends on KeyInSetPredicate applied to the keep set.
                     // The label below is computed from what remains here.
-                    var kept = Microsoft.FSharp.Collections.MapModule.Filter<int, Tuple<string, FSharpMap<string, Val>>>(new KeptRegisterFilter(keep), qState);
+                    var kept = Microsoft.FSharp.Collections.MapModule.Filter<int, Tuple<string, FSharpMap<string, Val>>>(new KeyInSetPredicate(keep), qState);
                     IMJAState target;
                     // The "_val" field of register a in s selects the target automaton. VNum 0
                     // goes to the c2s copy and any other value goes to the c1s copy. Register a
                     // and its "_val" key must both exist, or the map indexer throws.
                     if (s[a].Item2["_val"].Equals(Val.NewVNum(0), Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
                     {
-                        target = c2s[qState].InitialState;
+                        target = c2s[qState].initialState;
                     }
                     else
                     {
-                        target = c1s[qState].InitialState;
+                        target = c1s[qState].initialState;
                     }
                     // The SetL label lists the registers of qState that were not kept. For
                     // example, with regs {1,2,3} and kept covering {1,2}, the label is SetL {3}.
@@ -308,7 +308,7 @@ namespace IMJEquiv
                         // The full transition list of the automaton is scanned once for each
                         // frontier state. The cost is therefore frontier size times transition
                         // count.
-                        this.TransitionEnumerator = ((IEnumerable<IMJATransition>)this.Automaton.Transitions).GetEnumerator();
+                        this.TransitionEnumerator = ((IEnumerable<IMJATransition>)this.Automaton.transitions).GetEnumerator();
                         this.ProgramCounter = 2;
                     }
 
@@ -634,7 +634,7 @@ namespace IMJEquiv
                     this.State = this.StateEnumerator.Current;
                     // Every state in States must have an entry in Owners, or the indexer throws.
                     // States owned by other players are skipped without a lookup.
-                    if (this.Automaton.Owners[this.State].Equals(Player.Active, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
+                    if (this.Automaton.owner[this.State].Equals(Player.Active, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
                     {
                         this.matchValue = IMJAModule.TryGetPlayerTransitions(this.Automaton, this.State);
                         if (this.matchValue != null)

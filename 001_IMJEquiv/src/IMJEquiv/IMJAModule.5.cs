@@ -57,13 +57,13 @@ namespace IMJEquiv
           {
             // The state enumerator is created lazily on the first call, so a fresh enumerator
             // holds no resources until it is first advanced.
-            this.@enum = ((IEnumerable<IMJAState>) this.Automaton.adz).GetEnumerator();
+            this.@enum = ((IEnumerable<IMJAState>) this.Automaton.states).GetEnumerator();
             this.Step = 1;
           }
           while (this.@enum.MoveNext())
           {
             this.State = this.@enum.Current;
-            Player player1 = this.Automaton.aea[this.State];
+            Player player1 = this.Automaton.owner[this.State];
             Player player2 = Player.Active;
             // Only states owned by the active player are candidates; states of any other player
             // never receive a noop transition.
@@ -73,7 +73,7 @@ namespace IMJEquiv
               // negation, that is every transition passes NotEqualsStateFilter for this state. A
               // state that already has a matching transition is left as it is, so repeated runs do
               // not add a second noop to it.
-              if (ListModule.ForAll<IMJATransition>(new IMJAModule.NotEqualsStateFilter(this.State), this.Automaton.aec))
+              if (ListModule.ForAll<IMJATransition>(new IMJAModule.NotEqualsStateFilter(this.State), this.Automaton.transitions))
               {
                 // Step 2 is set before returning so the next call resumes the scan instead of
                 // restarting it. Resetting to 0 here would yield the same state forever.

@@ -145,6 +145,15 @@ namespace IMJEquiv
       {
         this.Entries = entries;
       }
+
+      /// <summary>
+      /// Holds for an entry that Entries has too, with the same object.
+      /// </summary>
+      public override bool Invoke(int key, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>> value)
+      {
+        Microsoft.FSharp.Core.FSharpOption<System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> found = Microsoft.FSharp.Collections.MapModule.TryFind(key, this.Entries);
+        return found != null && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(found.Value, value);
+      }
     }
 
     [Serializable]
@@ -168,7 +177,7 @@ namespace IMJEquiv
       {
         // The lookup uses the entries of the state given at construction, not the state whose
         // store is being rebuilt.
-        Microsoft.FSharp.Core.FSharpOption<System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> fSharpOption = Microsoft.FSharp.Collections.MapModule.TryFind<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>(i, this.Automaton.aef[StartState]);
+        Microsoft.FSharp.Core.FSharpOption<System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> fSharpOption = Microsoft.FSharp.Collections.MapModule.TryFind<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>(i, this.Automaton.ranks[StartState]);
         if (fSharpOption != null)
         {
           Microsoft.FSharp.Core.FSharpOption<System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> fSharpOption2 = fSharpOption;
@@ -236,7 +245,7 @@ namespace IMJEquiv
         if (aDX is IMJALabel.SetL)
         {
           IMJALabel.SetL setLabel = (IMJALabel.SetL)aDX;
-          Player acrobat = this.Automaton.aea[t.startState];
+          Player acrobat = this.Automaton.owner[t.startState];
           Player player = Player.O;
           bool flag;
           // The store check is only evaluated once the start state is known to belong to O. For
@@ -276,7 +285,7 @@ namespace IMJEquiv
         if (aDX2 is IMJALabel.SetL)
         {
           IMJALabel.SetL setLabel2 = (IMJALabel.SetL)aDX2;
-          Player acrobat2 = this.Automaton.aea[t.startState];
+          Player acrobat2 = this.Automaton.owner[t.startState];
           Player player2 = Player.Active;
           bool flag2;
           // This case takes the Active-owned SetL. It cannot overlap the O case above, because a
@@ -370,7 +379,7 @@ namespace IMJEquiv
           if (aLabel is MoveLabel.PopL)
           {
             MoveLabel.PopL popLabel = (MoveLabel.PopL)aLabel;
-            Player acrobat3 = this.Automaton.aea[t.startState];
+            Player acrobat3 = this.Automaton.owner[t.startState];
             Player player3 = Player.O;
             bool flag3;
             if (acrobat3.Equals((object)player3,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
@@ -404,7 +413,7 @@ namespace IMJEquiv
           if (aLabel2 is MoveLabel.NoopL)
           {
             MoveLabel.NoopL popLabel2 = (MoveLabel.NoopL)aLabel2;
-            Player acrobat4 = this.Automaton.aea[t.startState];
+            Player acrobat4 = this.Automaton.owner[t.startState];
             Player player4 = Player.O;
             bool flag4;
             if (acrobat4.Equals((object)player4,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
@@ -436,7 +445,7 @@ namespace IMJEquiv
           if (aLabel3 is MoveLabel.PushL)
           {
             MoveLabel.PushL pushLabel = (MoveLabel.PushL)aLabel3;
-            Player acrobat5 = this.Automaton.aea[t.startState];
+            Player acrobat5 = this.Automaton.owner[t.startState];
             Player player5 = Player.Active;
             bool flag5;
             if (acrobat5.Equals((object)player5,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
@@ -466,7 +475,7 @@ namespace IMJEquiv
           if (aLabel4 is MoveLabel.NoopL)
           {
             MoveLabel.NoopL popLabel3 = (MoveLabel.NoopL)aLabel4;
-            Player acrobat6 = this.Automaton.aea[t.startState];
+            Player acrobat6 = this.Automaton.owner[t.startState];
             Player player6 = Player.Active;
             bool flag6;
             if (acrobat6.Equals((object)player6,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
@@ -551,7 +560,7 @@ namespace IMJEquiv
       public override Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>, Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>, Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>> Invoke(Microsoft.FSharp.Collections.FSharpMap<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> r)
       {
         Microsoft.FSharp.Core.FSharpFunc<Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>, Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>>,Microsoft.FSharp.Core.FSharpFunc<IMJATransition,Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>, Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>>>> transAcc = new IMJAModule.TransitionFolder(this.Automaton, this.ReachedSets, r);
-        Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>,Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int,Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>> tupledArg = Microsoft.FSharp.Collections.ListModule.Fold<IMJATransition,Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>, Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>>>(transAcc, new Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>,Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>>(this.Transitions, this.Frontier), this.Automaton.aec);
+        Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>,Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int,Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>> tupledArg = Microsoft.FSharp.Collections.ListModule.Fold<IMJATransition,Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>, Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>>>(transAcc, new Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>,Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>>(this.Transitions, this.Frontier), this.Automaton.transitions);
         Microsoft.FSharp.Collections.FSharpSet<IMJATransition> acclocal = tupledArg.Item1;
         Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>> newrslocal = tupledArg.Item2;
         // The second item is the union of the known stores and the stores reached in this pass.

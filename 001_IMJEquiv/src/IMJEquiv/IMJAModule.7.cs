@@ -68,6 +68,10 @@ namespace IMJEquiv
             internal RankMerger()
             {
             }
+            public override FSharpMap<int, int> Invoke(FSharpMap<int, int> acc, int k, int v)
+            {
+                return acc.Add(k, v);
+            }
         }
         /// <summary>
         /// This maps a variable name to the value of the Move at the same position in Parameters.

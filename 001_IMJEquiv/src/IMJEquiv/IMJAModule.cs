@@ -171,7 +171,7 @@ namespace IMJEquiv{
 			// The initial state is added again so it stays in the result even if exploring never
 			// put it into pot.
 			FSharpSet<IMJAState> st=SetModule.Add<IMJAState>(a.initialState,new FSharpSet<IMJAState>(pot));
-			return new Automaton(SetModule.ToList<IMJAState>(st),Map.restrict<IMJAState, Player>(a.players,st),a.initialState,array,a.registers,arr,Map.restrict<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(a.stores,st));
+			return new Automaton(SetModule.ToList<IMJAState>(st),Map.restrict<IMJAState, Player>(a.owner,st),a.initialState,array,a.initialRanks,arr,Map.restrict<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(a.ranks,st));
 		}
 		internal static FSharpFunc<IMJATransition, bool> TransitionsFrom(IMJAState fr) {
 			return new TargetMatchesFilter(fr);
@@ -219,7 +219,7 @@ namespace IMJEquiv{
 			FSharpList<IMJATransition> noops=SeqModule.ToList<IMJATransition>(new NoopTransitionEnumerator(a, null, null, 0, null));
 			FSharpList<IMJAState> states=FSharpList<IMJAState>.Cons(finalState, a.states);
 			FSharpList<IMJATransition> transitions=Operators.op_Append<IMJATransition>(noops, array);
-			return new Automaton(states,a.players.Add(finalState, Player.O),a.initialState,transitions,a.registers,a.finalStates,a.stores.Add(finalState, MapModule.Empty<int, Tuple<string, FSharpMap<string, Val>>>()));
+			return new Automaton(states,a.owner.Add(finalState, Player.O),a.initialState,transitions,a.initialRanks,a.finalStates,a.ranks.Add(finalState, MapModule.Empty<int, Tuple<string, FSharpMap<string, Val>>>()));
 		}
 		/// <summary>
 		/// Gives equal stores the same id. Ids start at 1 and go up by one per new store, so labels
@@ -276,12 +276,12 @@ namespace IMJEquiv{
 		}
 		/// <summary>
 		/// Final states are drawn as double circles. The store lookup throws if q has no entry in
-		/// a.stores.
+		/// a.ranks.
 		/// </summary>
 		internal static string DotNode(Automaton a, FSharpRef<int> storeLabel, Dictionary<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, int> storeTable, IMJAState q) {
 			string shape=List.contains<IMJAState>(q, a.finalStates)?("doublecircle"):("circle");
 			string nested=NestedStateLabel(storeLabel,storeTable,q);
-			return StateLabel(storeLabel,storeTable,q)+" [label=\""+nested+"["+StoreLabel(storeLabel,storeTable,a.stores[q])+"]\",shape="+shape+"]";
+			return StateLabel(storeLabel,storeTable,q)+" [label=\""+nested+"["+StoreLabel(storeLabel,storeTable,a.ranks[q])+"]\",shape="+shape+"]";
 		}
 		internal static string DotStates(Automaton a, FSharpRef<int> storeLabel, Dictionary<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, int> storeTable, Unit unitVar0) {
 			return ListModule.Fold<IMJAState, string>(new StateLabelFormatter(a,storeLabel,storeTable),"",a.states);
