@@ -564,7 +564,7 @@ namespace IMJEquiv
         }
 
         /// <summary>
-        /// This lazily yields each state owned by Player.Active whose TryGetPlayerTransitions
+        /// This lazily yields each state owned by Player.Second whose TryGetPlayerTransitions
         /// result is Some, paired with that list. ProgramCounter values are 0 for not started, 1
         /// for iterating, 2 just after a yield, and 3 for finished.
         /// </summary>
@@ -634,7 +634,7 @@ namespace IMJEquiv
                     this.State = this.StateEnumerator.Current;
                     // Every state in States must have an entry in Owners, or the indexer throws.
                     // States owned by other players are skipped without a lookup.
-                    if (this.Automaton.owner[this.State].Equals(Player.Active, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
+                    if (this.Automaton.owner[this.State].Equals(Player.Second, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
                     {
                         this.matchValue = IMJAModule.TryGetPlayerTransitions(this.Automaton, this.State);
                         if (this.matchValue != null)

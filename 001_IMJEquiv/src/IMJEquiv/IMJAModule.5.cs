@@ -64,7 +64,7 @@ namespace IMJEquiv
           {
             this.State = this.@enum.Current;
             Player player1 = this.Automaton.owner[this.State];
-            Player player2 = Player.Active;
+            Player player2 = Player.Second;
             // Only states owned by the active player are candidates; states of any other player
             // never receive a noop transition.
             if (player1.Equals(player2, LanguagePrimitives.GenericEqualityComparer))

@@ -246,7 +246,7 @@ namespace IMJEquiv
         {
           IMJALabel.SetL setLabel = (IMJALabel.SetL)aDX;
           Player acrobat = this.Automaton.owner[t.startState];
-          Player player = Player.O;
+          Player player = Player.First;
           bool flag;
           // The store check is only evaluated once the start state is known to belong to O. For
           // any other player the flag stays false and control falls through to the later cases.
@@ -286,7 +286,7 @@ namespace IMJEquiv
         {
           IMJALabel.SetL setLabel2 = (IMJALabel.SetL)aDX2;
           Player acrobat2 = this.Automaton.owner[t.startState];
-          Player player2 = Player.Active;
+          Player player2 = Player.Second;
           bool flag2;
           // This case takes the Active-owned SetL. It cannot overlap the O case above, because a
           // state has one player.
@@ -380,7 +380,7 @@ namespace IMJEquiv
           {
             MoveLabel.PopL popLabel = (MoveLabel.PopL)aLabel;
             Player acrobat3 = this.Automaton.owner[t.startState];
-            Player player3 = Player.O;
+            Player player3 = Player.First;
             bool flag3;
             if (acrobat3.Equals((object)player3,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
             {
@@ -414,7 +414,7 @@ namespace IMJEquiv
           {
             MoveLabel.NoopL popLabel2 = (MoveLabel.NoopL)aLabel2;
             Player acrobat4 = this.Automaton.owner[t.startState];
-            Player player4 = Player.O;
+            Player player4 = Player.First;
             bool flag4;
             if (acrobat4.Equals((object)player4,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
             {
@@ -446,7 +446,7 @@ namespace IMJEquiv
           {
             MoveLabel.PushL pushLabel = (MoveLabel.PushL)aLabel3;
             Player acrobat5 = this.Automaton.owner[t.startState];
-            Player player5 = Player.Active;
+            Player player5 = Player.Second;
             bool flag5;
             if (acrobat5.Equals((object)player5,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
             {
@@ -476,7 +476,7 @@ namespace IMJEquiv
           {
             MoveLabel.NoopL popLabel3 = (MoveLabel.NoopL)aLabel4;
             Player acrobat6 = this.Automaton.owner[t.startState];
-            Player player6 = Player.Active;
+            Player player6 = Player.Second;
             bool flag6;
             if (acrobat6.Equals((object)player6,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
             {

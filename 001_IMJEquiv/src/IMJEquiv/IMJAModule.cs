@@ -219,7 +219,7 @@ namespace IMJEquiv{
 			FSharpList<IMJATransition> noops=SeqModule.ToList<IMJATransition>(new NoopTransitionEnumerator(a, null, null, 0, null));
 			FSharpList<IMJAState> states=FSharpList<IMJAState>.Cons(finalState, a.states);
 			FSharpList<IMJATransition> transitions=Operators.op_Append<IMJATransition>(noops, array);
-			return new Automaton(states,a.owner.Add(finalState, Player.O),a.initialState,transitions,a.initialRanks,a.finalStates,a.ranks.Add(finalState, MapModule.Empty<int, Tuple<string, FSharpMap<string, Val>>>()));
+			return new Automaton(states,a.owner.Add(finalState, Player.First),a.initialState,transitions,a.initialRanks,a.finalStates,a.ranks.Add(finalState, MapModule.Empty<int, Tuple<string, FSharpMap<string, Val>>>()));
 		}
 		/// <summary>
 		/// Gives equal stores the same id. Ids start at 1 and go up by one per new store, so labels
