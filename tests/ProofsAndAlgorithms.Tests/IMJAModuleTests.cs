@@ -90,11 +90,23 @@ public class IMJAModuleTests
         Assert.Equal(new[] { "VNum 1" }, Values(a));
         Assert.DoesNotContain(Moves(a), m => m.Contains("get"));
         Assert.All(a.Rank.Values, st => Assert.Empty(st));   // register 1 stays hidden
-        var returned = Run(Canon.NewNewR(null, "self", "J", get));
-        var t = Assert.Single(returned.TransRel);
+    }
+
+    [Fact] // A1: a returned new object: O calls its method, P returns the body's value
+    public void ReturnedNewObjectAnswersContextCalls()
+    {
+        var returned = Run(Canon.NewNewR(null, "self", "J", L(new CanMeth("get", L("a"), V("a")))));
+        WellFormed(returned);
+        var t = returned.TransRel.Single(t => t.Start.Equals(returned.InitS));
         var noop = (MoveLabel.NoopL)((IMJALabel.MoveL)t.Label).Item;
         Assert.Equal(SetModule.Singleton(1), noop.Item1);       // playing it makes the name fresh
         Assert.Equal("J", noop.Item2.Item2[1].Item1);
+        var moves = Moves(returned);   // O calls get with each argument, the body runs, P returns its value
+        Assert.Equal(new[] { "VReg 1", "call 1.get(VNum 0)", "call 1.get(VNum 1)", "ret 1.get(VNum 0)", "ret 1.get(VNum 1)", "{1}", "{1}" }, moves.OrderBy(m => m, StringComparer.Ordinal));
+        Assert.All(returned.TransRel.Where((c, k) => moves[k].StartsWith("call")), c => Assert.Equal(Player.First, returned.Owner[c.Start]));
+        Assert.Equal(new[] { "VReg 1", "ret 1.get(VNum 0)", "ret 1.get(VNum 1)" }, Values(returned).OrderBy(m => m, StringComparer.Ordinal));
+        var zero = Run(Canon.NewNewR(null, "self", "J", L(new CanMeth("get", L("a"), Let("k", CanLet.NewNum(0), V("k"))))));
+        Assert.Equal(new[] { "VReg 1", "ret 1.get(VNum 0)", "ret 1.get(VNum 0)" }, Values(zero).OrderBy(m => m, StringComparer.Ordinal));
     }
 
     [Fact] // A1: the loop body runs while the cell's _val is not 0, then the rest follows

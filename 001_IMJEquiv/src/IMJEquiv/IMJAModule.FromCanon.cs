@@ -12,6 +12,7 @@ namespace IMJEquiv
     using Exploration = Tuple<FSharpList<IMJAState>, FSharpMap<IMJAState, Player>, FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpList<IMJATransition>, FSharpList<IMJAState>>;
     using CallKey = Tuple<IMJAState, FSharpSet<int>, int, string, FSharpList<Val>, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, IMJAState>;
     using RetInfo = Tuple<FSharpSet<int>, Val, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, IMJAState>;
+    using Worklist = Tuple<FSharpList<IMJAState>, FSharpList<IMJATransition>, FSharpList<IMJATransition>>;
 
     public static partial class IMJAModule
     {
@@ -143,12 +144,7 @@ namespace IMJEquiv
                 case 1:
                     return valueAutomaton(lookup.Invoke(((Canon.Var)c).item), s);
                 case 2:
-                    {
-                        Canon.NewR newR = (Canon.NewR)c;
-                        int rk = SetModule.MaxElement(Map.domain(s).Add(0)) + 1;
-                        RegFile s2 = objectStore(d, s, rk, newR.item3);
-                        return hideObject(d, valueAutomaton(Val.NewVReg(rk), s2), rk);
-                    }
+                    return fromNewR(d, g, (Canon.NewR)c, mu, s);
                 case 4:
                     {
                         Canon.IfCase cond = (Canon.IfCase)c;
@@ -373,6 +369,66 @@ namespace IMJEquiv
                 }
             }
             return hideObject(d, new Automaton(states, owner, a.initialState, trel, a.initialRanks, a.finalStates, rank), rk);
+        }
+
+        /// <summary>
+        /// new self:i { ms } as the result: P plays the object's fresh register and stops in an O
+        /// state, one per store. From each O state O may call every method of the object with
+        /// every arguments and store over the known registers; the method body runs, and its value
+        /// goes back as P's return into the O state for the store the body ended in.
+        /// </summary>
+        internal static Automaton fromNewR(FSharpMap<string, TableDefinition> d, FSharpList<Tuple<string, TypeExpr>> g, Canon.NewR nr, FSharpList<Move> mu, RegFile s)
+        {
+            string self = nr.item2, i = nr.item3;
+            int rk = SetModule.MaxElement(Map.domain(s).Add(0)) + 1;
+            RegFile s2 = objectStore(d, s, rk, i);
+            Automaton a = valueAutomaton(Val.NewVReg(rk), s2);
+            Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton> cPhis = new Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton>();
+            FSharpSet<Tuple<int, string>> known = SetModule.Map(new RegisterTypeMapper(s2), Map.domain(s2));
+            ListModule.Iterate(new MethodHandler(d, g, self, rk, i, mu, known, StoreModule.methodsOfTy(d, i), known, cPhis), nr.item4);
+            // Bodies keep their transitions but those into their final states, which P's returns replace.
+            Worklist bodies = ListModule.Fold(new PartitionCurry(), new Worklist(a.states, a.transitions, FSharpList<IMJATransition>.Empty), ListModule.OfSeq(cPhis.Values));
+            FSharpList<IMJAState> states = bodies.Item1;
+            FSharpList<IMJATransition> trel = bodies.Item2;
+            OwnerMap owner = a.owner;
+            RankMap rank = a.ranks;
+            foreach (Automaton body in cPhis.Values)
+            {
+                owner = Map.union(owner, body.owner);
+                rank = Map.union(rank, body.ranks);
+            }
+            Dictionary<RegFile, IMJAState> stateByStore = new Dictionary<RegFile, IMJAState>();
+            stateByStore.Add(s2, a.finalStates.Head);
+            foreach (IMJAState q in ListModule.Fold(new CollectTargetStates(), SetModule.Empty<IMJAState>(), bodies.Item3))
+                if (!stateByStore.ContainsKey(rank[q]))
+                {
+                    IMJAState qo = newState();
+                    stateByStore.Add(rank[q], qo);
+                    states = FSharpList<IMJAState>.Cons(qo, states);
+                    owner = owner.Add(qo, Player.First);
+                    rank = rank.Add(qo, rank[q]);
+                }
+            // O's call goes, as O's returns do, through a P state that keeps the call's store.
+            foreach (KeyValuePair<RegFile, IMJAState> o in stateByStore)
+                foreach (KeyValuePair<Tuple<string, FSharpList<Val>, RegFile>, Automaton> call in cPhis)
+                {
+                    Tuple<FSharpSet<int>, FSharpSet<int>> regs = apm(o.Key, call.Key.Item3);
+                    IMJAState mid = newState();
+                    states = FSharpList<IMJAState>.Cons(mid, states);
+                    owner = owner.Add(mid, Player.Second);
+                    rank = rank.Add(mid, call.Key.Item3);
+                    trel = FSharpList<IMJATransition>.Cons(new IMJATransition(o.Value, IMJALabel.NewMoveL(MoveLabel.NewNoopL(regs.Item1, new Tuple<Move, RegFile>(Move.NewCall(rk, call.Key.Item1, call.Key.Item2), call.Key.Item3))), mid),
+                        FSharpList<IMJATransition>.Cons(new IMJATransition(mid, IMJALabel.NewSetL(regs.Item2), call.Value.initialState), trel));
+                }
+            FSharpFunc<RegFile, IMJAState> oState = new StateLookup(stateByStore);
+            foreach (KeyValuePair<Tuple<string, FSharpList<Val>, RegFile>, Automaton> call in cPhis)
+                foreach (IMJATransition t in ListModule.Filter(new FinalTransitionPredicate(call.Value), call.Value.transitions))
+                {
+                    MoveLabel.NoopL answer = (MoveLabel.NoopL)((IMJALabel.MoveL)t.transitionLabel).item;
+                    Move ret = Move.NewRet(rk, call.Key.Item1, MoveModule.toValue(answer.item2.Item1));
+                    trel = FSharpList<IMJATransition>.Cons(new IMJATransition(t.startState, IMJALabel.NewMoveL(MoveLabel.NewNoopL(answer.item1, new Tuple<Move, RegFile>(ret, answer.item2.Item2))), oState.Invoke(rank[t.endState])), trel);
+                }
+            return hideObject(d, ofExploration(a.initialState, s2, new Exploration(states, owner, rank, trel, ListModule.OfSeq(stateByStore.Values))), rk);
         }
 
         /// <summary>
