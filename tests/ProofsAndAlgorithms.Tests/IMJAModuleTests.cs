@@ -47,8 +47,8 @@ public class IMJAModuleTests
         Assert.Equal(new[] { "VNul" }, Values(Run(Canon.NullR)));
     }
 
-    [Theory] // arithmetic stays in 0..maxint, comparisons give 1 or 0, 0 takes the else branch
-    [InlineData("plus", "VNum 0")]     // 1 + 1 wraps to 0
+    [Theory] // arithmetic is exact, comparisons give 1 or 0, 0 takes the else branch
+    [InlineData("plus", "VNum 2")]
     [InlineData("minus", "VNum 0")]
     [InlineData("greater", "VNum 1")]  // 1 > 0
     [InlineData("equal", "VNum 0")]
@@ -107,6 +107,11 @@ public class IMJAModuleTests
         Assert.Equal(new[] { "VReg 1", "ret 1.get(VNum 0)", "ret 1.get(VNum 1)" }, Values(returned).OrderBy(m => m, StringComparer.Ordinal));
         var zero = Run(Canon.NewNewR(null, "self", "J", L(new CanMeth("get", L("a"), Let("k", CanLet.NewNum(0), V("k"))))));
         Assert.Equal(new[] { "VReg 1", "ret 1.get(VNum 0)", "ret 1.get(VNum 0)" }, Values(zero).OrderBy(m => m, StringComparer.Ordinal));
+        // a method that returns a new object of its own: only value moves are the body's results
+        var inner = Canon.NewNewR(null, "s2", "I", L(new CanMeth("getV", L<string>(), Let("k", CanLet.NewNum(0), V("k")))));
+        var nested = Run(Canon.NewNewR(null, "self", "I", L(new CanMeth("me", L<string>(), inner))));
+        WellFormed(nested);
+        Assert.Contains("ret 1.me(VReg 2)", Moves(nested));
     }
 
     [Fact] // A1: the loop body runs while the cell's _val is not 0, then the rest follows

@@ -109,12 +109,18 @@ namespace IMJEquiv
         }
 
         /// <summary>
-        /// Ints stay in 0..maxint, the range every int value of the automata is drawn from.
+        /// True for a P value move, the move a body ends with. Other moves into final states (the
+        /// returns into the O states of an object the body made) are not results.
         /// </summary>
-        internal static Val intVal(int n)
+        internal static bool isValueTrans(IMJATransition t)
         {
-            int k = ValModule.maxint + 1;
-            return Val.NewVNum(((n % k) + k) % k);
+            IMJALabel.MoveL l = t.transitionLabel as IMJALabel.MoveL;
+            return l != null && l.item is MoveLabel.NoopL && ((MoveLabel.NoopL)l.item).item2.Item1.Tag == 0;
+        }
+
+        internal static FSharpList<IMJATransition> nonValueTrans(FSharpList<IMJATransition> ts)
+        {
+            return ListModule.Filter(FuncConvert.FromFunc<IMJATransition, bool>(t => !isValueTrans(t)), ts);
         }
 
         internal static int intOf(Val v)
@@ -170,7 +176,7 @@ namespace IMJEquiv
                     break;
                 case 1:
                     ty = TypeExpr.Int;
-                    v = intVal(((CanLet.Num)cl).item);
+                    v = Val.NewVNum(((CanLet.Num)cl).item);
                     break;
                 case 2:
                     ty = TypeExpr.Void;
@@ -178,11 +184,11 @@ namespace IMJEquiv
                     break;
                 case 3:
                     ty = TypeExpr.Int;
-                    v = intVal(intOf(lookup.Invoke(((CanLet.Minus)cl).item1)) - intOf(lookup.Invoke(((CanLet.Minus)cl).item2)));
+                    v = Val.NewVNum(intOf(lookup.Invoke(((CanLet.Minus)cl).item1)) - intOf(lookup.Invoke(((CanLet.Minus)cl).item2)));
                     break;
                 case 4:
                     ty = TypeExpr.Int;
-                    v = intVal(intOf(lookup.Invoke(((CanLet.Plus)cl).item1)) + intOf(lookup.Invoke(((CanLet.Plus)cl).item2)));
+                    v = Val.NewVNum(intOf(lookup.Invoke(((CanLet.Plus)cl).item1)) + intOf(lookup.Invoke(((CanLet.Plus)cl).item2)));
                     break;
                 case 5:
                     ty = TypeExpr.Int;
@@ -290,7 +296,7 @@ namespace IMJEquiv
                 FSharpSet<RegFile> new1 = SetModule.Empty<RegFile>(), new2 = SetModule.Empty<RegFile>();
                 foreach (IMJATransition t in ListModule.Filter(new TransitionTargetFilter(body), body.transitions))
                 {
-                    if (!(t.transitionLabel is IMJALabel.MoveL) || !(((IMJALabel.MoveL)t.transitionLabel).item is MoveLabel.NoopL) || !(t.endState is IMJAState.Hiding))
+                    if (!(t.transitionLabel is IMJALabel.MoveL) || !(((IMJALabel.MoveL)t.transitionLabel).item is MoveLabel.NoopL) || !(t.endState is IMJAState.Hiding) || !isValueTrans(t))
                         continue;
                     RegFile end = Map.union(((MoveLabel.NoopL)((IMJALabel.MoveL)t.transitionLabel).item).item2.Item2, ((IMJAState.Hiding)t.endState).item2);
                     RegFile next = StoreModule.trim(end, z0);
@@ -315,7 +321,7 @@ namespace IMJEquiv
             // pair transitions replace; what follows the loop keeps everything.
             Tuple<FSharpList<IMJAState>, FSharpList<IMJATransition>, FSharpList<IMJATransition>> bodies = ListModule.Fold(new PartitionCurry(), new Tuple<FSharpList<IMJAState>, FSharpList<IMJATransition>, FSharpList<IMJATransition>>(FSharpList<IMJAState>.Empty, FSharpList<IMJATransition>.Empty, FSharpList<IMJATransition>.Empty), automataOf(c1s));
             FSharpList<IMJAState> states = bodies.Item1;
-            FSharpList<IMJATransition> trel = Operators.op_Append(bodies.Item2, newC1sTrans.contents);
+            FSharpList<IMJATransition> trel = Operators.op_Append(Operators.op_Append(bodies.Item2, nonValueTrans(bodies.Item3)), newC1sTrans.contents);
             FSharpList<IMJAState> final = FSharpList<IMJAState>.Empty;
             foreach (Automaton after in automataOf(c2s))
             {
@@ -358,10 +364,12 @@ namespace IMJEquiv
                 states = Operators.op_Append(states, body.states);
                 owner = Map.union(owner, body.owner);
                 rank = Map.union(rank, body.ranks);
-                trel = Operators.op_Append(FSharpList<IMJATransition>.Cons(new IMJATransition(k.Item1, IMJALabel.NewSetL(Map.domain(k.Item6)), body.initialState), trel), ListModule.Filter(new NonMatchingTransitionFilter(body), body.transitions));
+                trel = Operators.op_Append(FSharpList<IMJATransition>.Cons(new IMJATransition(k.Item1, IMJALabel.NewSetL(Map.domain(k.Item6)), body.initialState), trel), Operators.op_Append(ListModule.Filter(new NonMatchingTransitionFilter(body), body.transitions), nonValueTrans(ListModule.Filter(new FinalTransitionPredicate(body), body.transitions))));
                 // The method's answer goes on where O's return with the same value and store went.
                 foreach (IMJATransition t in ListModule.Filter(new FinalTransitionPredicate(body), body.transitions))
                 {
+                    if (!isValueTrans(t))
+                        continue;
                     Tuple<Move, RegFile> letter = letterOfTLabel(((IMJALabel.MoveL)t.transitionLabel).item);
                     foreach (RetInfo ret in call.Value)
                         if (ret.Item2.Equals(MoveModule.toValue(letter.Item1)) && ret.Item3.Equals(letter.Item2))
@@ -389,7 +397,7 @@ namespace IMJEquiv
             // Bodies keep their transitions but those into their final states, which P's returns replace.
             Worklist bodies = ListModule.Fold(new PartitionCurry(), new Worklist(a.states, a.transitions, FSharpList<IMJATransition>.Empty), ListModule.OfSeq(cPhis.Values));
             FSharpList<IMJAState> states = bodies.Item1;
-            FSharpList<IMJATransition> trel = bodies.Item2;
+            FSharpList<IMJATransition> trel = Operators.op_Append(bodies.Item2, nonValueTrans(bodies.Item3));
             OwnerMap owner = a.owner;
             RankMap rank = a.ranks;
             foreach (Automaton body in cPhis.Values)
@@ -399,7 +407,7 @@ namespace IMJEquiv
             }
             Dictionary<RegFile, IMJAState> stateByStore = new Dictionary<RegFile, IMJAState>();
             stateByStore.Add(s2, a.finalStates.Head);
-            foreach (IMJAState q in ListModule.Fold(new CollectTargetStates(), SetModule.Empty<IMJAState>(), bodies.Item3))
+            foreach (IMJAState q in ListModule.Fold(new CollectTargetStates(), SetModule.Empty<IMJAState>(), ListModule.Filter(FuncConvert.FromFunc<IMJATransition, bool>(isValueTrans), bodies.Item3)))
                 if (!stateByStore.ContainsKey(rank[q]))
                 {
                     IMJAState qo = newState();
@@ -424,6 +432,8 @@ namespace IMJEquiv
             foreach (KeyValuePair<Tuple<string, FSharpList<Val>, RegFile>, Automaton> call in cPhis)
                 foreach (IMJATransition t in ListModule.Filter(new FinalTransitionPredicate(call.Value), call.Value.transitions))
                 {
+                    if (!isValueTrans(t))
+                        continue;
                     MoveLabel.NoopL answer = (MoveLabel.NoopL)((IMJALabel.MoveL)t.transitionLabel).item;
                     Move ret = Move.NewRet(rk, call.Key.Item1, MoveModule.toValue(answer.item2.Item1));
                     trel = FSharpList<IMJATransition>.Cons(new IMJATransition(t.startState, IMJALabel.NewMoveL(MoveLabel.NewNoopL(answer.item1, new Tuple<Move, RegFile>(ret, answer.item2.Item2))), oState.Invoke(rank[t.endState])), trel);
