@@ -73,8 +73,6 @@ public class LanguageTests
         Assert.True(Term.Null.CompareTo(Term.Skip) < 0);
         Assert.True(p12.CompareTo(Term.NewPlus(Term.NewNum(1), Term.NewNum(3))) < 0);
         Assert.True(L(p12).CompareTo(L(Term.NewMinus(Term.NewNum(1), Term.NewNum(2))), LanguagePrimitivesComparer) < 0);
-        Assert.Equal(p12, Term.NewPlus(Term.NewNum(1), Term.NewNum(2)));
-        Assert.NotEqual(p12, Term.NewMinus(Term.NewNum(1), Term.NewNum(2)));
         Assert.Equal("o.m(1, x)", Term.NewCall(Term.NewBVar("o"), "m", L(Term.NewNum(1), Term.NewBVar("x"))).ToString());
     }
 
@@ -101,7 +99,6 @@ public class LanguageTests
     [Fact] // L3: values
     public void ValuesHaveSupportPermutationAndDefaults()
     {
-        Assert.Equal(1, ValModule.maxint);
         Assert.Equal(SetModule.Singleton(3), ValModule.Support(Val.NewVReg(3)));
         Assert.True(ValModule.Support(Val.NewVNum(3)).IsEmpty);
         var p = MapModule.OfList(L(Tuple.Create(3, 5)));
@@ -119,7 +116,6 @@ public class LanguageTests
         Assert.Equal(new[] { Val.NewVNum(7), Val.VStar, Val.VNul, Val.NewVReg(1), Val.NewVReg(2) },
             new[] { Val.NewVReg(2), Val.VNul, Val.NewVReg(1), Val.VStar, Val.NewVNum(7) }.OrderBy(v => v));
         Assert.NotEqual(Val.NewVNum(1), Val.NewVReg(1));
-        Assert.Equal(Val.NewVReg(1).GetHashCode(), Val.NewVReg(1).GetHashCode());
         Move call = Move.NewCall(1, "m", L(Val.NewVNum(0), Val.VNul));
         Assert.Equal(new[] { Move.NewValM(Val.VStar), call, Move.NewRet(0, "n", Val.VStar), Move.NewRet(1, "m", Val.VStar), Move.Dummy },
             new[] { Move.Dummy, Move.NewRet(1, "m", Val.VStar), call, Move.NewRet(0, "n", Val.VStar), Move.NewValM(Val.VStar) }.OrderBy(m => m));

@@ -15,12 +15,6 @@ namespace IMJEquiv
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     internal FSharpList<Tuple<IMJ2AState, IMJ2ALabel, IMJ2AState>> transitions;
 
-    [CompilationMapping(SourceConstructFlags.Field, 0)]
-    public FSharpList<Tuple<IMJ2AState, IMJ2ALabel, IMJ2AState>> TransRel
-    {
-      get { return this.transitions; }
-    }
-
     public IMJ2A(FSharpList<Tuple<IMJ2AState, IMJ2ALabel, IMJ2AState>> transRel)
     {
       this.transitions = transRel;

@@ -89,10 +89,6 @@ namespace IMJEquiv
       get { return this is MoveLabel.NoopL; }
     }
 
-    /// <summary>
-    /// Case number, matching the index in each factory's CompilationMapping: PushL 0, PopL 1, NoopL
-    /// 2.
-    /// </summary>
     public static class Tags
     {
       public const int PushL = 0;
@@ -100,6 +96,10 @@ namespace IMJEquiv
       public const int NoopL = 2;
     }
 
+    /// <summary>
+    /// Case number, matching the index in each factory's CompilationMapping: PushL 0, PopL 1, NoopL
+    /// 2.
+    /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCode]
     [global::System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public int Tag

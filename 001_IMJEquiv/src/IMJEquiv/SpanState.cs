@@ -19,18 +19,6 @@ namespace IMJEquiv
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     internal Player owner;
 
-    [CompilationMapping(SourceConstructFlags.Field, 0)]
-    public IMJ2AState State
-    {
-      get { return this.state; }
-    }
-
-    [CompilationMapping(SourceConstructFlags.Field, 1)]
-    public Player Owner
-    {
-      get { return this.owner; }
-    }
-
     public SpanState(IMJ2AState state, Player owner)
     {
       this.state = state;

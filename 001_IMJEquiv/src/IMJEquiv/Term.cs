@@ -58,9 +58,7 @@ namespace IMJEquiv
         public static Term NewPlus(Term item1, Term item2) { return new Plus(item1, item2); }
         public static Term NewMinus(Term item1, Term item2) { return new Minus(item1, item2); }
         public static Term NewGre(Term item1, Term item2) { return new GreaterThan(item1, item2); }
-        public static Term NewEq(Term item1, Term item2) { return new Equality(item1, item2); }
         public static Term NewVEq(string item1, string item2) { return new VariableEquality(item1, item2); }
-        public static Term NewSeq(Term item1, Term item2) { return new Seq(item1, item2); }
         public static Term NewCond(Term item1, Term item2, Term item3) { return new Cond(item1, item2, item3); }
         public static Term NewAssn(Term item1, string item2, Term item3) { return new Assn(item1, item2, item3); }
         public static Term NewFld(Term item1, string item2) { return new FieldAccess(item1, item2); }
@@ -68,8 +66,6 @@ namespace IMJEquiv
         public static Term NewCall(Term item1, string item2, FSharpList<Term> item3) { return new Call(item1, item2, item3); }
         public static Term NewCast(string item1, Term item2) { return new Cast(item1, item2); }
         public static Term NewLet(string item1, Term item2, Term item3) { return new LetBinding(item1, item2, item3); }
-        public static Term NewLetCast(string item1, string item2, string item3, Term item4) { return new LetCast(item1, item2, item3, item4); }
-        public static Term NewLetClosure(string item1, string item2, string item3, FSharpList<Term> item4, Term item5) { return new LetClosure(item1, item2, item3, item4, item5); }
         public static Term NewWhile(Term item1, Term item2) { return new While(item1, item2); }
         public static Term NewNew(string item1, string item2, FSharpList<MethSpec> item3) { return new New(item1, item2, item3); }
 
