@@ -131,7 +131,7 @@ namespace IMJEquiv
     }
     
     internal static Automaton AddInterfaceCall(FSharpMap<string, TableDefinition> d, FSharpList<Tuple<string, TypeExpr>> g, string x, int rk, string i, FSharpList<Move> mu, FSharpList<Tuple<string, FSharpList<TypeExpr>, TypeExpr>> tyMths, FSharpList<Val> l, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> st, CanMeth mth){
-      Tuple<string, FSharpList<TypeExpr>, TypeExpr> tuple = ListModule.Find<Tuple<string, FSharpList<TypeExpr>, TypeExpr>>(new MethodLookup(mth), tyMths);
+      Tuple<string, FSharpList<TypeExpr>, TypeExpr> tuple = ListModule.Find<Tuple<string, FSharpList<TypeExpr>, TypeExpr>>(new MethodFinder(mth), tyMths);
       FSharpList<TypeExpr> item2 = tuple.Item2;
       // The move sequence is mu, then the receiver register rk, then one value move per element of
       // l, in that order.

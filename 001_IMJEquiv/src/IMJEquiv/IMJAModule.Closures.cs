@@ -147,22 +147,6 @@ namespace IMJEquiv
             }
         }
 
-        [Serializable]
-        internal class MethodLookup : FSharpFunc<MthSig, bool>
-        {
-            public CanMeth Method;
-
-            internal MethodLookup(CanMeth mth)
-            {
-                this.Method = mth;
-            }
-
-            public override bool Invoke(MthSig t)
-            {
-                return string.Equals(t.Item1, this.Method.methodName);
-            }
-        }
-
         /// <summary>
         /// Adds a parameter type as field "0", "1", ... of the argument table, in order.
         /// </summary>

@@ -252,16 +252,11 @@ namespace IMJEquiv
             IMJATransition callT = new IMJATransition(q0, IMJALabel.NewMoveL(MoveLabel.NewNoopL(SetModule.Empty<int>(), new Tuple<Move, RegFile>(Move.NewCall(rj, m, vs), s))), q1);
             Exploration acc = new Exploration(ListModule.OfSeq(new[] { q0, q1 }), MapModule.Empty<IMJAState, Player>().Add(q0, Player.Second).Add(q1, Player.First), MapModule.Empty<IMJAState, RegFile>().Add(q0, s).Add(q1, s), FSharpList<IMJATransition>.Cons(callT, FSharpList<IMJATransition>.Empty), FSharpList<IMJAState>.Empty);
             FSharpSet<int> regs = Map.domain(s);
+            FSharpSet<Tuple<int, string>> ents = SetModule.Map(new RegisterTypeMapper(s), regs);
             if (xty.IsVoid)
-            {
-                FSharpSet<Tuple<int, string>> ents = SetModule.Map(new RegisterTypeMapper(s), regs);
                 acc = ListModule.Fold(new PartialStateExpansion(d, g, mu, s, x, m, c, xty, rj, q1), acc, StoreModule.stores(d, ents, ents));
-            }
             else if (xty.IsInt)
-            {
-                FSharpSet<Tuple<int, string>> ents = SetModule.Map(new RegisterTypeMapper3(s), regs);
                 acc = ListModule.Fold(new ReachabilityCurry(d, g, mu, s, x, m, c, xty, rj, q1), acc, StoreModule.stores(d, ents, ents));
-            }
             else
             {
                 foreach (int r in regs)
@@ -347,9 +342,7 @@ namespace IMJEquiv
             RegFile s2 = objectStore(d, s, rk, i);
             FSharpList<Tuple<string, FSharpList<TypeExpr>, TypeExpr>> tyMths = StoreModule.methodsOfTy(d, i);
             Automaton a = fromCanon(d, Append(g, new Tuple<string, TypeExpr>(x, TypeExpr.NewIface(i))), c, Append(mu, Move.NewValM(Val.NewVReg(rk))), s2);
-            Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton> cPhis = new Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton>();
-            FSharpSet<Tuple<int, string>> known = SetModule.Map(new RegisterTypeMapper(s2), Map.domain(s2));
-            ListModule.Iterate(new MethodHandler(d, g, self, rk, i, mu, known, tyMths, known, cPhis), ms);
+            Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton> cPhis = methodBodies(d, g, self, rk, i, mu, s2, tyMths, ms);
             Tuple<FSharpMap<CallKey, FSharpList<RetInfo>>, FSharpList<IMJATransition>> calls = partitionCallRets(rk, a.owner, a.transitions);
             FSharpList<IMJAState> states = a.states;
             OwnerMap owner = a.owner;
@@ -391,9 +384,7 @@ namespace IMJEquiv
             int rk = SetModule.MaxElement(Map.domain(s).Add(0)) + 1;
             RegFile s2 = objectStore(d, s, rk, i);
             Automaton a = valueAutomaton(Val.NewVReg(rk), s2);
-            Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton> cPhis = new Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton>();
-            FSharpSet<Tuple<int, string>> known = SetModule.Map(new RegisterTypeMapper(s2), Map.domain(s2));
-            ListModule.Iterate(new MethodHandler(d, g, self, rk, i, mu, known, StoreModule.methodsOfTy(d, i), known, cPhis), nr.item4);
+            Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton> cPhis = methodBodies(d, g, self, rk, i, mu, s2, StoreModule.methodsOfTy(d, i), nr.item4);
             // Bodies keep their transitions but those into their final states, which P's returns replace.
             Worklist bodies = ListModule.Fold(new PartitionCurry(), new Worklist(a.states, a.transitions, FSharpList<IMJATransition>.Empty), ListModule.OfSeq(cPhis.Values));
             FSharpList<IMJAState> states = bodies.Item1;
@@ -439,6 +430,18 @@ namespace IMJEquiv
                     trel = FSharpList<IMJATransition>.Cons(new IMJATransition(t.startState, IMJALabel.NewMoveL(MoveLabel.NewNoopL(answer.item1, new Tuple<Move, RegFile>(ret, answer.item2.Item2))), oState.Invoke(rank[t.endState])), trel);
                 }
             return hideObject(d, ofExploration(a.initialState, s2, new Exploration(states, owner, rank, trel, ListModule.OfSeq(stateByStore.Values))), rk);
+        }
+
+        /// <summary>
+        /// The body automaton of each method of the object in rk, for every (arguments, store)
+        /// over the registers of s2.
+        /// </summary>
+        internal static Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton> methodBodies(FSharpMap<string, TableDefinition> d, FSharpList<Tuple<string, TypeExpr>> g, string self, int rk, string i, FSharpList<Move> mu, RegFile s2, FSharpList<Tuple<string, FSharpList<TypeExpr>, TypeExpr>> tyMths, FSharpList<CanMeth> ms)
+        {
+            Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton> cPhis = new Dictionary<Tuple<string, FSharpList<Val>, RegFile>, Automaton>();
+            FSharpSet<Tuple<int, string>> known = SetModule.Map(new RegisterTypeMapper(s2), Map.domain(s2));
+            ListModule.Iterate(new MethodHandler(d, g, self, rk, i, mu, known, tyMths, known, cPhis), ms);
+            return cPhis;
         }
 
         /// <summary>
