@@ -83,6 +83,12 @@ public class RegSatTests
         var p = FPDRSModule.ofTransitions(2, L(T(2, StackOperation.NewPop(7, 1), 3), T(1, StackOperation.NewPop(8, 1), 3),
             T(1, StackOperation.Eps, 2), T(0, StackOperation.NewPush(7, 1), 1)));
         Assert.True(Sat.isReachable(p, 0, L(3)));
+        // push 7 at 3 is matched only in a rescan that adds a summary from the existing state 2,
+        // which push state 1, scanned before it, needs for its read of 5 at 8
+        p = FPDRSModule.ofTransitions(2, L(T(8, StackOperation.NewPop(5, 1), 9), T(2, StackOperation.NewPop(9, 1), 8), T(1, StackOperation.Eps, 2),
+            T(0, StackOperation.NewPush(5, 1), 1), T(2, StackOperation.NewPush(7, 1), 3), T(3, StackOperation.NewPop(8, 1), 1), T(3, StackOperation.Eps, 4),
+            T(4, StackOperation.NewPop(7, 1), 5), T(5, StackOperation.Eps, 6), T(6, StackOperation.Eps, 7), T(7, StackOperation.Eps, 8)));
+        Assert.True(Sat.isReachable(p, 0, L(9)));
     }
 
     [Fact] // R5

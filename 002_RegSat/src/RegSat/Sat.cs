@@ -49,10 +49,11 @@ namespace RegSat
         /// <summary>
         /// Alternates two phases: follow newly created source states until none appear, then rescan
         /// every push state once. Reads that become reachable later can let an earlier push match,
-        /// so the loop stops only when a full push rescan yields nothing new.
+        /// so the loop stops only when a full push rescan adds no state and no transition.
         /// </summary>
         internal static void SaturatePushdown(global::RegSat.PushdownRegSystem p, global::RegSat.RegisterAutomaton a, global::System.Collections.Generic.HashSet<int> pushStates, bool pushPhase, global::Microsoft.FSharp.Collections.FSharpList<int> fr)
         {
+            int rescanTrans = -1;
             while (true)
             {
                 global::Microsoft.FSharp.Collections.FSharpList<int> b = global::Microsoft.FSharp.Collections.SeqModule.ToList<int>(NewSourceStates(p, a, pushStates, fr));
@@ -63,11 +64,14 @@ namespace RegSat
                 }
                 else
                 {
-                    if (pushPhase)
+                    // A rescan that only added summaries from existing states can still let a push
+                    // scanned before them match, so only a rescan adding no transition ends the loop.
+                    if (pushPhase && global::RegSat.RAModule.numTrans(a) == rescanTrans)
                         break;
                     // Copied into a list first, because NewSourceStates adds to pushStates while
                     // it iterates its frontier.
                     fr = global::Microsoft.FSharp.Collections.SeqModule.ToList<int>(pushStates);
+                    rescanTrans = global::RegSat.RAModule.numTrans(a);
                     pushPhase = true;
                 }
             }
