@@ -19,12 +19,12 @@ public static class Set
 
         T[] a = s.ToArray();
         int n = a.Count();
-        // Walks j from n-1 down to 0, swapping a[j] with a slot chosen from the positions below
-        // it, to put the array in random order before the first k elements are taken.
+        // Walks j from n-1 down to 0, swapping a[j] with a slot chosen from the positions at or
+        // below it, to put the array in random order before the first k elements are taken.
         for (int i = 1; i <= n; i++)
         {
             int j = n - i;
-            int k_1 = rnd.Next(j);
+            int k_1 = rnd.Next(j + 1);
             T tmp = a[j];
             a[j] = a[k_1];
             a[k_1] = tmp;
@@ -129,8 +129,8 @@ public static class Option
             (acc, xOpt) => Apply2(FuncConvert.FromFunc<a, FSharpList<a>, FSharpList<a>>((z, zs) => FSharpList<a>.Cons(z, zs)), xOpt, acc);
 
         // The fold starts from Some of the empty list, and once any element is None the
-        // accumulator stays None.
-        return ListModule.Fold(FuncConvert.FromFunc(combine), FSharpOption<FSharpList<a>>.Some(FSharpList<a>.Empty), xs);
+        // accumulator stays None. It runs from the last element, so consing keeps xs's order.
+        return ListModule.Fold(FuncConvert.FromFunc(combine), FSharpOption<FSharpList<a>>.Some(FSharpList<a>.Empty), ListModule.Reverse(xs));
     }
 
     /// <summary>
@@ -141,7 +141,7 @@ public static class Option
         Func<FSharpList<a>, FSharpOption<a>, FSharpList<a>> combine =
             (ys, optx) =>
                 optx == null ? ys : FSharpList<a>.Cons(optx.Value, ys);
-        return SeqModule.Fold(FuncConvert.FromFunc(combine), FSharpList<a>.Empty, xs);
+        return ListModule.Reverse(SeqModule.Fold(FuncConvert.FromFunc(combine), FSharpList<a>.Empty, xs));
     }
 }
 

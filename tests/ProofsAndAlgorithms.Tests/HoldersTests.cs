@@ -40,6 +40,8 @@ public class HoldersTests
         Assert.True(k2.IsSubsetOf(s));
         Assert.Same(s, Set.randkSubset(9, s));
         Assert.Empty(Set.randkSubset(0, s));
+        var pair = SetModule.OfSeq(new[] { 1, 2 });   // each element can be the one drawn
+        Assert.Equal(2, Enumerable.Range(0, 100).Select(_ => Set.randkSubset(1, pair).MinimumElement).Distinct().Count());
         Assert.Contains(Set.randelement(new HashSet<int> { 7, 8 }), new[] { 7, 8 });
         Assert.Equal(4, Set.product(SetModule.OfSeq(new[] { 1, 2 }), SetModule.OfSeq(new[] { "a", "b" })).Count);
         Assert.True(Seq.contains("x", new[] { "y", "x" }));
@@ -49,9 +51,9 @@ public class HoldersTests
         var add = F<int, int, int>((x, y) => x + y);
         Assert.Equal(5, Option.Apply2(add, FSharpOption<int>.Some(2), FSharpOption<int>.Some(3)).Value);
         Assert.Null(Option.Apply2(add, FSharpOption<int>.Some(2), FSharpOption<int>.None));
-        Assert.Equal(new[] { 1, 2 }, Option.sequence(L(FSharpOption<int>.Some(1), FSharpOption<int>.Some(2))).Value.OrderBy(x => x));
+        Assert.Equal(new[] { 1, 2 }, Option.sequence(L(FSharpOption<int>.Some(1), FSharpOption<int>.Some(2))).Value);
         Assert.Null(Option.sequence(L(FSharpOption<int>.Some(1), FSharpOption<int>.None)));
-        Assert.Equal(L(3, 1), Option.collect(new[] { FSharpOption<int>.Some(1), FSharpOption<int>.None, FSharpOption<int>.Some(3) }));
+        Assert.Equal(L(1, 3), Option.collect(new[] { FSharpOption<int>.Some(1), FSharpOption<int>.None, FSharpOption<int>.Some(3) }));
     }
 
     [Fact]
