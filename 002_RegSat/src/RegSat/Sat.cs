@@ -66,12 +66,13 @@ namespace RegSat
                 {
                     // A rescan that only added summaries from existing states can still let a push
                     // scanned before them match, so only a rescan adding no transition ends the loop.
-                    if (pushPhase && global::RegSat.RAModule.numTrans(a) == rescanTrans)
+                    int transCount = global::RegSat.RAModule.numTrans(a);
+                    if (pushPhase && transCount == rescanTrans)
                         break;
                     // Copied into a list first, because NewSourceStates adds to pushStates while
                     // it iterates its frontier.
                     fr = global::Microsoft.FSharp.Collections.SeqModule.ToList<int>(pushStates);
-                    rescanTrans = global::RegSat.RAModule.numTrans(a);
+                    rescanTrans = transCount;
                     pushPhase = true;
                 }
             }
