@@ -19,7 +19,7 @@ public static class HashSet
         // Copies xs so the union never mutates sets owned by the callers.
         var xys = new HashSet<a>(xs);
         xys.UnionWith(ys);
-        bool b = result.Add(xys);
+        result.Add(xys);
       }
     return result;
   }
@@ -49,7 +49,7 @@ public static class HashSet
 
     public override Unit Invoke(b y)
     {
-      bool added = result.Add(Mapper.Invoke(Left).Invoke(y));
+      result.Add(Mapper.Invoke(Left).Invoke(y));
       return null;
     }
   }
@@ -92,9 +92,7 @@ public static class HashMap
     var mv = tryFind(x, m);
     if (mv != null)
     {
-      var m1 = mv;
-      var value = m1.Value;
-      m[x] = f.Invoke(value);
+      m[x] = f.Invoke(mv.Value);
     }
     else
     {
@@ -117,10 +115,9 @@ public static class HashMap
 
   internal static bool ValueEqualsAt<v, a>(FSharpFunc<v, FSharpFunc<v, bool>> eq, a k1, v v1, Dictionary<a, v> m)
   {
-    var found = new Tuple<bool, v>(m.TryGetValue(k1, out v value), value);
     // A missing key makes the entry unequal without calling eq; eq receives the value from m1
     // first and the value from m2 second.
-    return found.Item1 ? eq.Invoke(v1).Invoke(found.Item2) : false;
+    return m.TryGetValue(k1, out v value) ? eq.Invoke(v1).Invoke(value) : false;
   }
 
   /// <summary>
@@ -280,10 +277,10 @@ public static class Array
     /// <summary>
     /// Curried folder: the tuple is captured first and the element applied later through FoldStep.
     /// </summary>
-    public override FSharpFunc<a, Tuple<int, b>> Invoke(Tuple<int, b> tupledArg)
+    public override FSharpFunc<a, Tuple<int, b>> Invoke(Tuple<int, b> indexAndAccumulator)
     {
-      var i = tupledArg.Item1;
-      var acc = tupledArg.Item2;
+      var i = indexAndAccumulator.Item1;
+      var acc = indexAndAccumulator.Item2;
 
       return new FoldStep<b, a>(Folder, i, acc);
     }
