@@ -12,32 +12,22 @@ static public partial class List {
 		// written followed by sep, and the last one is written with nothing after it. For [1;2;3]
 		// and sep "," this gives "1,2,3"; an empty list returns acc unchanged.
 		while (true) {
-			var ys2 = ys;
-			if (ys2.TailOrNull != null) {
-				if (ys2.TailOrNull.TailOrNull != null) {
-					var _tail_ys = ys2.TailOrNull;
-					var _tail_ys_tail = _tail_ys.TailOrNull;
-					b y2 = _tail_ys.HeadOrDefault;
-					b y1 = ys2.HeadOrDefault;
-					String sep1 = sep;
-					var k2 = new IdentityStringFunc();
+			if (ys.TailOrNull != null) {
+				if (ys.TailOrNull.TailOrNull != null) {
+					b head = ys.HeadOrDefault;
 					// "%s%O%s" prints acc, then the element via %O, then the separator, and
 					// IdentityStringFunc hands the finished string straight back.
-					var k1 = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<b, FSharpFunc<string, string>>>>(k2, new PrintfFormat<FSharpFunc<string, FSharpFunc<b, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, b, string>>("%s%O%s"));
-					string n = new SeparatorCurryFunc<b>(k1).Invoke(acc).Invoke(y1).Invoke(sep);
-					ys = FSharpList<b>.Cons(y2, _tail_ys_tail);
-					acc = n;
-					sep = sep1;
+					var formatter = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<b, FSharpFunc<string, string>>>>(new IdentityStringFunc(), new PrintfFormat<FSharpFunc<string, FSharpFunc<b, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, b, string>>("%s%O%s"));
+					acc = new SeparatorCurryFunc<b>(formatter).Invoke(acc).Invoke(head).Invoke(sep);
+					ys = ys.TailOrNull;
 					continue;
 				}
 				else {
-					b y = ys2.HeadOrDefault;
-					var k4 = new PlainIdentityFunc();
+					b last = ys.HeadOrDefault;
 					// The last element takes "%s%O" with no separator, so the result never ends in
 					// sep.
-					var k3 = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<b, string>>>(k4, new PrintfFormat<FSharpFunc<string, FSharpFunc<b, string>>, Unit, string, string, Tuple<string, b>>("%s%O"));
-					string acc1 = acc;
-					return new ToStringCurryFunc<b>(k3).Invoke(acc1).Invoke(y);
+					var formatter = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<b, string>>>(new PlainIdentityFunc(), new PrintfFormat<FSharpFunc<string, FSharpFunc<b, string>>, Unit, string, string, Tuple<string, b>>("%s%O"));
+					return new ToStringCurryFunc<b>(formatter).Invoke(acc).Invoke(last);
 				}
 			}
 			else {
@@ -61,13 +51,12 @@ static public partial class List {
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
 		public FSharpFunc<string, FSharpFunc<b, FSharpFunc<string, string>>> Inner;
 
-		internal SeparatorCurryFunc(FSharpFunc<string, FSharpFunc<b, FSharpFunc<string, string>>> clo1) {
-			this.Inner = clo1;
+		internal SeparatorCurryFunc(FSharpFunc<string, FSharpFunc<b, FSharpFunc<string, string>>> inner) {
+			this.Inner = inner;
 		}
 
-		public override FSharpFunc<b, FSharpFunc<string, string>> Invoke(string arg10) {
-			FSharpFunc<b, FSharpFunc<string, string>> clo20 = this.Inner.Invoke(arg10);
-			return new PartialStringFunc<b>(clo20);
+		public override FSharpFunc<b, FSharpFunc<string, string>> Invoke(string prefix) {
+			return new PartialStringFunc<b>(this.Inner.Invoke(prefix));
 		}
 	}
 
@@ -76,13 +65,12 @@ static public partial class List {
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
 		public FSharpFunc<b, FSharpFunc<string, string>> Inner;
 
-		internal PartialStringFunc(FSharpFunc<b, FSharpFunc<string, string>> clo2) {
-			this.Inner = clo2;
+		internal PartialStringFunc(FSharpFunc<b, FSharpFunc<string, string>> inner) {
+			this.Inner = inner;
 		}
 
-		public override FSharpFunc<string, string> Invoke(b arg20) {
-			FSharpFunc<string, string> clo30 = this.Inner.Invoke(arg20);
-			return new DelegatingStringFunc(clo30);
+		public override FSharpFunc<string, string> Invoke(b item) {
+			return new DelegatingStringFunc(this.Inner.Invoke(item));
 		}
 	}
 
@@ -91,12 +79,12 @@ static public partial class List {
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
 		public FSharpFunc<string, string> Inner;
 
-		internal DelegatingStringFunc(FSharpFunc<string, string> clo3) {
-			this.Inner = clo3;
+		internal DelegatingStringFunc(FSharpFunc<string, string> inner) {
+			this.Inner = inner;
 		}
 
-		public override string Invoke(string arg30) {
-			return this.Inner.Invoke(arg30);
+		public override string Invoke(string separator) {
+			return this.Inner.Invoke(separator);
 		}
 	}
 
@@ -115,12 +103,12 @@ static public partial class List {
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
 		public FSharpFunc<b, string> Inner;
 
-		internal ToStringFunc(FSharpFunc<b, string> clo2) {
-			this.Inner = clo2;
+		internal ToStringFunc(FSharpFunc<b, string> inner) {
+			this.Inner = inner;
 		}
 
-		public override string Invoke(b arg20) {
-			return this.Inner.Invoke(arg20);
+		public override string Invoke(b item) {
+			return this.Inner.Invoke(item);
 		}
 	}
 
@@ -129,13 +117,12 @@ static public partial class List {
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
 		public FSharpFunc<string, FSharpFunc<b, string>> Inner;
 
-		internal ToStringCurryFunc(FSharpFunc<string, FSharpFunc<b, string>> clo1) {
-			this.Inner = clo1;
+		internal ToStringCurryFunc(FSharpFunc<string, FSharpFunc<b, string>> inner) {
+			this.Inner = inner;
 		}
 
-		public override FSharpFunc<b, string> Invoke(string arg10) {
-			FSharpFunc<b, string> clo20 = this.Inner.Invoke(arg10);
-			return new ToStringFunc<b>(clo20);
+		public override FSharpFunc<b, string> Invoke(string prefix) {
+			return new ToStringFunc<b>(this.Inner.Invoke(prefix));
 		}
 	}
 
@@ -146,10 +133,9 @@ static public partial class List {
 	/// </summary>
 	[CompilationArgumentCounts(new int[] { 1, 1, 1, 1 })]
 	public static String toStringWithDelims<a>(String fr, String sep, String bk, FSharpList<a> xs) {
-		String sep1 = sep;
 		// Joining starts from the empty string, so an empty xs yields just fr + bk.
-		String es = List.JoinWithSeparator<a>(sep1, "", xs);
-		return (fr + es + bk);
+		String joined = List.JoinWithSeparator<a>(sep, "", xs);
+		return (fr + joined + bk);
 	}
 
 	internal static FSharpList<a> Intersperse<a>(a y, FSharpList<a> acc, FSharpList<a> xs) {
@@ -157,22 +143,14 @@ static public partial class List {
 		// element is appended on its own, so y sits only between elements. Each op_Append copies
 		// acc, so the total cost grows with the square of the length.
 		while (true) {
-			var ys = xs;
-			if (ys.TailOrNull != null) {
-				if (ys.TailOrNull.TailOrNull != null) {
-					var _tail_ys = ys.TailOrNull;
-					var _tail_ys_tail = _tail_ys.TailOrNull;
-					a y2 = _tail_ys.HeadOrDefault;
-					a y1 = ys.HeadOrDefault;
-					a y3 = y;
-					FSharpList<a> _arg1 = Operators.op_Append<a>(acc, FSharpList<a>.Cons(y1, FSharpList<a>.Cons(y, FSharpList<a>.Empty)));
-					xs = FSharpList<a>.Cons(y2, _tail_ys_tail);
-					acc = _arg1;
-					y = y3;
+			if (xs.TailOrNull != null) {
+				if (xs.TailOrNull.TailOrNull != null) {
+					a head = xs.HeadOrDefault;
+					acc = Operators.op_Append<a>(acc, FSharpList<a>.Cons(head, FSharpList<a>.Cons(y, FSharpList<a>.Empty)));
+					xs = xs.TailOrNull;
 					continue;
 				}
 				else {
-					a y2 = ys.HeadOrDefault;
 					return Operators.op_Append<a>(acc, xs);
 				}
 			}
@@ -198,12 +176,11 @@ static public partial class List {
 	/// </summary>
 	public static Boolean allDifferent<a>(FSharpList<a> xs) {
 		while (true) {
-			var ys = xs;
-			if (ys.TailOrNull != null) {
-				var xs1 = ys.TailOrNull;
-				a y = ys.HeadOrDefault;
-				if (!contains<a>(y, xs1)) {
-					xs = xs1;
+			if (xs.TailOrNull != null) {
+				var rest = xs.TailOrNull;
+				a head = xs.HeadOrDefault;
+				if (!contains<a>(head, rest)) {
+					xs = rest;
 					continue;
 				}
 				else {
@@ -223,18 +200,14 @@ static public partial class List {
 	/// </summary>
 	internal static FSharpList<b> Distinct<b>(FSharpList<b> acc, FSharpList<b> ys) {
 		while (true) {
-			var ys0 = ys;
-			if (ys0.TailOrNull != null) {
-				var _tail_ys = ys0;
-				var _tail_ys_tail = _tail_ys.TailOrNull;
-				b y = _tail_ys.HeadOrDefault;
+			if (ys.TailOrNull != null) {
+				var rest = ys.TailOrNull;
+				b y = ys.HeadOrDefault;
 				if (!contains<b>(y, acc)) {
-					return FSharpList<b>.Cons(y, Distinct<b>(FSharpList<b>.Cons(y, acc), _tail_ys_tail));
+					return FSharpList<b>.Cons(y, Distinct<b>(FSharpList<b>.Cons(y, acc), rest));
 				}
 				else {
-					FSharpList<b> acc1 = acc;
-					ys = _tail_ys_tail;
-					acc = acc1;
+					ys = rest;
 					continue;
 				}
 			}
@@ -259,23 +232,20 @@ static public partial class List {
 	/// any continuation is applied.
 	/// </summary>
 	internal static FSharpFunc<FSharpFunc<FSharpList<c>, d>, d> MapAccumLeftCps<a, b, c, d>(FSharpFunc<a, FSharpFunc<b, Tuple<a, c>>> f, a acc, FSharpList<b> ys) {
-		var ys0 = ys;
-		if (ys0.TailOrNull != null) {
-			var _tail_ys = ys0;
-			var _tail_ys_tail = _tail_ys.TailOrNull;
-			b y = _tail_ys.HeadOrDefault;
+		if (ys.TailOrNull != null) {
+			var rest = ys.TailOrNull;
+			b y = ys.HeadOrDefault;
 			// f is applied curried, accumulator first and element second, and returns the new
 			// accumulator in Item1 and the output in Item2.
-			var matchValue = f.Invoke(acc).Invoke(y);
-			var _x = matchValue.Item2;
-			var a1 = matchValue.Item1;
-			var k = MapAccumLeftCps<a, b, c, d>(f, a1, _tail_ys_tail);
-			var pc = new ConsCont<c, d>(_x);
-			return new BindCont<c, d>(k, pc);
+			var step = f.Invoke(acc).Invoke(y);
+			var output = step.Item2;
+			var nextAcc = step.Item1;
+			var restCont = MapAccumLeftCps<a, b, c, d>(f, nextAcc, rest);
+			var consOutput = new ConsCont<c, d>(output);
+			return new BindCont<c, d>(restCont, consOutput);
 		}
 		else {
-			FSharpList<c> v = FSharpList<c>.Empty;
-			return new ValueCont<c, d>(v);
+			return new ValueCont<c, d>(FSharpList<c>.Empty);
 		}
 	}
 
@@ -284,8 +254,8 @@ static public partial class List {
 	/// </summary>
 	[CompilationArgumentCounts(new int[] { 1, 1, 1 })]
 	public static FSharpList<c> productWith<a, b, c>(FSharpFunc<a, FSharpFunc<b, c>> p, FSharpList<a> xs, FSharpList<b> ys) {
-		var p1 = new ProductFolder<a, c, b>(p, ys);
-		return ListModule.Fold<a, FSharpList<c>>(p1, FSharpList<c>.Empty, xs);
+		var folder = new ProductFolder<a, c, b>(p, ys);
+		return ListModule.Fold<a, FSharpList<c>>(folder, FSharpList<c>.Empty, xs);
 	}
 
 	/// <summary>
@@ -300,11 +270,11 @@ static public partial class List {
 	/// List of product of the lists
 	/// </summary>
 	public static FSharpList<FSharpList<a>> productL<a>(FSharpList<FSharpList<a>> xss) {
-		var x = new ProductListsFolder<a>();
+		var folder = new ProductListsFolder<a>();
 		// The fold starts from a list that holds one empty list, so an empty xss gives [[]] and
 		// any empty inner list makes the result empty. For [[1;2];[3]] the fold runs from the
 		// right: [[3]], then [[1;3];[2;3]].
-		return ListModule.FoldBack<FSharpList<a>, FSharpList<FSharpList<a>>>(x, xss, FSharpList<FSharpList<a>>.Cons(FSharpList<a>.Empty, FSharpList<FSharpList<a>>.Empty));
+		return ListModule.FoldBack<FSharpList<a>, FSharpList<FSharpList<a>>>(folder, xss, FSharpList<FSharpList<a>>.Cons(FSharpList<a>.Empty, FSharpList<FSharpList<a>>.Empty));
 	}
 
 	/// <summary>
@@ -326,19 +296,13 @@ static public partial class List {
 	/// </summary>
 	internal static FSharpList<FSharpList<a>> GroupByEquivalence<a>(FSharpFunc<a, FSharpFunc<a, bool>> eq, FSharpList<FSharpList<a>> grpd, FSharpList<a> rest) {
 		while (true) {
-			var rest1 = rest;
-			if (rest1.TailOrNull != null) {
-				var i = rest1;
-				var rest2 = i.TailOrNull;
-				a x = i.HeadOrDefault;
-				Tuple<FSharpList<a>, FSharpList<a>> i1 = ListModule.Partition<a>(eq.Invoke(x), rest2);
-				FSharpList<a> rest0 = i1.Item2;
-				FSharpList<a> xs = i1.Item1;
-				FSharpFunc<a, FSharpFunc<a, bool>> eq2 = eq;
-				FSharpList<FSharpList<a>> _arg1 = FSharpList<FSharpList<a>>.Cons(FSharpList<a>.Cons(x, xs), grpd);
-				rest = rest0;
-				grpd = _arg1;
-				eq = eq2;
+			if (rest.TailOrNull != null) {
+				a x = rest.HeadOrDefault;
+				Tuple<FSharpList<a>, FSharpList<a>> split = ListModule.Partition<a>(eq.Invoke(x), rest.TailOrNull);
+				FSharpList<a> unmatched = split.Item2;
+				FSharpList<a> matches = split.Item1;
+				grpd = FSharpList<FSharpList<a>>.Cons(FSharpList<a>.Cons(x, matches), grpd);
+				rest = unmatched;
 				continue;
 			}
 			else {
@@ -355,8 +319,7 @@ static public partial class List {
 		// is shorter, Head or Tail throws on it, while longer ones are cut short. [[1;2];[3;4]]
 		// gives [[1;3];[2;4]], and an empty outer list gives [].
 		if (lst.TailOrNull != null) {
-			var _x = lst;
-			if (_x.HeadOrDefault.TailOrNull != null) {
+			if (lst.HeadOrDefault.TailOrNull != null) {
 				return FSharpList<FSharpList<a>>.Cons(ListModule.Map<FSharpList<a>, a>(new HeadFunc<a>(), lst), transpose<a>(ListModule.Map<FSharpList<a>, FSharpList<a>>(new TailFunc<a>(), lst)));
 			}
 		}
@@ -411,9 +374,8 @@ static public partial class List {
 			this.Head = head;
 		}
 
-		public override FSharpFunc<FSharpFunc<FSharpList<c>, d>, d> Invoke(FSharpList<c> _arg1) {
-			FSharpList<c> v = FSharpList<c>.Cons(this.Head, _arg1);
-			return new ApplyValueCont<c, d>(v);
+		public override FSharpFunc<FSharpFunc<FSharpList<c>, d>, d> Invoke(FSharpList<c> tail) {
+			return new ApplyValueCont<c, d>(FSharpList<c>.Cons(this.Head, tail));
 		}
 	}
 
@@ -549,9 +511,9 @@ static public partial class List {
 			this.Target = y;
 		}
 
-		public override FSharpFunc<a, Tuple<uint, FSharpList<uint>>> Invoke(Tuple<uint, FSharpList<uint>> tupledArg) {
-			var n = tupledArg.Item1;
-			var inds = tupledArg.Item2;
+		public override FSharpFunc<a, Tuple<uint, FSharpList<uint>>> Invoke(Tuple<uint, FSharpList<uint>> positionAndHits) {
+			var n = positionAndHits.Item1;
+			var inds = positionAndHits.Item2;
 			return new IndexAccumulator<a>(this.Target, n, inds);
 		}
 	}
@@ -591,7 +553,7 @@ static public partial class List {
 		public override Tuple<uint, FSharpList<uint>> Invoke(a x) {
 			// Index is the position of x itself, and the position handed on to the next element is
 			// one more.
-			uint _arg3 = (this.Index + 1);
+			uint nextIndex = (this.Index + 1);
 			FSharpList<uint> indexes;
 			// F# generic equality is used here, so values are compared structurally rather than by
 			// reference.
@@ -603,7 +565,7 @@ static public partial class List {
 				indexes = this.inds;
 			}
 
-			return new Tuple<uint, FSharpList<uint>>(_arg3, indexes);
+			return new Tuple<uint, FSharpList<uint>>(nextIndex, indexes);
 		}
 	}
 }
