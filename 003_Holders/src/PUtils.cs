@@ -24,10 +24,10 @@ public static class Set
         for (int i = 1; i <= n; i++)
         {
             int j = n - i;
-            int k_1 = rnd.Next(j + 1);
+            int pick = rnd.Next(j + 1);
             T tmp = a[j];
-            a[j] = a[k_1];
-            a[k_1] = tmp;
+            a[j] = a[pick];
+            a[pick] = tmp;
         }
         // Adds elements while the counter is above zero. With k = 2 and a shuffled array [c, a,
         // b], the result is {c, a}; k at or below zero yields the empty set.
@@ -113,7 +113,7 @@ public static class Option
     public static FSharpOption<c> Apply2<a, b, c>(FSharpFunc<a, FSharpFunc<b, c>> f, FSharpOption<a> x, FSharpOption<b> y)
     {
         // The result is Some only when both x and y are Some; f is not invoked otherwise.
-        return OptionModule.Bind(FuncConvert.FromFunc<a, FSharpOption<c>>(axb => OptionModule.Bind(FuncConvert.FromFunc<b, FSharpOption<c>>(yb => FSharpOption<c>.Some(f.Invoke(axb).Invoke(yb))), y)), x);
+        return OptionModule.Bind(FuncConvert.FromFunc<a, FSharpOption<c>>(xValue => OptionModule.Bind(FuncConvert.FromFunc<b, FSharpOption<c>>(yValue => FSharpOption<c>.Some(f.Invoke(xValue).Invoke(yValue))), y)), x);
     }
 
     /// <summary>
