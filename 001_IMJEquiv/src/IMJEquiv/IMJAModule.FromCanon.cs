@@ -34,7 +34,7 @@ namespace IMJEquiv
         /// For the store s before an O move and the store s2 it brings: the registers s2 adds
         /// (fresh names of the move) and the registers s2 holds (kept by the following SetL).
         /// </summary>
-        internal static Tuple<FSharpSet<int>, FSharpSet<int>> apm<T>(FSharpMap<int, T> s, FSharpMap<int, T> s2)
+        internal static Tuple<FSharpSet<int>, FSharpSet<int>> freshAndHeldRegs<T>(FSharpMap<int, T> s, FSharpMap<int, T> s2)
         {
             return new Tuple<FSharpSet<int>, FSharpSet<int>>(Map.domain(s2) - Map.domain(s), Map.domain(s2));
         }
@@ -42,7 +42,7 @@ namespace IMJEquiv
         /// <summary>
         /// A loop body run from store s, as a hidden automaton (nothing hidden at the start).
         /// </summary>
-        internal static Automaton apn(FSharpMap<string, TableDefinition> d, FSharpList<Tuple<string, TypeExpr>> g, FSharpList<Move> mu, Canon c, RegFile s)
+        internal static Automaton loopBodyAutomaton(FSharpMap<string, TableDefinition> d, FSharpList<Tuple<string, TypeExpr>> g, FSharpList<Move> mu, Canon c, RegFile s)
         {
             return prune(BuildQuotientAutomaton(d, fromCanon(d, g, c, mu, s), MapModule.Empty<int, NState>()));
         }
@@ -50,7 +50,7 @@ namespace IMJEquiv
         /// <summary>
         /// What follows a loop that ended in store s: c with x bound to the unit value.
         /// </summary>
-        internal static Automaton apo(FSharpMap<string, TableDefinition> d, FSharpList<Tuple<string, TypeExpr>> g, FSharpList<Move> mu, string x, Canon c, RegFile s)
+        internal static Automaton afterLoopAutomaton(FSharpMap<string, TableDefinition> d, FSharpList<Tuple<string, TypeExpr>> g, FSharpList<Move> mu, string x, Canon c, RegFile s)
         {
             return fromCanon(d, Append(g, new Tuple<string, TypeExpr>(x, TypeExpr.Void)), c, Append(mu, Move.NewValM(Val.VStar)), s);
         }
@@ -277,9 +277,9 @@ namespace IMJEquiv
                 return stuckAutomaton(s);
             int a = cell.Value;
             if (s[a].Item2["_val"].Equals(Val.NewVNum(0)))
-                return apo(d, g, mu, x, c, s);
+                return afterLoopAutomaton(d, g, mu, x, c, s);
             FSharpSet<int> z0 = SetModule.UnionMany(ListModule.Map(FuncConvert.FromFunc<Move, FSharpSet<int>>(MoveModule.supp), mu));
-            FSharpMap<RegFile, Automaton> c1s = MapModule.Empty<RegFile, Automaton>().Add(s, apn(d, g, mu, loop.item2, s));
+            FSharpMap<RegFile, Automaton> c1s = MapModule.Empty<RegFile, Automaton>().Add(s, loopBodyAutomaton(d, g, mu, loop.item2, s));
             FSharpMap<RegFile, Automaton> c2s = MapModule.Empty<RegFile, Automaton>();
             FSharpRef<FSharpList<IMJATransition>> newC1sTrans = new FSharpRef<FSharpList<IMJATransition>>(FSharpList<IMJATransition>.Empty);
             Queue<RegFile> todo = new Queue<RegFile>();
@@ -411,7 +411,7 @@ namespace IMJEquiv
             foreach (KeyValuePair<RegFile, IMJAState> o in stateByStore)
                 foreach (KeyValuePair<Tuple<string, FSharpList<Val>, RegFile>, Automaton> call in cPhis)
                 {
-                    Tuple<FSharpSet<int>, FSharpSet<int>> regs = apm(o.Key, call.Key.Item3);
+                    Tuple<FSharpSet<int>, FSharpSet<int>> regs = freshAndHeldRegs(o.Key, call.Key.Item3);
                     IMJAState mid = newState();
                     states = FSharpList<IMJAState>.Cons(mid, states);
                     owner = owner.Add(mid, Player.Second);

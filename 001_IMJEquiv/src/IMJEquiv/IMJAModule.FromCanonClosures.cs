@@ -26,7 +26,7 @@ namespace IMJEquiv
         {
             public override Exploration Invoke(RegFile store)
             {
-                Tuple<FSharpSet<int>, FSharpSet<int>> split = IMJAModule.apm<NState>(Registers, store);
+                Tuple<FSharpSet<int>, FSharpSet<int>> split = IMJAModule.freshAndHeldRegs<NState>(Registers, store);
                 FSharpSet<int> second = split.Item2;
                 FSharpSet<int> first = split.Item1;
 
@@ -137,7 +137,7 @@ namespace IMJEquiv
 
             public override FSharpMap<RegFile, Automaton> Invoke(FSharpMap<RegFile, Automaton> collected, RegFile store)
             {
-                Automaton automaton = IMJAModule.apn(Tables, Parameters, Moves, Canonical, store);
+                Automaton automaton = IMJAModule.loopBodyAutomaton(Tables, Parameters, Moves, Canonical, store);
                 // Map.Add replaces any automaton already stored under an equal register store, so
                 // the last one built for a store wins.
                 return collected.Add(store, automaton);
@@ -167,7 +167,7 @@ namespace IMJEquiv
 
             public override FSharpMap<RegFile, Automaton> Invoke(FSharpMap<RegFile, Automaton> collected, RegFile store)
             {
-                Automaton automaton = IMJAModule.apo(Tables, Parameters, Moves, Name, Canonical, store);
+                Automaton automaton = IMJAModule.afterLoopAutomaton(Tables, Parameters, Moves, Name, Canonical, store);
                 // As in AutomatonCollector, a repeated store overwrites the earlier automaton.
                 return collected.Add(store, automaton);
             }

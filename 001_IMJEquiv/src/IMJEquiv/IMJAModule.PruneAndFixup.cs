@@ -464,9 +464,9 @@ namespace IMJEquiv
         /// <summary>
         /// Returns the start state of a transition.
         /// </summary>
-        internal class TargetStateSelector : FSharpFunc<IMJATransition, IMJAState>
+        internal class StartStateSelector : FSharpFunc<IMJATransition, IMJAState>
         {
-            internal TargetStateSelector()
+            internal StartStateSelector()
             {
             }
 
@@ -479,9 +479,9 @@ namespace IMJEquiv
         /// <summary>
         /// Returns the end state of a transition.
         /// </summary>
-        internal class SourceStateSelector : FSharpFunc<IMJATransition, IMJAState>
+        internal class EndStateSelector : FSharpFunc<IMJATransition, IMJAState>
         {
-            internal SourceStateSelector()
+            internal EndStateSelector()
             {
             }
 
@@ -536,13 +536,13 @@ namespace IMJEquiv
         /// Only SetL and PermL transitions can pass, and only when they start at the given state.
         /// Every other label kind is rejected.
         /// </summary>
-        internal class TargetMatchesFilter : FSharpFunc<IMJATransition, bool>
+        internal class StartMatchesFilter : FSharpFunc<IMJATransition, bool>
         {
-            public IMJAState TargetState;
+            public IMJAState StartState;
 
-            internal TargetMatchesFilter(IMJAState fr)
+            internal StartMatchesFilter(IMJAState fr)
             {
-                this.TargetState = fr;
+                this.StartState = fr;
             }
 
             public override bool Invoke(IMJATransition t)
@@ -550,11 +550,11 @@ namespace IMJEquiv
                 var matchValue = t.transitionLabel;
                 if (matchValue is IMJALabel.SetL)
                 {
-                    return t.startState.Equals(this.TargetState, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
+                    return t.startState.Equals(this.StartState, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
                 }
                 else if (matchValue is IMJALabel.PermL)
                 {
-                    return t.startState.Equals(this.TargetState, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
+                    return t.startState.Equals(this.StartState, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
                 }
                 else
                 {

@@ -155,7 +155,7 @@ namespace IMJEquiv
                 // Item1 holds the registers carried by the Noop label of the return move, and
                 // Item2 holds the ones carried by the Set label. Swapping them would put each set
                 // on the wrong transition.
-                Tuple<FSharpSet<int>, FSharpSet<int>> tuple = IMJAModule.apm(this.Registers, store);
+                Tuple<FSharpSet<int>, FSharpSet<int>> tuple = IMJAModule.freshAndHeldRegs(this.Registers, store);
                 FSharpSet<int> setRegisters = tuple.Item2;
                 FSharpSet<int> noopRegisters = tuple.Item1;
                 // Moves and Parameters are extended together so that a name's position in
@@ -290,7 +290,7 @@ namespace IMJEquiv
             }
             public override Tuple<FSharpList<IMJAState>, FSharpMap<IMJAState, Player>, FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpList<IMJATransition>, FSharpList<IMJAState>> Invoke(FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> store)
             {
-                Tuple<FSharpSet<int>, FSharpSet<int>> tuple = IMJAModule.apm(this.Registers, store);
+                Tuple<FSharpSet<int>, FSharpSet<int>> tuple = IMJAModule.freshAndHeldRegs(this.Registers, store);
                 FSharpSet<int> setRegisters = tuple.Item2;
                 FSharpSet<int> noopRegisters = tuple.Item1;
                 // ParamList and Moves are passed through as given, unlike in StateExpansion, so

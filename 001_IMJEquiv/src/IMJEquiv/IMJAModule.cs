@@ -164,7 +164,7 @@ namespace IMJEquiv{
 		public static Automaton prune(Automaton a) {
 			FSharpList<IMJAState> alive=FSharpList<IMJAState>.Cons(a.initialState, FSharpList<IMJAState>.Empty);
 			HashSet<IMJAState> pot=new HashSet<IMJAState>(alive);
-			FSharpFunc<FSharpList<IMJAState>, Unit> seek=MakeFrontierStep(a, new TargetStateSelector(), new SourceStateSelector(), pot);
+			FSharpFunc<FSharpList<IMJAState>, Unit> seek=MakeFrontierStep(a, new StartStateSelector(), new EndStateSelector(), pot);
 			seek.Invoke(alive);
 			FSharpList<IMJATransition> array=ListModule.Filter<IMJATransition>(new BothEndsSeenFilter(pot),a.transitions);
 			FSharpList<IMJAState> arr=ListModule.Filter<IMJAState>(new SeenStateFilter(pot),a.finalStates);
@@ -174,7 +174,7 @@ namespace IMJEquiv{
 			return new Automaton(SetModule.ToList<IMJAState>(st),Map.restrict<IMJAState, Player>(a.owner,st),a.initialState,array,a.initialRanks,arr,Map.restrict<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(a.ranks,st));
 		}
 		internal static FSharpFunc<IMJATransition, bool> TransitionsFrom(IMJAState fr) {
-			return new TargetMatchesFilter(fr);
+			return new StartMatchesFilter(fr);
 		}
 		/// <summary>
 		/// Follows only the first transition from each state that TransitionsFrom accepts, so this
