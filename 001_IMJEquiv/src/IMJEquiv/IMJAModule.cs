@@ -44,19 +44,17 @@ namespace IMJEquiv{
 				if(m2 is Move.Call) {
 					Move.Call call2=(Move.Call)m2;
 					Move.Call call1=(Move.Call)m1;
-					int r1pid=call2.item1;
-					int r0pid=call1.item1;
-					string r1name=call2.item2;
-					string f1name=call1.item2;
-					FSharpList<Val> r1args=call2.item3;
-					FSharpList<Val> f1args=call1.item3;
-					if(string.Equals(f1name, r1name)) {
+					int pid2=call2.item1;
+					int pid1=call1.item1;
+					string name2=call2.item2;
+					string name1=call1.item2;
+					FSharpList<Val> args2=call2.item3;
+					FSharpList<Val> args1=call1.item3;
+					if(string.Equals(name1, name2)) {
 						// The caller's register is consed in front of the arguments, so the
 						// argument maps compare both the pid and each argument.
-						Tuple<FSharpMap<string, Val>, int> argOne=ListModule.Fold<Val, Tuple<FSharpMap<string, Val>, int>>(new IndexedAppenderFactory(), new Tuple<FSharpMap<string, Val>, int>(MapModule.Empty<string, Val>(), 0), FSharpList<Val>.Cons(Val.NewVReg(r0pid), f1args));
-						FSharpMap<string, Val> argOneMap=argOne.Item1;
-						Tuple<FSharpMap<string, Val>, int> argTwo=ListModule.Fold<Val, Tuple<FSharpMap<string, Val>, int>>(new KeyedAppenderFactory(), new Tuple<FSharpMap<string, Val>, int>(MapModule.Empty<string, Val>(), 0), FSharpList<Val>.Cons(Val.NewVReg(r1pid), r1args));
-						FSharpMap<string, Val> argTwoMap=argTwo.Item1;
+						FSharpMap<string, Val> argOneMap=ListModule.Fold<Val, Tuple<FSharpMap<string, Val>, int>>(new IndexedAppenderFactory(), new Tuple<FSharpMap<string, Val>, int>(MapModule.Empty<string, Val>(), 0), FSharpList<Val>.Cons(Val.NewVReg(pid1), args1)).Item1;
+						FSharpMap<string, Val> argTwoMap=ListModule.Fold<Val, Tuple<FSharpMap<string, Val>, int>>(new KeyedAppenderFactory(), new Tuple<FSharpMap<string, Val>, int>(MapModule.Empty<string, Val>(), 0), FSharpList<Val>.Cons(Val.NewVReg(pid2), args2)).Item1;
 						// Key -1 is a synthetic store entry holding the move's arguments, so
 						// alphaEq matches arguments and the stores under a single register
 						// renaming.
@@ -75,17 +73,17 @@ namespace IMJEquiv{
 				if(m2 is Move.RetMove) {
 					Move.RetMove ret2=(Move.RetMove)m2;
 					Move.RetMove ret1=(Move.RetMove)m1;
-					Val tytwo=ret2.item3;
-					Val typone=ret1.item3;
-					int r1pid=ret2.item1;
-					int r0pid=ret1.item1;
-					string r1name=ret2.item2;
-					string f1name=ret1.item2;
-					if(string.Equals(f1name, r1name)) {
+					Val val2=ret2.item3;
+					Val val1=ret1.item3;
+					int pid2=ret2.item1;
+					int pid1=ret1.item1;
+					string name2=ret2.item2;
+					string name1=ret1.item2;
+					if(string.Equals(name1, name2)) {
 						// Keys "0" and "1" put the returning register and the returned value in
 						// fixed slots, so both sides line up slot by slot.
-						FSharpMap<string, Val> argOneMap=MapModule.OfList<string, Val>(FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("0", Val.NewVReg(r0pid)), FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("1", typone), FSharpList<Tuple<string, Val>>.Empty)));
-						FSharpMap<string, Val> argTwoMap=MapModule.OfList<string, Val>(FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("0", Val.NewVReg(r1pid)), FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("1", tytwo), FSharpList<Tuple<string, Val>>.Empty)));
+						FSharpMap<string, Val> argOneMap=MapModule.OfList<string, Val>(FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("0", Val.NewVReg(pid1)), FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("1", val1), FSharpList<Tuple<string, Val>>.Empty)));
+						FSharpMap<string, Val> argTwoMap=MapModule.OfList<string, Val>(FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("0", Val.NewVReg(pid2)), FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("1", val2), FSharpList<Tuple<string, Val>>.Empty)));
 						FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> s1mapped=s1.Add(-1, new Tuple<string, FSharpMap<string, Val>>("_fake", argOneMap));
 						FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> s2mapped=s2.Add(-1, new Tuple<string, FSharpMap<string, Val>>("_fake", argTwoMap));
 						return StoreModule.alphaEq(fxd.Add(-1), s1mapped, s2mapped);
@@ -96,10 +94,10 @@ namespace IMJEquiv{
 			}
 			if(m1 is Move.ValM) {
 				if(m2 is Move.ValM) {
-					Val tytwo=((Move.ValM)m2).item;
-					Val typone=((Move.ValM)m1).item;
-					FSharpMap<string, Val> argOneMap=MapModule.OfList<string, Val>(FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("0", typone), FSharpList<Tuple<string, Val>>.Empty));
-					FSharpMap<string, Val> argTwoMap=MapModule.OfList<string, Val>(FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("0", tytwo), FSharpList<Tuple<string, Val>>.Empty));
+					Val val2=((Move.ValM)m2).item;
+					Val val1=((Move.ValM)m1).item;
+					FSharpMap<string, Val> argOneMap=MapModule.OfList<string, Val>(FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("0", val1), FSharpList<Tuple<string, Val>>.Empty));
+					FSharpMap<string, Val> argTwoMap=MapModule.OfList<string, Val>(FSharpList<Tuple<string, Val>>.Cons(new Tuple<string, Val>("0", val2), FSharpList<Tuple<string, Val>>.Empty));
 					FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> s1mapped=s1.Add(-1, new Tuple<string, FSharpMap<string, Val>>("_fake", argOneMap));
 					FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> s2mapped=s2.Add(-1, new Tuple<string, FSharpMap<string, Val>>("_fake", argTwoMap));
 					return StoreModule.alphaEq(fxd.Add(-1), s1mapped, s2mapped);
@@ -147,31 +145,31 @@ namespace IMJEquiv{
 			// Counts the distinct register ids collected over the letters of all transitions.
 			return SetModule.Count<int>(ListModule.Fold<IMJATransition, FSharpSet<int>>(new LetterSupportCollector(),SetModule.Empty<int>(),a.transitions));
 		}
-		internal static void ExpandFrontier(Automaton a, FSharpFunc<IMJATransition, IMJAState> snd, FSharpFunc<IMJATransition, IMJAState> fst, HashSet<IMJAState> pot, FSharpList<IMJAState> fr) {
-			// Repeats until a pass adds no new state; each pass yields only states not yet in pot,
+		internal static void ExpandFrontier(Automaton a, FSharpFunc<IMJATransition, IMJAState> snd, FSharpFunc<IMJATransition, IMJAState> fst, HashSet<IMJAState> visited, FSharpList<IMJAState> frontier) {
+			// Repeats until a pass adds no new state; each pass yields only states not yet in visited,
 			// so the loop stops once the reachable set is closed.
-			while(!LanguagePrimitives.GenericEqualityComparer.Equals(fr, FSharpList<IMJAState>.Empty)) {
-				fr=SeqModule.ToList<IMJAState>(new ReachableStates(a, snd, fst, pot, fr, null, null, null, null, null, null, 0, null));
+			while(!LanguagePrimitives.GenericEqualityComparer.Equals(frontier, FSharpList<IMJAState>.Empty)) {
+				frontier=SeqModule.ToList<IMJAState>(new ReachableStates(a, snd, fst, visited, frontier, null, null, null, null, null, null, 0, null));
 			}
 		}
-		internal static FSharpFunc<FSharpList<IMJAState>, Unit> MakeFrontierStep(Automaton a, FSharpFunc<IMJATransition, IMJAState> fst, FSharpFunc<IMJATransition, IMJAState> snd, HashSet<IMJAState> pot) {
-			return new FrontierExplorer(a, fst, snd, pot);
+		internal static FSharpFunc<FSharpList<IMJAState>, Unit> MakeFrontierStep(Automaton a, FSharpFunc<IMJATransition, IMJAState> fst, FSharpFunc<IMJATransition, IMJAState> snd, HashSet<IMJAState> visited) {
+			return new FrontierExplorer(a, fst, snd, visited);
 		}
 		/// <summary>
 		/// Keeps the states reached from the initial state, the transitions with both ends seen,
 		/// and the final states that were reached; players and stores are cut down to the same set.
 		/// </summary>
 		public static Automaton prune(Automaton a) {
-			FSharpList<IMJAState> alive=FSharpList<IMJAState>.Cons(a.initialState, FSharpList<IMJAState>.Empty);
-			HashSet<IMJAState> pot=new HashSet<IMJAState>(alive);
-			FSharpFunc<FSharpList<IMJAState>, Unit> seek=MakeFrontierStep(a, new StartStateSelector(), new EndStateSelector(), pot);
-			seek.Invoke(alive);
-			FSharpList<IMJATransition> array=ListModule.Filter<IMJATransition>(new BothEndsSeenFilter(pot),a.transitions);
-			FSharpList<IMJAState> arr=ListModule.Filter<IMJAState>(new SeenStateFilter(pot),a.finalStates);
+			FSharpList<IMJAState> start=FSharpList<IMJAState>.Cons(a.initialState, FSharpList<IMJAState>.Empty);
+			HashSet<IMJAState> visited=new HashSet<IMJAState>(start);
+			FSharpFunc<FSharpList<IMJAState>, Unit> explore=MakeFrontierStep(a, new StartStateSelector(), new EndStateSelector(), visited);
+			explore.Invoke(start);
+			FSharpList<IMJATransition> transitions=ListModule.Filter<IMJATransition>(new BothEndsSeenFilter(visited),a.transitions);
+			FSharpList<IMJAState> finals=ListModule.Filter<IMJAState>(new SeenStateFilter(visited),a.finalStates);
 			// The initial state is added again so it stays in the result even if exploring never
-			// put it into pot.
-			FSharpSet<IMJAState> st=SetModule.Add<IMJAState>(a.initialState,new FSharpSet<IMJAState>(pot));
-			return new Automaton(SetModule.ToList<IMJAState>(st),Map.restrict<IMJAState, Player>(a.owner,st),a.initialState,array,a.initialRanks,arr,Map.restrict<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(a.ranks,st));
+			// put it into visited.
+			FSharpSet<IMJAState> kept=SetModule.Add<IMJAState>(a.initialState,new FSharpSet<IMJAState>(visited));
+			return new Automaton(SetModule.ToList<IMJAState>(kept),Map.restrict<IMJAState, Player>(a.owner,kept),a.initialState,transitions,a.initialRanks,finals,Map.restrict<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(a.ranks,kept));
 		}
 		internal static FSharpFunc<IMJATransition, bool> TransitionsFrom(IMJAState fr) {
 			return new StartMatchesFilter(fr);
@@ -204,22 +202,22 @@ namespace IMJEquiv{
 		}
 		/// <summary>
 		/// Adds a fresh sink state owned by O with an empty store, replaces the grouped transitions
-		/// with transitions into the sink built from each state in sops, and puts the noop
+		/// with transitions into the sink built from each state in playerStates, and puts the noop
 		/// transitions first.
 		/// </summary>
 		public static Automaton fixup(Automaton a) {
-			IMJAState finalState=newState();
+			IMJAState sink=newState();
 			IEnumerable<Tuple<IMJAState, FSharpList<IMJATransition>>> edges=new PlayerStateTransitions(a, null, null, default(FSharpOption<FSharpList<IMJATransition>>), null, null, 0, null);
-			IEnumerable<IMJAState> sops=SeqModule.Map<Tuple<IMJAState, FSharpList<IMJATransition>>, IMJAState>(new FirstItemSelector(),edges);
-			FSharpSet<IMJATransition> fr=SeqModule.Fold<Tuple<IMJAState, FSharpList<IMJATransition>>, FSharpSet<IMJATransition>>(new TupleTransitionFolder(),SetModule.Empty<IMJATransition>(),edges);
-			// Transitions already gathered in fr are dropped before the sink transitions are
+			IEnumerable<IMJAState> playerStates=SeqModule.Map<Tuple<IMJAState, FSharpList<IMJATransition>>, IMJAState>(new FirstItemSelector(),edges);
+			FSharpSet<IMJATransition> grouped=SeqModule.Fold<Tuple<IMJAState, FSharpList<IMJATransition>>, FSharpSet<IMJATransition>>(new TupleTransitionFolder(),SetModule.Empty<IMJATransition>(),edges);
+			// Transitions already gathered in grouped are dropped before the sink transitions are
 			// prepended, so a grouped transition does not appear both in its original form and in
 			// its rebuilt form.
-			FSharpList<IMJATransition> array=SeqModule.Fold<IMJAState, FSharpList<IMJATransition>>(new SinkTransitionBuilder(finalState),ListModule.Filter<IMJATransition>(new NotInSetFilter(fr),a.transitions),sops);
+			FSharpList<IMJATransition> withSinks=SeqModule.Fold<IMJAState, FSharpList<IMJATransition>>(new SinkTransitionBuilder(sink),ListModule.Filter<IMJATransition>(new NotInSetFilter(grouped),a.transitions),playerStates);
 			FSharpList<IMJATransition> noops=SeqModule.ToList<IMJATransition>(new NoopTransitionEnumerator(a, null, null, 0, null));
-			FSharpList<IMJAState> states=FSharpList<IMJAState>.Cons(finalState, a.states);
-			FSharpList<IMJATransition> transitions=Operators.op_Append<IMJATransition>(noops, array);
-			return new Automaton(states,a.owner.Add(finalState, Player.First),a.initialState,transitions,a.initialRanks,a.finalStates,a.ranks.Add(finalState, MapModule.Empty<int, Tuple<string, FSharpMap<string, Val>>>()));
+			FSharpList<IMJAState> states=FSharpList<IMJAState>.Cons(sink, a.states);
+			FSharpList<IMJATransition> transitions=Operators.op_Append<IMJATransition>(noops, withSinks);
+			return new Automaton(states,a.owner.Add(sink, Player.First),a.initialState,transitions,a.initialRanks,a.finalStates,a.ranks.Add(sink, MapModule.Empty<int, Tuple<string, FSharpMap<string, Val>>>()));
 		}
 		/// <summary>
 		/// Gives equal stores the same id. Ids start at 1 and go up by one per new store, so labels
