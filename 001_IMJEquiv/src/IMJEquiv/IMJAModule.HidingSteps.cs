@@ -238,42 +238,38 @@ namespace IMJEquiv
       {
         // The domain of the store is the set of store keys that can still be seen from a hidden
         // state. Every case below compares against it.
-        Microsoft.FSharp.Collections.FSharpSet<int> fSharpSet = Map.domain<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>(this.Store);
-        IMJALabel aDX = t.transitionLabel;
+        Microsoft.FSharp.Collections.FSharpSet<int> visible = Map.domain<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>(this.Store);
+        IMJALabel label = t.transitionLabel;
 
-        IMJATransition x;
-        if (aDX is IMJALabel.SetL)
+        if (label is IMJALabel.SetL)
         {
-          IMJALabel.SetL setLabel = (IMJALabel.SetL)aDX;
-          Player acrobat = this.Automaton.owner[t.startState];
-          Player player = Player.First;
+          IMJALabel.SetL setLabel = (IMJALabel.SetL)label;
+          Player startOwner = this.Automaton.owner[t.startState];
           bool flag;
           // The store check is only evaluated once the start state is known to belong to O. For
           // any other player the flag stays false and control falls through to the later cases.
-          if (acrobat.Equals((object)player,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
-            flag = IMJAModule.isOutStore(this.Automaton, fSharpSet, t.startState, this.Store);
+          if (startOwner.Equals(Player.First, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
+            flag = IMJAModule.isOutStore(this.Automaton, visible, t.startState, this.Store);
           else
             flag = false;
           if (flag)
           {
             Microsoft.FSharp.Collections.FSharpSet<int> item = setLabel.item;
-            x = t;
-            IMJAState newState = x.startState;
-            IMJATransition x2 = t;
-            IMJAState item2 = x2.endState;
+            IMJAState start = t.startState;
+            IMJAState end = t.endState;
             // An O-owned SetL is kept only when every visible key is already in the label's set.
             // Otherwise nothing is added, yet this case still returns, so the later cases are
             // never tried for it.
-            if (Microsoft.FSharp.Collections.SetModule.IsSubset<int>(fSharpSet, item))
+            if (Microsoft.FSharp.Collections.SetModule.IsSubset<int>(visible, item))
             {
               // The new label carries only the keys that are not yet visible. For example, a label
               // set {1,2,3} over a store domain {1,2} gives {3}. If the two are equal, the result
               // is an empty SetL.
-              Microsoft.FSharp.Collections.FSharpSet<int> d = item - fSharpSet;
+              Microsoft.FSharp.Collections.FSharpSet<int> d = item - visible;
               // Both ends are hidden under the same store, because an O set move does not change
               // which store is seen. For the same reason no new store is recorded.
-              IMJAState fromState = IMJAState.NewHiding(newState, this.Store);
-              IMJAState toState = IMJAState.NewHiding(item2, this.Store);
+              IMJAState fromState = IMJAState.NewHiding(start, this.Store);
+              IMJAState toState = IMJAState.NewHiding(end, this.Store);
               return new Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>,Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int,Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>>(this.Accumulator.Add(new IMJATransition(fromState, IMJALabel.NewSetL(d), toState)), this.newrs);
             }
 
@@ -281,24 +277,22 @@ namespace IMJEquiv
           }
         }
 
-        IMJALabel aDX2 = t.transitionLabel;
-        if (aDX2 is IMJALabel.SetL)
+        if (label is IMJALabel.SetL)
         {
-          IMJALabel.SetL setLabel2 = (IMJALabel.SetL)aDX2;
-          Player acrobat2 = this.Automaton.owner[t.startState];
-          Player player2 = Player.Second;
+          IMJALabel.SetL setLabel2 = (IMJALabel.SetL)label;
+          Player startOwner = this.Automaton.owner[t.startState];
           bool flag2;
           // This case takes the Active-owned SetL. It cannot overlap the O case above, because a
           // state has one player.
-          if (acrobat2.Equals((object)player2, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
-            flag2 = IMJAModule.isOutStore(this.Automaton, fSharpSet, t.startState, this.Store);
+          if (startOwner.Equals(Player.Second, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
+            flag2 = IMJAModule.isOutStore(this.Automaton, visible, t.startState, this.Store);
           else
             flag2 = false;
           if (flag2)
           {
             Microsoft.FSharp.Collections.FSharpSet<int> localSet = setLabel2.item;
-            IMJAState newState2 = t.startState;
-            IMJAState oldState = t.endState;
+            IMJAState start = t.startState;
+            IMJAState end = t.endState;
             // The target store is built from the keys of the current store that the label names.
             // Each of those keys is then looked up in the end state's own entries (see
             // StateStoreFolder).
@@ -310,9 +304,9 @@ namespace IMJEquiv
             Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> item4 = Microsoft.FSharp.Collections.ListModule.Fold<int,Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>(transStore, Microsoft.FSharp.Collections.MapModule.Empty<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>(), list);
             // The label keeps the keys in its set that are not visible here. For example, {2,5}
             // against a domain {1,2} gives {5}.
-            Microsoft.FSharp.Collections.FSharpSet<int> d2 = localSet - fSharpSet;
-            IMJAState fromState2 = IMJAState.NewHiding(newState2, this.Store);
-            IMJAState toState2 = IMJAState.NewHiding(oldState, item4);
+            Microsoft.FSharp.Collections.FSharpSet<int> d2 = localSet - visible;
+            IMJAState fromState2 = IMJAState.NewHiding(start, this.Store);
+            IMJAState toState2 = IMJAState.NewHiding(end, item4);
             Microsoft.FSharp.Collections.FSharpSet<IMJATransition> extendedAcc = this.Accumulator.Add(new IMJATransition(fromState2, IMJALabel.NewSetL(d2), toState2));
             Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>> newStores;
             // A target store counts as newly reached only if it is absent from the stores reached
@@ -331,24 +325,23 @@ namespace IMJEquiv
           }
         }
 
-        IMJALabel aDX3 = t.transitionLabel;
-        if (aDX3 is IMJALabel.PermL)
+        if (label is IMJALabel.PermL)
         {
-          IMJALabel.PermL permLabel = (IMJALabel.PermL)aDX3;
+          IMJALabel.PermL permLabel = (IMJALabel.PermL)label;
           // PermL has no player test. Any permutation transition out of a store-hiding state is
           // rebuilt.
-          if (IMJAModule.isOutStore(this.Automaton, fSharpSet, t.startState, this.Store))
+          if (IMJAModule.isOutStore(this.Automaton, visible, t.startState, this.Store))
           {
             Microsoft.FSharp.Collections.FSharpMap<int,int> item5 = permLabel.item;
-            IMJAState newState3 = t.startState;
-            IMJAState oldState2 = t.endState;
+            IMJAState start = t.startState;
+            IMJAState end = t.endState;
             // Store keys are first renamed through the permutation, and the result is then passed
             // to postPermute. For example, with {1→2, 2→1}, a store {1:a} is renamed to {2:a}
             // before postPermute. Every store key must be a key of the permutation, because the
             // lookup in PermutationMapper throws on a missing key.
             Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> item6 = StoreModule.postPermute(item5, Map.mapDom<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>,int>(this.Store, new IMJAModule.PermutationMapper(item5)));
-            IMJAState fromState3 = IMJAState.NewHiding(newState3, this.Store);
-            IMJAState toState3 = IMJAState.NewHiding(oldState2, item6);
+            IMJAState fromState3 = IMJAState.NewHiding(start, this.Store);
+            IMJAState toState3 = IMJAState.NewHiding(end, item6);
             // The label is carried over unchanged. Only the end state's hidden store reflects the
             // renaming.
             IMJATransition tIMJA = new IMJATransition(fromState3, IMJALabel.NewPermL(item5), toState3);
@@ -369,22 +362,20 @@ namespace IMJEquiv
           }
         }
 
-        IMJALabel aDX4 = t.transitionLabel;
         // For moves, the owning player selects the helper. O-owned pop and noop moves go to
         // ExtendSubsumedTransition. Active-owned push and noop moves go to ExtendMoveTransition,
         // which also receives ReachedSets so it can tell which stores are new.
-        if (aDX4 is IMJALabel.MoveL)
+        if (label is IMJALabel.MoveL)
         {
-          MoveLabel aLabel = ((IMJALabel.MoveL)aDX4).item;
+          MoveLabel aLabel = ((IMJALabel.MoveL)label).item;
           if (aLabel is MoveLabel.PopL)
           {
             MoveLabel.PopL popLabel = (MoveLabel.PopL)aLabel;
-            Player acrobat3 = this.Automaton.owner[t.startState];
-            Player player3 = Player.First;
+            Player startOwner = this.Automaton.owner[t.startState];
             bool flag3;
-            if (acrobat3.Equals((object)player3,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
+            if (startOwner.Equals(Player.First, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
             {
-              flag3 = IMJAModule.isOutStore(this.Automaton, fSharpSet, t.startState, this.Store);
+              flag3 = IMJAModule.isOutStore(this.Automaton, visible, t.startState, this.Store);
             }
             else
             {
@@ -404,21 +395,19 @@ namespace IMJEquiv
           }
         }
 
-        IMJALabel aDX5 = t.transitionLabel;
-        if (aDX5 is IMJALabel.MoveL)
+        if (label is IMJALabel.MoveL)
         {
-          MoveLabel aLabel2 = ((IMJALabel.MoveL)aDX5).item;
+          MoveLabel aLabel2 = ((IMJALabel.MoveL)label).item;
           // NoopL is tested twice, once here for O and again below for Active. Merging the two
           // cases would lose the choice of helper.
           if (aLabel2 is MoveLabel.NoopL)
           {
             MoveLabel.NoopL popLabel2 = (MoveLabel.NoopL)aLabel2;
-            Player acrobat4 = this.Automaton.owner[t.startState];
-            Player player4 = Player.First;
+            Player startOwner = this.Automaton.owner[t.startState];
             bool flag4;
-            if (acrobat4.Equals((object)player4,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
+            if (startOwner.Equals(Player.First, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
             {
-              flag4 = IMJAModule.isOutStore(this.Automaton, fSharpSet, t.startState, this.Store);
+              flag4 = IMJAModule.isOutStore(this.Automaton, visible, t.startState, this.Store);
             }
             else
             {
@@ -436,21 +425,19 @@ namespace IMJEquiv
           }
         }
 
-        IMJALabel aDX7 = t.transitionLabel;
-        if (aDX7 is IMJALabel.MoveL)
+        if (label is IMJALabel.MoveL)
         {
-          MoveLabel aLabel3 = ((IMJALabel.MoveL)aDX7).item;
+          MoveLabel aLabel3 = ((IMJALabel.MoveL)label).item;
           // PushL is only handled when Active owns the start state. A PushL owned by O falls
           // through unchanged.
           if (aLabel3 is MoveLabel.PushL)
           {
             MoveLabel.PushL pushLabel = (MoveLabel.PushL)aLabel3;
-            Player acrobat5 = this.Automaton.owner[t.startState];
-            Player player5 = Player.Second;
+            Player startOwner = this.Automaton.owner[t.startState];
             bool flag5;
-            if (acrobat5.Equals((object)player5,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
+            if (startOwner.Equals(Player.Second, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
             {
-              flag5 = IMJAModule.isOutStore(this.Automaton, fSharpSet, t.startState, this.Store);
+              flag5 = IMJAModule.isOutStore(this.Automaton, visible, t.startState, this.Store);
             }
             else
             {
@@ -468,19 +455,17 @@ namespace IMJEquiv
           }
         }
 
-        IMJALabel aDX6 = t.transitionLabel;
-        if (aDX6 is IMJALabel.MoveL)
+        if (label is IMJALabel.MoveL)
         {
-          MoveLabel aLabel4 = ((IMJALabel.MoveL)aDX6).item;
+          MoveLabel aLabel4 = ((IMJALabel.MoveL)label).item;
           if (aLabel4 is MoveLabel.NoopL)
           {
             MoveLabel.NoopL popLabel3 = (MoveLabel.NoopL)aLabel4;
-            Player acrobat6 = this.Automaton.owner[t.startState];
-            Player player6 = Player.Second;
+            Player startOwner = this.Automaton.owner[t.startState];
             bool flag6;
-            if (acrobat6.Equals((object)player6,Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
+            if (startOwner.Equals(Player.Second, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer))
             {
-              flag6 = IMJAModule.isOutStore(this.Automaton, fSharpSet, t.startState, this.Store);
+              flag6 = IMJAModule.isOutStore(this.Automaton, visible, t.startState, this.Store);
             }
             else
             {
@@ -554,7 +539,7 @@ namespace IMJEquiv
       }
 
       /// <summary>
-      /// This rebuilds every transition of the automaton for one store r. It folds over aec,
+      /// This rebuilds every transition of the automaton for one store r. It folds over the automaton's transitions,
       /// starting from the transitions and frontier given at construction.
       /// </summary>
       public override Tuple<Microsoft.FSharp.Collections.FSharpSet<IMJATransition>, Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>, Microsoft.FSharp.Collections.FSharpSet<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>>> Invoke(Microsoft.FSharp.Collections.FSharpMap<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> r)
