@@ -95,11 +95,9 @@ namespace IMJEquiv {
       var permLabel = new FSharpRef<int>(0);
       Dictionary<FSharpMap<int, int>, int> permTable = new Dictionary<FSharpMap<int, int>, int>();
       FSharpTypeFunc printSet = new SequenceFormatterFactory();
-      // These aliases point to the same ref cell and dictionary, so numbers given while rendering
-      // states carry over to the transitions.
-      var storeLabel0 = storeLabel;
-      var storeTable0 = storeTable;
-      return "digraph automaton {\n" + DotStates(a, storeLabel0, storeTable0, null) + FormatTransitions(a, storeLabel, storeTable, permLabel, permTable, printSet, null) + FormatStoreTable(storeTable, null) +
+      // States and transitions share the same ref cell and dictionary, so numbers given while
+      // rendering states carry over to the transitions.
+      return "digraph automaton {\n" + DotStates(a, storeLabel, storeTable, null) + FormatTransitions(a, storeLabel, storeTable, permLabel, permTable, printSet, null) + FormatStoreTable(storeTable, null) +
          FormatPermTable(permTable, null) + "}";
     }
 
@@ -112,11 +110,10 @@ namespace IMJEquiv {
       FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> newrs, FSharpSet<IMJATransition> acc, IMJATransition t, FSharpSet<int> x, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> s, Move mu, Unit unitVar) {
       var m0 = t.startState;
       var m1 = t.endState;
-      var cttM0 = IMJAState.NewHiding(m0, r);
+      var hiddenStart = IMJAState.NewHiding(m0, r);
       var supp = MoveModule.supp(mu);
       var domRs = Map.domain(s);
       var domR = Map.domain(r);
-      var rs1 = s;
       FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> rs2;
       FSharpSet<int> trimlocs;
       // Locations that may be trimmed are those of s outside x and outside the domain of r, so x
@@ -125,7 +122,7 @@ namespace IMJEquiv {
       trimlocs = domRs - trimloc;
       // Trimming keeps what is reachable from the move's support plus the candidate locations; the
       // support of the result then becomes the new trim set.
-      rs2 = StoreModule.trim(rs1, supp + trimlocs);
+      rs2 = StoreModule.trim(s, supp + trimlocs);
       trimlocs = StoreModule.supp(rs2);
       // revert is the part of s on the trimmed support and goes into the new label; rs3 is the
       // rest of s, which the end state hides.
@@ -133,7 +130,7 @@ namespace IMJEquiv {
       var rs3 = Map.difference(s, revert);
       // The label binds only those fresh names from x and the domain of r that survive trimming.
       var locs = SetModule.Intersect(x + domR, trimlocs);
-      var cttM1 = IMJAState.NewHiding(m1, rs3);
+      var hiddenEnd = IMJAState.NewHiding(m1, rs3);
       MoveLabel mul;
       var labelDom2 = t.transitionLabel;
       switch (labelDom2.Tag) {
@@ -162,7 +159,7 @@ namespace IMJEquiv {
           throw new Exception("Impossible");
       }
       var cm = IMJALabel.NewMoveL(mul);
-      var newTrans = acc.Add(new IMJATransition(cttM0, cm, cttM1));
+      var newTrans = acc.Add(new IMJATransition(hiddenStart, cm, hiddenEnd));
       FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> newRs;
       // rs3 is added to the new hidden stores only when rs does not already hold it, so each store
       // is handed on for further hiding at most once.

@@ -63,13 +63,11 @@ namespace IMJEquiv
           while (this.@enum.MoveNext())
           {
             this.State = this.@enum.Current;
-            Player player1 = this.Automaton.owner[this.State];
-            Player player2 = Player.Second;
             // Only states owned by the active player are candidates; states of any other player
             // never receive a noop transition.
-            if (player1.Equals(player2, LanguagePrimitives.GenericEqualityComparer))
+            if (this.Automaton.owner[this.State].Equals(Player.Second, LanguagePrimitives.GenericEqualityComparer))
             {
-              // A state gets a noop only when no transition in aec satisfies the filter's
+              // A state gets a noop only when no transition of the automaton satisfies the filter's
               // negation, that is every transition passes NotEqualsStateFilter for this state. A
               // state that already has a matching transition is left as it is, so repeated runs do
               // not add a second noop to it.

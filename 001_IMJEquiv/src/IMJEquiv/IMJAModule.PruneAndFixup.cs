@@ -9,12 +9,12 @@ namespace IMJEquiv
 {
     public static partial class IMJAModule
     {
-        internal static void AddPairTransition(FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> s, int a, FSharpSet<int> z0, FSharpMap<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, Automaton> c1s, FSharpMap<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, Automaton> c2s, FSharpRef<FSharpList<IMJATransition>> newC1sTrans, IMJATransition t, FSharpSet<int> x, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> b, IMJAState matchValue, Unit unitVar)
+        internal static void AddPairTransition(FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> s, int a, FSharpSet<int> z0, FSharpMap<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, Automaton> c1s, FSharpMap<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, Automaton> c2s, FSharpRef<FSharpList<IMJATransition>> newC1sTrans, IMJATransition t, FSharpSet<int> x, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> b, IMJAState start, Unit unitVar)
         {
          
                 // The cast throws InvalidCastException unless the start state is a Hiding pair, so
                 // callers must only pass Hiding states here.
-                IMJAState.Hiding hiding = (IMJAState.Hiding) matchValue;
+                IMJAState.Hiding hiding = (IMJAState.Hiding) start;
                 var sInQ1 = hiding.item2;
                 IMJAState endState = t.endState;
                 if (endState is IMJAState.Hiding)

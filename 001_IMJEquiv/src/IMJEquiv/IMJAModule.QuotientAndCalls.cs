@@ -22,18 +22,14 @@ namespace IMJEquiv
         // ends the loop on the following check. The accumulated transitions and reachable set are
         // passed through unchanged.
         Tuple<FSharpSet<IMJATransition>, FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>> tuple = SetModule.Fold<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, Tuple<FSharpSet<IMJATransition>, FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>>>(func, new Tuple<FSharpSet<IMJATransition>, FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>>(ts, rs, SetModule.Empty<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>()), frontier);
-        Automaton iMJA = a;
-        FSharpSet<IMJATransition> item = tuple.Item1;
-        FSharpSet<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> item2 = tuple.Item2;
         frontier = tuple.Item3;
-        rs = item2;
-        ts = item;
-        a = iMJA;
+        rs = tuple.Item2;
+        ts = tuple.Item1;
       }
     }
     
     [CompilationArgumentCounts(new int[]{ 1, 1, 1 })]
-    public static Automaton BuildQuotientAutomaton(FSharpMap<string, TableDefinition> _arg1, Automaton a, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> r0){
+    public static Automaton BuildQuotientAutomaton(FSharpMap<string, TableDefinition> d, Automaton a, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> r0){
       // The initial state of the result wraps a's a.initialState together with r0.
       IMJAState b = IMJAState.NewHiding(a.initialState, r0);
       // Exploration starts with r0 both as the only known register configuration and as the only

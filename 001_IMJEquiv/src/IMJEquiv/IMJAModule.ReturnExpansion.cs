@@ -181,12 +181,11 @@ namespace IMJEquiv
                 // the inner ranks share a key, the outcome depends on Map.union.
                 FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> ranks = Map.union<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(this.rank.Add(midState, store), inner.ranks);
                 // The intermediate state always belongs to Player.Second.
-                Player player = Player.Second;
                 // The two new transitions come first, followed by the accumulated transitions and
                 // then the inner ones. Final states are the accumulated ones plus the inner
                 // automaton's, and midState is never final. The accumulator lists are not mutated;
                 // a new tuple is returned.
-                return new Tuple<FSharpList<IMJAState>, FSharpMap<IMJAState, Player>, FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpList<IMJATransition>, FSharpList<IMJAState>>(allStates, Map.union<IMJAState, Player>(this.owner.Add(midState, player), inner.owner), ranks, Operators.op_Append<IMJATransition>(FSharpList<IMJATransition>.Cons(retTransition, FSharpList<IMJATransition>.Cons(setTransition, FSharpList<IMJATransition>.Empty)), Operators.op_Append<IMJATransition>(this.trel, inner.transitions)), Operators.op_Append<IMJAState>(this.final, inner.finalStates));
+                return new Tuple<FSharpList<IMJAState>, FSharpMap<IMJAState, Player>, FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpList<IMJATransition>, FSharpList<IMJAState>>(allStates, Map.union<IMJAState, Player>(this.owner.Add(midState, Player.Second), inner.owner), ranks, Operators.op_Append<IMJATransition>(FSharpList<IMJATransition>.Cons(retTransition, FSharpList<IMJATransition>.Cons(setTransition, FSharpList<IMJATransition>.Empty)), Operators.op_Append<IMJATransition>(this.trel, inner.transitions)), Operators.op_Append<IMJAState>(this.final, inner.finalStates));
             }
         }
         /// <summary>
@@ -303,8 +302,7 @@ namespace IMJEquiv
                 IMJATransition setTransition = new IMJATransition(midState, IMJALabel.NewSetL(setRegisters), inner.initialState);
                 FSharpList<IMJAState> allStates = Operators.op_Append<IMJAState>(FSharpList<IMJAState>.Cons(midState, this.states), inner.states);
                 FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> ranks = Map.union<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(this.rank.Add(midState, store), inner.ranks);
-                Player player = Player.Second;
-                return new Tuple<FSharpList<IMJAState>, FSharpMap<IMJAState, Player>, FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpList<IMJATransition>, FSharpList<IMJAState>>(allStates, Map.union<IMJAState, Player>(this.owner.Add(midState, player), inner.owner), ranks, Operators.op_Append<IMJATransition>(FSharpList<IMJATransition>.Cons(retTransition, FSharpList<IMJATransition>.Cons(setTransition, FSharpList<IMJATransition>.Empty)), Operators.op_Append<IMJATransition>(this.trel, inner.transitions)), Operators.op_Append<IMJAState>(this.final, inner.finalStates));
+                return new Tuple<FSharpList<IMJAState>, FSharpMap<IMJAState, Player>, FSharpMap<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>, FSharpList<IMJATransition>, FSharpList<IMJAState>>(allStates, Map.union<IMJAState, Player>(this.owner.Add(midState, Player.Second), inner.owner), ranks, Operators.op_Append<IMJATransition>(FSharpList<IMJATransition>.Cons(retTransition, FSharpList<IMJATransition>.Cons(setTransition, FSharpList<IMJATransition>.Empty)), Operators.op_Append<IMJATransition>(this.trel, inner.transitions)), Operators.op_Append<IMJAState>(this.final, inner.finalStates));
             }
         }
         /// <summary>
