@@ -177,12 +177,10 @@ namespace IMJEquiv
       {
         // The lookup uses the entries of the state given at construction, not the state whose
         // store is being rebuilt.
-        Microsoft.FSharp.Core.FSharpOption<System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> fSharpOption = Microsoft.FSharp.Collections.MapModule.TryFind<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>(i, this.Automaton.ranks[StartState]);
-        if (fSharpOption != null)
+        Microsoft.FSharp.Core.FSharpOption<System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> found = Microsoft.FSharp.Collections.MapModule.TryFind<int,System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>>(i, this.Automaton.ranks[StartState]);
+        if (found != null)
         {
-          Microsoft.FSharp.Core.FSharpOption<System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>>> fSharpOption2 = fSharpOption;
-          System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, Val>> item = fSharpOption2.Value;
-          return m.Add(i, item);
+          return m.Add(i, found.Value);
         }
         return m;
       }
