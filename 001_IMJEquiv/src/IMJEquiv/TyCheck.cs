@@ -1,7 +1,7 @@
 using Microsoft.FSharp.Core;
 using IMJEquiv;
 
-namespace h.ac
+namespace IMJEquiv
 {
     /// <summary>
     /// Shared mutable counter for fresh ids, starting at zero.
