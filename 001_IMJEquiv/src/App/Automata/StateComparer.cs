@@ -6,7 +6,6 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using IMJEquiv;
 using RegSat;
-using System;
 namespace App.Automata {
   /// <summary>
   /// Orders automata field by field. Also holds small function objects for text output and two
@@ -22,61 +21,42 @@ namespace App.Automata {
       // A positive n is returned untouched without looking at either automaton, so a caller can
       // pass on an earlier "greater" result. Zero or a negative n falls through to a full
       // comparison, and a negative n is not passed on.
-      if (n > (int)0) {
+      if (n > 0) {
         return n;
       }
       else {
-        int a;
-        System.Collections.IComparer b;
-        b = Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
-        Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJATransition> c;
-        c = @this.transitions;
-        Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJATransition> d;
-        d = obj.transitions;
+        System.Collections.IComparer comparer = Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
         // Transitions decide first. Registers, final states and stores are only looked at when every
         // earlier field compares equal, so two automata with different transitions are never
         // ordered by their stores.
-        a = c.CompareTo((object)d, b);
+        int transitionOrder = @this.transitions.CompareTo(obj.transitions, comparer);
         // The result is returned as soon as it is non-zero, whatever its size, so callers should
         // test only its sign.
-        if (a < (int)0) {
-          return a;
+        if (transitionOrder < 0) {
+          return transitionOrder;
         }
         else {
-          if (a > (int)0) {
-            return a;
+          if (transitionOrder > 0) {
+            return transitionOrder;
           }
           else {
-            // The comparer is assigned again before each step. It is always the generic comparer,
-            // so every field is compared with the same one.
-            b = Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
-            int e;
-            Microsoft.FSharp.Collections.FSharpList<int> f;
-            f = @this.initialRanks;
-            Microsoft.FSharp.Collections.FSharpList<int> g;
-            g = obj.initialRanks;
-            e = f.CompareTo((object)g, b);
-            if (e < (int)0) {
-              return e;
+            // Every field is compared with the same generic comparer.
+            int rankOrder = @this.initialRanks.CompareTo(obj.initialRanks, comparer);
+            if (rankOrder < 0) {
+              return rankOrder;
             }
             else {
-              if (e > (int)0) {
-                return e;
+              if (rankOrder > 0) {
+                return rankOrder;
               }
               else {
-                b = Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
-                int i;
-                Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJAState> j;
-                j = @this.finalStates;
-                Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJAState> k;
-                k = obj.finalStates;
-                i = j.CompareTo((object)k, b);
-                if (i < (int)0) {
-                  return i;
+                int finalOrder = @this.finalStates.CompareTo(obj.finalStates, comparer);
+                if (finalOrder < 0) {
+                  return finalOrder;
                 }
                 else {
-                  if (i > (int)0) {
-                    return i;
+                  if (finalOrder > 0) {
+                    return finalOrder;
                   }
                   else {
                     // Compared last: per-state stores, each mapping an int key to a string paired
@@ -94,54 +74,39 @@ namespace App.Automata {
     /// Same field order as CompareAutomata, but every step uses the supplied comparer, so a custom
     /// comparer reaches nested transitions, states and store values instead of the generic one.
     /// </summary>
-    internal static int CompareAutomataWithComparer(System.Collections.IComparer comp, IMJEquiv.Automaton @this, IMJEquiv.Automaton objTemp, int n, Microsoft.FSharp.Core.Unit unitVar) {
-      if (n > (int)0) {
+    internal static int CompareAutomataWithComparer(System.Collections.IComparer comp, IMJEquiv.Automaton @this, IMJEquiv.Automaton obj, int n, Microsoft.FSharp.Core.Unit unitVar) {
+      if (n > 0) {
         return n;
       }
       else {
-        int a;
-        Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJATransition> b;
-        b = @this.transitions;
-        Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJATransition> c;
-        c = objTemp.transitions;
-        a = b.CompareTo((object)c, comp);
-        if (a < (int)0) {
-          return a;
+        int transitionOrder = @this.transitions.CompareTo(obj.transitions, comp);
+        if (transitionOrder < 0) {
+          return transitionOrder;
         }
         else {
-          if (a > (int)0) {
-            return a;
+          if (transitionOrder > 0) {
+            return transitionOrder;
           }
           else {
-            int d;
-            Microsoft.FSharp.Collections.FSharpList<int> e;
-            e = @this.initialRanks;
-            Microsoft.FSharp.Collections.FSharpList<int> f;
-            f = objTemp.initialRanks;
-            d = e.CompareTo((object)f, comp);
-            if (d < (int)0) {
-              return d;
+            int rankOrder = @this.initialRanks.CompareTo(obj.initialRanks, comp);
+            if (rankOrder < 0) {
+              return rankOrder;
             }
             else {
-              if (d > (int)0) {
-                return d;
+              if (rankOrder > 0) {
+                return rankOrder;
               }
               else {
-                int g;
-                Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJAState> i;
-                i = @this.finalStates;
-                Microsoft.FSharp.Collections.FSharpList<IMJEquiv.IMJAState> j;
-                j = objTemp.finalStates;
-                g = i.CompareTo((object)j, comp);
-                if (g < (int)0) {
-                  return g;
+                int finalOrder = @this.finalStates.CompareTo(obj.finalStates, comp);
+                if (finalOrder < 0) {
+                  return finalOrder;
                 }
                 else {
-                  if (g > (int)0) {
-                    return g;
+                  if (finalOrder > 0) {
+                    return finalOrder;
                   }
                   else {
-                    return Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Microsoft.FSharp.Collections.FSharpMap<IMJEquiv.IMJAState, Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>>>(comp, @this.ranks, objTemp.ranks);
+                    return Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Microsoft.FSharp.Collections.FSharpMap<IMJEquiv.IMJAState, Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>>>(comp, @this.ranks, obj.ranks);
                   }
                 }
               }
@@ -173,8 +138,8 @@ namespace App.Automata {
       internal MapFormatter(Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>, string> formatter) {
         this.Formatter = formatter;
       }
-      public override string Invoke(Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>> arg20) {
-        return Formatter.Invoke(arg20);
+      public override string Invoke(Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>> store) {
+        return Formatter.Invoke(store);
       }
     }
     [System.Serializable]
@@ -184,12 +149,10 @@ namespace App.Automata {
       internal StateFormatterFactory(Microsoft.FSharp.Core.FSharpFunc<IMJEquiv.IMJAState, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>, string>> factory) {
         this.Factory = factory;
       }
-      public override Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>, string> Invoke(IMJEquiv.IMJAState arg10) {
-        Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>, string> a;
+      public override Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpMap<int, System.Tuple<string, Microsoft.FSharp.Collections.FSharpMap<string, IMJEquiv.Val>>>, string> Invoke(IMJEquiv.IMJAState state) {
         // The wrapped factory runs once per state given. Its result is wrapped again, so every
         // call makes a new MapFormatter.
-        a = Factory.Invoke(arg10);
-        return new StateComparer.MapFormatter(a);
+        return new StateComparer.MapFormatter(Factory.Invoke(state));
       }
     }
   }
