@@ -21,8 +21,7 @@ namespace IMJEquiv
     /// </summary>
     internal static FSharpList<IMJAState> PickListByPlayer(Player p, FSharpList<IMJAState> ps, FSharpList<IMJAState> os)
     {
-      var o = Player.Second;
-      if (p.Equals((object)o, LanguagePrimitives.GenericEqualityComparer))
+      if (p.Equals(Player.Second, LanguagePrimitives.GenericEqualityComparer))
       {
         return ps;
       }
@@ -34,18 +33,15 @@ namespace IMJEquiv
     
     internal class FromStateFilter : FSharpFunc<Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState>,bool>
     {
-      public IMJ2AState TargetState;
+      public IMJ2AState SourceState;
       internal FromStateFilter(IMJ2AState q)
       {
-        this.TargetState = q;
+        this.SourceState = q;
       }
-      public override bool Invoke(Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState> tupledArg)
+      public override bool Invoke(Tuple<IMJ2AState,IMJ2ALabel,IMJ2AState> transition)
       {
-        var q2 = tupledArg.Item1;
-        var l = tupledArg.Item2;
-        var q_2 = tupledArg.Item3;
         // Only the source component is compared; the label and target are ignored.
-        return TargetState.Equals((object)q2, LanguagePrimitives.GenericEqualityComparer);
+        return SourceState.Equals(transition.Item1, LanguagePrimitives.GenericEqualityComparer);
       }
     }
     
@@ -58,10 +54,9 @@ namespace IMJEquiv
       /// Both arguments are the state and its owner; the state is ignored and the result is true
       /// only when the owner is Player.First.
       /// </summary>
-      public override bool Invoke(IMJAState _arg1, Player v)
+      public override bool Invoke(IMJAState state, Player owner)
       {
-        var p = Player.First;
-        return v.Equals((object)p, LanguagePrimitives.GenericEqualityComparer);
+        return owner.Equals(Player.First, LanguagePrimitives.GenericEqualityComparer);
       }
     }
     
@@ -73,10 +68,9 @@ namespace IMJEquiv
       internal PlayerOOwnerFilterAlt()
       {
       }
-      public override bool Invoke(IMJAState _arg2, Player v)
+      public override bool Invoke(IMJAState state, Player owner)
       {
-        var p = Player.First;
-        return v.Equals((object)p, LanguagePrimitives.GenericEqualityComparer);
+        return owner.Equals(Player.First, LanguagePrimitives.GenericEqualityComparer);
       }
     }
     
@@ -94,25 +88,19 @@ namespace IMJEquiv
         // The owner of a Div1 or Div2 state is looked up in the automaton that state came from.
         if (q is IMJ2AState.Div1)
         {
-          var q_1 = ((IMJ2AState.Div1)q).item;
-          var p = FirstAutomaton.owner[q_1];
-          return p;
+          return FirstAutomaton.owner[((IMJ2AState.Div1)q).item];
         }
         else
         {
           if (q is IMJ2AState.Div2)
           {
-            var q_2 = (IMJ2AState.Div2)q;
-            var p_1 = SecondAutomaton.owner[q_2.item];
-            return p_1;
+            return SecondAutomaton.owner[((IMJ2AState.Div2)q).item];
           }
           else
           {
             // A Sim state takes its owner from its first component only. The second component's
             // owner is never consulted, so both components are expected to agree on the player.
-            var q_3 = ((IMJ2AState.Sim)q).item1;
-            var p_2 = FirstAutomaton.owner[q_3];
-            return p_2;
+            return FirstAutomaton.owner[((IMJ2AState.Sim)q).item1];
           }
         }
       }
@@ -210,34 +198,24 @@ namespace IMJEquiv
         // KeyNotFoundException from the F# map lookup.
         if (q is IMJ2AState.Div1)
         {
-          var q_1 = ((IMJ2AState.Div1)q).item;
-          var tupledArg = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(FirstAutomaton.ranks[q_1], FirstAutomaton.ranks[q_1]);
-          var m_1 = m.Add(q, tupledArg);
-          return m_1;
+          var q1 = ((IMJ2AState.Div1)q).item;
+          return m.Add(q, new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(FirstAutomaton.ranks[q1], FirstAutomaton.ranks[q1]));
         }
         else
         {
           if (q is IMJ2AState.Div2)
           {
-            var q_2 = ((IMJ2AState.Div2)q).item;
-            var tupledArg_1 = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(SecondAutomaton.ranks[q_2], SecondAutomaton.ranks[q_2]);
-            var m_2 = m.Add(q, tupledArg_1);
-            return m_2;
+            var q2 = ((IMJ2AState.Div2)q).item;
+            return m.Add(q, new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(SecondAutomaton.ranks[q2], SecondAutomaton.ranks[q2]));
           }
           else
           {
             // Any state that is neither Div1 nor Div2 is cast to Sim. A further union case would
             // throw InvalidCastException here and in StateOwnerSelector.
-            var q_3 = (IMJ2AState.Sim)q;
-            var q_4 = q_3.item1;
-            var q_5 = q_3.item2;
+            var sim = (IMJ2AState.Sim)q;
             // The Sim pair is ordered: the first environment comes from the first automaton and
             // the second from the second, matching item1 and item2.
-            var f = FirstAutomaton.ranks[q_4];
-            var f_1 = SecondAutomaton.ranks[q_5];
-            var tupledArg_2 = new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(f, f_1);
-            var m_3 = m.Add(q, tupledArg_2);
-            return m_3;
+            return m.Add(q, new Tuple<FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>(FirstAutomaton.ranks[sim.item1], SecondAutomaton.ranks[sim.item2]));
           }
         }
       }
