@@ -286,13 +286,10 @@ namespace IMJEquiv
       var tLabel = obj as TLabel;
       if (tLabel != null)
       {
-        TLabel obj2 = tLabel;
-        int tag = Tag;
-        int tag2 = obj2.Tag;
         // The tag check keeps EqualLabelsWith from ever seeing two labels of different cases.
-        if (tag == tag2)
+        if (Tag == tLabel.Tag)
         {
-          return LabelComparers.EqualLabelsWith(this, obj2, comp, null);
+          return LabelComparers.EqualLabelsWith(this, tLabel, comp, null);
         }
         return false;
       }
@@ -308,77 +305,72 @@ namespace IMJEquiv
       {
         case 0:
           {
-            TLabel.CutLabel cut = (TLabel.CutLabel)this;
-            FSharpSet<int> item = cut.item;
+            FSharpSet<int> names = ((TLabel.CutLabel)this).item;
             // The set is rendered through toStringWithDelims, with "{ " as the opening, ", " as
             // the separator and " }" as the closing.
-            return "Cut " + List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item));
+            return "Cut " + List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(names));
           }
         case 1:
           {
-            TLabel.Noop noop = (TLabel.Noop)this;
-            FSharpSet<int> item2 = noop.item;
-            return "nu " + List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item2));
+            FSharpSet<int> names = ((TLabel.Noop)this).item;
+            return "nu " + List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(names));
           }
         case 2:
           {
             TLabel.Push push = (TLabel.Push)this;
-            // The local names do not follow the field names. item3 and item4 are the sets of item3
-            // and item2, and item5 is field item1. Read the argument order in the call below, not
-            // the local names.
-            FSharpSet<int> item3 = push.item3.Item2;
-            FSharpSet<int> item4 = push.item2.Item2;
-            FSharpSet<int> item5 = push.item1;
-            IMJAState item6 = push.item3.Item1;
-            IMJAState item7 = push.item2.Item1;
-            FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> k = 
+            FSharpSet<int> secondSet = push.item3.Item2;
+            FSharpSet<int> firstSet = push.item2.Item2;
+            FSharpSet<int> names = push.item1;
+            IMJAState secondState = push.item3.Item1;
+            IMJAState firstState = push.item2.Item1;
+            FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> printer = 
               PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>>>(new LabelComparers.StringPassThrough(),
               new PrintfFormat<FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>>, Unit, string, string, Tuple<string, IMJAState, string, IMJAState, string>>("nu %s. Push (%O,%s) (%O,%s)"));
             // Arguments follow the format from left to right: the name set (item1), the first
             // pair's state and set (item2), then the second pair's state and set (item3). %O
             // prints each state through its ToString.
-            return FSharpFunc<string, IMJAState>.InvokeFast<string, IMJAState, string, string>(new LabelComparers.StringStateCurried(k), List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item5)), item7, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item4)), item6, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item3)));
+            return FSharpFunc<string, IMJAState>.InvokeFast<string, IMJAState, string, string>(new LabelComparers.PushPrinter(printer), List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(names)), firstState, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(firstSet)), secondState, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(secondSet)));
           }
         case 3:
           {
-            TLabel.Push1 push2 = (TLabel.Push1)this;
-            FSharpSet<int> item8 = push2.item2.Item2;
-            FSharpSet<int> item9 = push2.item1;
-            IMJAState item10 = push2.item2.Item1;
-            FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> f = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>(new LabelComparers.StringReturn(), new PrintfFormat<FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, IMJAState, string>>("nu %s. Push (%O,%s)"));
+            TLabel.Push1 push1 = (TLabel.Push1)this;
+            FSharpSet<int> set = push1.item2.Item2;
+            FSharpSet<int> names = push1.item1;
+            IMJAState state = push1.item2.Item1;
+            FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> printer = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>(new LabelComparers.StringReturn(), new PrintfFormat<FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, IMJAState, string>>("nu %s. Push (%O,%s)"));
             // Same layout as Push, with one pair. Push and Push1 are told apart in text only by
             // the count of pairs.
-            return FSharpFunc<string, IMJAState>.InvokeFast<string, string>(new LabelComparers.StringStateRelay(f), List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item9)), item10, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item8)));
+            return FSharpFunc<string, IMJAState>.InvokeFast<string, string>(new LabelComparers.Push1Printer(printer), List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(names)), state, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(set)));
           }
         case 4:
           {
             TLabel.Pop pop = (TLabel.Pop)this;
-            FSharpSet<int> item11 = pop.item3.Item2;
-            FSharpSet<int> item12 = pop.item2.Item2;
-            FSharpSet<int> item13 = pop.item1;
-            IMJAState item14 = pop.item3.Item1;
-            IMJAState item15 = pop.item2.Item1;
-            FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> g = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>>>(new LabelComparers.StringNoOp(), new PrintfFormat<FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>>, Unit, string, string, Tuple<string, IMJAState, string, IMJAState, string>>("nu %s. Pop (%O,%s) (%O,%s)"));
+            FSharpSet<int> secondSet = pop.item3.Item2;
+            FSharpSet<int> firstSet = pop.item2.Item2;
+            FSharpSet<int> names = pop.item1;
+            IMJAState secondState = pop.item3.Item1;
+            IMJAState firstState = pop.item2.Item1;
+            FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> printer = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>>>(new LabelComparers.StringNoOp(), new PrintfFormat<FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>>, Unit, string, string, Tuple<string, IMJAState, string, IMJAState, string>>("nu %s. Pop (%O,%s) (%O,%s)"));
             // Same argument order as Push: item1, then the item2 pair, then the item3 pair.
-            return FSharpFunc<string, IMJAState>.InvokeFast<string, IMJAState, string, string>(new LabelComparers.StringStateStateChain(g), List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item13)), item15, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item12)), item14, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item11)));
+            return FSharpFunc<string, IMJAState>.InvokeFast<string, IMJAState, string, string>(new LabelComparers.PopPrinter(printer), List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(names)), firstState, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(firstSet)), secondState, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(secondSet)));
           }
         case 5:
           {
-            TLabel.Pop1 pop2 = (TLabel.Pop1)this;
-            FSharpSet<int> item16 = pop2.item2.Item2;
-            FSharpSet<int> item17 = pop2.item1;
-            IMJAState item18 = pop2.item2.Item1;
-            FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> h = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>(new LabelComparers.StringKeep(), new PrintfFormat<FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, IMJAState, string>>("nu %s. Pop (%O,%s)"));
+            TLabel.Pop1 pop1 = (TLabel.Pop1)this;
+            FSharpSet<int> set = pop1.item2.Item2;
+            FSharpSet<int> names = pop1.item1;
+            IMJAState state = pop1.item2.Item1;
+            FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> printer = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>(new LabelComparers.StringKeep(), new PrintfFormat<FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, IMJAState, string>>("nu %s. Pop (%O,%s)"));
             // Pop1 prints the word "Pop" just as Pop does. Only the single pair shows it is this
             // case.
-            return FSharpFunc<string, IMJAState>.InvokeFast<string, string>(new LabelComparers.StringStateHold(h), List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item17)), item18, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(item16)));
+            return FSharpFunc<string, IMJAState>.InvokeFast<string, string>(new LabelComparers.Pop1Printer(printer), List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(names)), state, List.toStringWithDelims<int>("{ ", ", ", " }", SetModule.ToList(set)));
           }
         case 6:
           {
             TLabel.PopFre popFre = (TLabel.PopFre)this;
-            IMJAState item19 = popFre.item;
+            IMJAState state = popFre.item;
             // A free pop carries no name set, so only the state is printed, as "Pop*(<state>)".
-            return PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, string>>(new LabelComparers.StringBase(), new PrintfFormat<FSharpFunc<IMJAState, string>, Unit, string, string, IMJAState>("Pop*(%O)")).Invoke(item19);
+            return PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, string>>(new LabelComparers.StringUnchanged(), new PrintfFormat<FSharpFunc<IMJAState, string>, Unit, string, string, IMJAState>("Pop*(%O)")).Invoke(state);
           }
       }
       // Only tag 7 (Eps) reaches here, because cases 0 to 6 all return inside the switch.

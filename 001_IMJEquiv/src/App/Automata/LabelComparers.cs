@@ -134,10 +134,10 @@ namespace App.Automata {
     /// Wraps the curried Push printer and forwards each call to it.
     /// </summary>
     [Serializable]
-    internal class StringStateCurried : FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> {
+    internal class PushPrinter : FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> {
       public FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> Printer;
-      internal StringStateCurried(FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> k) {
-        this.Printer = k;
+      internal PushPrinter(FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> printer) {
+        this.Printer = printer;
       }
       public override FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>> Invoke(string x) {
         return Printer.Invoke(x);
@@ -157,10 +157,10 @@ namespace App.Automata {
     /// Wraps the curried Push1 printer and forwards each call to it.
     /// </summary>
     [Serializable]
-    internal class StringStateRelay : FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> {
+    internal class Push1Printer : FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> {
       public FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> Printer;
-      internal StringStateRelay(FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> f) {
-        this.Printer = f;
+      internal Push1Printer(FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> printer) {
+        this.Printer = printer;
       }
       public override FSharpFunc<IMJAState, FSharpFunc<string, string>> Invoke(string x) {
         return Printer.Invoke(x);
@@ -180,10 +180,10 @@ namespace App.Automata {
     /// Wraps the curried Pop printer and forwards each call to it.
     /// </summary>
     [Serializable]
-    internal class StringStateStateChain : FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> {
+    internal class PopPrinter : FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> {
       public FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> Printer;
-      internal StringStateStateChain(FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> g) {
-        this.Printer = g;
+      internal PopPrinter(FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>>> printer) {
+        this.Printer = printer;
       }
       public override FSharpFunc<IMJAState, FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>>> Invoke(string x) {
         return Printer.Invoke(x);
@@ -203,10 +203,10 @@ namespace App.Automata {
     /// Wraps the curried Pop1 printer and forwards each call to it.
     /// </summary>
     [Serializable]
-    internal class StringStateHold : FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> {
+    internal class Pop1Printer : FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> {
       public FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> Printer;
-      internal StringStateHold(FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> h) {
-        this.Printer = h;
+      internal Pop1Printer(FSharpFunc<string, FSharpFunc<IMJAState, FSharpFunc<string, string>>> printer) {
+        this.Printer = printer;
       }
       public override FSharpFunc<IMJAState, FSharpFunc<string, string>> Invoke(string x) {
         return Printer.Invoke(x);
@@ -214,8 +214,8 @@ namespace App.Automata {
     }
 
     [Serializable]
-    internal class StringBase : FSharpFunc<string, string> {
-      internal StringBase() {
+    internal class StringUnchanged : FSharpFunc<string, string> {
+      internal StringUnchanged() {
       }
       public override string Invoke(string x) {
         return x;
