@@ -58,30 +58,26 @@ namespace App.Automata
                     IMJEquiv.Canon.LetCase rightLet = (IMJEquiv.Canon.LetCase)obj;
                     // Ordinal comparison keeps the order culture-independent, so the same programs
                     // always sort the same way.
-                    int num = string.CompareOrdinal(leftLet.item1, rightLet.item1);
-                    if (num < 0)
-                        return num;
+                    int item1Order = string.CompareOrdinal(leftLet.item1, rightLet.item1);
+                    if (item1Order < 0)
+                        return item1Order;
                     else
                     {
-                        if (num > 0)
-                            return num;
+                        if (item1Order > 0)
+                            return item1Order;
                         else
                         {
                             IComparer comparer = LanguagePrimitives.GenericComparer;
-                            IMJEquiv.CanLet leftBinding = leftLet.item2;
-                            IMJEquiv.CanLet rightBinding = rightLet.item2;
-                            int num2 = leftBinding.CompareTo((object)rightBinding, comparer);
-                            if (num2 < 0)
-                                return num2;
+                            int item2Order = leftLet.item2.CompareTo(rightLet.item2, comparer);
+                            if (item2Order < 0)
+                                return item2Order;
                             else
                             {
-                                if (num2 > 0)
-                                    return num2;
+                                if (item2Order > 0)
+                                    return item2Order;
                                 else
                                 {
-                                    IMJEquiv.Canon canon = leftLet.item3;
-                                    IMJEquiv.Canon canon_2 = rightLet.item3;
-                                    return canon.CompareTo((object)canon_2, LanguagePrimitives.GenericComparer);
+                                    return leftLet.item3.CompareTo(rightLet.item3, LanguagePrimitives.GenericComparer);
                                 }
                             }
                         }
@@ -100,30 +96,26 @@ namespace App.Automata
                 {
                     IMJEquiv.Canon.IfCase leftIf = (IMJEquiv.Canon.IfCase)self;
                     IMJEquiv.Canon.IfCase rightIf = (IMJEquiv.Canon.IfCase)obj;
-                    int num3 = string.CompareOrdinal(leftIf.item1, rightIf.item1);
-                    if (num3 < 0)
-                        return num3;
+                    int item1Order = string.CompareOrdinal(leftIf.item1, rightIf.item1);
+                    if (item1Order < 0)
+                        return item1Order;
                     else
                     {
-                        if (num3 > 0)
-                            return num3;
+                        if (item1Order > 0)
+                            return item1Order;
                         else
                         {
                             IComparer comparer = LanguagePrimitives.GenericComparer;
-                            IMJEquiv.Canon canon = leftIf.item2;
-                            IMJEquiv.Canon canon_2 = rightIf.item2;
-                            int num4 = canon.CompareTo((object)canon_2, comparer);
-                            if (num4 < 0)
-                                return num4;
+                            int item2Order = leftIf.item2.CompareTo(rightIf.item2, comparer);
+                            if (item2Order < 0)
+                                return item2Order;
                             else
                             {
-                                if (num4 > 0)
-                                    return num4;
+                                if (item2Order > 0)
+                                    return item2Order;
                                 else
                                 {
-                                    IMJEquiv.Canon canon_3 = leftIf.item3;
-                                    IMJEquiv.Canon canon_4 = rightIf.item3;
-                                    return canon_3.CompareTo((object)canon_4, LanguagePrimitives.GenericComparer);
+                                    return leftIf.item3.CompareTo(rightIf.item3, LanguagePrimitives.GenericComparer);
                                 }
                             }
                         }
@@ -133,42 +125,40 @@ namespace App.Automata
                 // last by the method list.
                 case 2:
                 {
-                    IMJEquiv.Canon.NewR newR = (IMJEquiv.Canon.NewR)self;
-                    IMJEquiv.Canon.NewR newR_2 = (IMJEquiv.Canon.NewR)obj;
+                    IMJEquiv.Canon.NewR leftNew = (IMJEquiv.Canon.NewR)self;
+                    IMJEquiv.Canon.NewR rightNew = (IMJEquiv.Canon.NewR)obj;
                     // Generic comparison on the option places None before any Some value.
-                    int num5 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, newR.item1, newR_2.item1);
-                    if (num5 < 0)
-                        return num5;
+                    int item1Order = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(LanguagePrimitives.GenericComparer, leftNew.item1, rightNew.item1);
+                    if (item1Order < 0)
+                        return item1Order;
                     else
                     {
-                        if (num5 > 0)
-                            return num5;
+                        if (item1Order > 0)
+                            return item1Order;
                         else
                         {
-                            int num6 = string.CompareOrdinal(newR.item2, newR_2.item2);
-                            if (num6 < 0)
-                                return num6;
+                            int item2Order = string.CompareOrdinal(leftNew.item2, rightNew.item2);
+                            if (item2Order < 0)
+                                return item2Order;
                             else
                             {
-                                if (num6 > 0)
-                                    return num6;
+                                if (item2Order > 0)
+                                    return item2Order;
                                 else
                                 {
-                                    int num7 = string.CompareOrdinal(newR.item3, newR_2.item3);
-                                    if (num7 < 0)
-                                        return num7;
+                                    int item3Order = string.CompareOrdinal(leftNew.item3, rightNew.item3);
+                                    if (item3Order < 0)
+                                        return item3Order;
                                     else
                                     {
-                                        if (num7 > 0)
-                                            return num7;
+                                        if (item3Order > 0)
+                                            return item3Order;
                                         else
                                         {
                                             IComparer comparer = LanguagePrimitives.GenericComparer;
-                                            FSharpList<IMJEquiv.CanMeth> leftMethods = newR.item4;
-                                            FSharpList<IMJEquiv.CanMeth> rightMethods = newR_2.item4;
                                             // F# list comparison is lexicographic, so a list that
                                             // is a strict prefix of another sorts first.
-                                            return leftMethods.CompareTo((object)rightMethods, comparer);
+                                            return leftNew.item4.CompareTo(rightNew.item4, comparer);
                                         }
                                     }
                                 }
@@ -219,9 +209,9 @@ namespace App.Automata
             {
             }
 
-            public override IMJEquiv.MethSpec Invoke(IMJEquiv.CanMeth arg00)
+            public override IMJEquiv.MethSpec Invoke(IMJEquiv.CanMeth meth)
             {
-                return IMJEquiv.CanMeth.ToMethSpec(arg00);
+                return IMJEquiv.CanMeth.ToMethSpec(meth);
             }
         }
 
@@ -235,9 +225,9 @@ namespace App.Automata
             {
             }
 
-            public override IMJEquiv.Term Invoke(string arg0)
+            public override IMJEquiv.Term Invoke(string name)
             {
-                return IMJEquiv.Term.NewBVar(arg0);
+                return IMJEquiv.Term.NewBVar(name);
             }
         }
 
@@ -251,9 +241,9 @@ namespace App.Automata
             {
             }
 
-            public override IMJEquiv.MethSpec Invoke(IMJEquiv.CanMeth arg00)
+            public override IMJEquiv.MethSpec Invoke(IMJEquiv.CanMeth meth)
             {
-                return IMJEquiv.CanMeth.ToMethSpec(arg00);
+                return IMJEquiv.CanMeth.ToMethSpec(meth);
             }
         }
     }
