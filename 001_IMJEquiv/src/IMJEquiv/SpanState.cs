@@ -27,10 +27,10 @@ namespace IMJEquiv
 
     public int GetHashCode(IEqualityComparer comp)
     {
-      int a = 0;
-      a = -1640531527 + (this.owner.GetHashCode(comp) + ((a << 6) + (a >> 2)));
-      a = -1640531527 + (this.state.GetHashCode(comp) + ((a << 6) + (a >> 2)));
-      return a;
+      int hash = 0;
+      hash = -1640531527 + (this.owner.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+      hash = -1640531527 + (this.state.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+      return hash;
     }
 
     public sealed override int GetHashCode()

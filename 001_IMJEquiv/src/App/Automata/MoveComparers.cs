@@ -68,20 +68,20 @@ internal static int CompareMoves(IMJEquiv.Move @this, IMJEquiv.Move obj, Microso
 /// Works like CompareMoves but passes the caller's comparer down to the Val and list comparisons.
 /// The same precondition applies: obj must be the same case as this.
 /// </summary>
-internal static int CompareMovesWith(IComparer comp, IMJEquiv.Move @this, IMJEquiv.Move objCast, Microsoft.FSharp.Core.Unit unitVar)
+internal static int CompareMovesWith(IComparer comp, IMJEquiv.Move @this, IMJEquiv.Move obj, Microsoft.FSharp.Core.Unit unitVar)
 {
     switch (@this.Tag)
     {
         case 0:
         {
             IMJEquiv.Move.ValM thisValue = (IMJEquiv.Move.ValM)@this;
-            IMJEquiv.Move.ValM objValue = (IMJEquiv.Move.ValM)objCast;
+            IMJEquiv.Move.ValM objValue = (IMJEquiv.Move.ValM)obj;
             return thisValue.item.CompareTo(objValue.item, comp);
         }
         case 1:
         {
             IMJEquiv.Move.Call thisCall = (IMJEquiv.Move.Call)@this;
-            IMJEquiv.Move.Call objCall = (IMJEquiv.Move.Call)objCast;
+            IMJEquiv.Move.Call objCall = (IMJEquiv.Move.Call)obj;
             int result = thisCall.item1.CompareTo(objCall.item1);
             if (result != 0)
             {
@@ -97,7 +97,7 @@ internal static int CompareMovesWith(IComparer comp, IMJEquiv.Move @this, IMJEqu
         case 2:
         {
             IMJEquiv.Move.RetMove thisRet = (IMJEquiv.Move.RetMove)@this;
-            IMJEquiv.Move.RetMove objRet = (IMJEquiv.Move.RetMove)objCast;
+            IMJEquiv.Move.RetMove objRet = (IMJEquiv.Move.RetMove)obj;
             int result = thisRet.item1.CompareTo(objRet.item1);
             if (result != 0)
             {
@@ -123,51 +123,51 @@ internal static int CompareMovesWith(IComparer comp, IMJEquiv.Move @this, IMJEqu
 /// </summary>
 internal static int GetMoveHashCode(IEqualityComparer comp, IMJEquiv.Move @this, Microsoft.FSharp.Core.Unit unitVar)
 {
-    int a = 0;
+    int hash = 0;
     switch (@this.Tag)
     {
         case 1:
         {
             IMJEquiv.Move.Call call = (IMJEquiv.Move.Call)@this;
-            a = 1;
-            // Each step folds in one field as a = 0x9E3779B9 + (field + (a << 6) + (a >> 2)). The
-            // constant is -1640531527 read as a signed int. The sum may overflow and wrap, since
+            hash = 1;
+            // Each step folds in one field as hash = 0x9E3779B9 + (field + (hash << 6) + (hash >> 2)).
+            // The constant is -1640531527 read as a signed int. The sum may overflow and wrap, since
             // C# is unchecked by default. The fields go in from last to first: item3, then the
             // name, then item1.
-            a = -1640531527 + (call.item3.GetHashCode(comp) + ((a << 6) + (a >> 2)));
+            hash = -1640531527 + (call.item3.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
             string name = call.item2;
             // A null name hashes to 0, matching string.Equals, which treats two nulls as equal.
             int nameHash = name != null ? name.GetHashCode() : 0;
-            a = -1640531527 + (nameHash + ((a << 6) + (a >> 2)));
-            a = -1640531527 + (call.item1 + ((a << 6) + (a >> 2)));
+            hash = -1640531527 + (nameHash + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (call.item1 + ((hash << 6) + (hash >> 2)));
             break;
         }
         case 2:
         {
             IMJEquiv.Move.RetMove ret = (IMJEquiv.Move.RetMove)@this;
-            a = 2;
-            a = -1640531527 + (ret.item3.GetHashCode(comp) + ((a << 6) + (a >> 2)));
+            hash = 2;
+            hash = -1640531527 + (ret.item3.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
             string name = ret.item2;
             int nameHash = name != null ? name.GetHashCode() : 0;
-            a = -1640531527 + (nameHash + ((a << 6) + (a >> 2)));
-            a = -1640531527 + (ret.item1 + ((a << 6) + (a >> 2)));
+            hash = -1640531527 + (nameHash + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (ret.item1 + ((hash << 6) + (hash >> 2)));
             break;
         }
         case 3:
         {
-            a = 3;
+            hash = 3;
             break;
         }
         // Any tag not listed above is treated as ValM, so tag 0 ends up here.
         default:
         {
             IMJEquiv.Move.ValM value = (IMJEquiv.Move.ValM)@this;
-            a = 0;
-            a = -1640531527 + (value.item.GetHashCode(comp) + ((a << 6) + (a >> 2)));
+            hash = 0;
+            hash = -1640531527 + (value.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
             break;
         }
     }
-    return a;
+    return hash;
 }
 
 /// <summary>
