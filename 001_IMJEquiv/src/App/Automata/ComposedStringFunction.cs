@@ -20,9 +20,9 @@ internal class ComposedStringFunction : FSharpFunc<string, string>
     this.Inner = inner;
     }
 
-    public override string Invoke(string arg30)
+    public override string Invoke(string arg)
     {
-    return Inner.Invoke(arg30);
+    return Inner.Invoke(arg);
     }
 }
 }

@@ -20,10 +20,9 @@ internal class CurriedIntFunction : FSharpFunc<int, FSharpFunc<string, FSharpFun
     this.Outer = outer;
     }
 
-    public override FSharpFunc<string, FSharpFunc<string, string>> Invoke(int arg10)
+    public override FSharpFunc<string, FSharpFunc<string, string>> Invoke(int arg)
     {
-    FSharpFunc<string, FSharpFunc<string, string>> middle = Outer.Invoke(arg10);
-    return new CurriedStringFunction(middle);
+    return new CurriedStringFunction(Outer.Invoke(arg));
     }
 }
 }

@@ -20,10 +20,9 @@ internal class CurriedStringFunction : FSharpFunc<string, FSharpFunc<string, str
     this.Middle = middle;
     }
 
-    public override FSharpFunc<string, string> Invoke(string arg20)
+    public override FSharpFunc<string, string> Invoke(string arg)
     {
-    FSharpFunc<string, string> inner = Middle.Invoke(arg20);
-    return new ComposedStringFunction(inner);
+    return new ComposedStringFunction(Middle.Invoke(arg));
     }
 }
 }

@@ -21,10 +21,9 @@ internal class IntToStringToValFunction : FSharpFunc<int, FSharpFunc<string, FSh
     this.Outer = outer;
     }
 
-    public override FSharpFunc<string, FSharpFunc<Val, string>> Invoke(int arg10)
+    public override FSharpFunc<string, FSharpFunc<Val, string>> Invoke(int arg)
     {
-    FSharpFunc<string, FSharpFunc<Val, string>> middle = Outer.Invoke(arg10);
-    return new StringToValStringFunction(middle);
+    return new StringToValStringFunction(Outer.Invoke(arg));
     }
 }
 }

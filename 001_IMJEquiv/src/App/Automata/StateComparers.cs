@@ -57,24 +57,24 @@ namespace App.Automata {
     /// comparison instead of the generic one. The two must give the same order for the same
     /// comparer.
     /// </summary>
-    internal static int CompareStatesWithComparer(System.Collections.IComparer comp, IMJEquiv.IMJ2AState @this, IMJEquiv.IMJ2AState objCast, Microsoft.FSharp.Core.Unit unitVar) {
+    internal static int CompareStatesWithComparer(System.Collections.IComparer comp, IMJEquiv.IMJ2AState @this, IMJEquiv.IMJ2AState obj, Microsoft.FSharp.Core.Unit unitVar) {
       int thisTag = @this is IMJEquiv.IMJ2AState.Div2 ? 2 : (@this is IMJEquiv.IMJ2AState.Div1 ? 1 : 0);
-      int objTag = objCast is IMJEquiv.IMJ2AState.Div2 ? 2 : (objCast is IMJEquiv.IMJ2AState.Div1 ? 1 : 0);
+      int objTag = obj is IMJEquiv.IMJ2AState.Div2 ? 2 : (obj is IMJEquiv.IMJ2AState.Div1 ? 1 : 0);
       if (thisTag != objTag) {
         return thisTag - objTag;
       }
       if (@this is IMJEquiv.IMJ2AState.Div1) {
         var left = (IMJEquiv.IMJ2AState.Div1)@this;
-        var right = (IMJEquiv.IMJ2AState.Div1)objCast;
+        var right = (IMJEquiv.IMJ2AState.Div1)obj;
         return left.item.CompareTo(right.item, comp);
       }
       if (@this is IMJEquiv.IMJ2AState.Div2) {
         var left = (IMJEquiv.IMJ2AState.Div2)@this;
-        var right = (IMJEquiv.IMJ2AState.Div2)objCast;
+        var right = (IMJEquiv.IMJ2AState.Div2)obj;
         return left.item.CompareTo(right.item, comp);
       }
       var thisSim = (IMJEquiv.IMJ2AState.Sim)@this;
-      var objSim = (IMJEquiv.IMJ2AState.Sim)objCast;
+      var objSim = (IMJEquiv.IMJ2AState.Sim)obj;
       int result = thisSim.item1.CompareTo(objSim.item1, comp);
       if (result < 0) {
         return result;
@@ -160,61 +160,61 @@ namespace App.Automata {
       }
     }
 
-    internal static int CompareLabelsWithComparer(System.Collections.IComparer comp, IMJEquiv.IMJ2ALabel @this, IMJEquiv.IMJ2ALabel objCast, Microsoft.FSharp.Core.Unit unitVar) {
+    internal static int CompareLabelsWithComparer(System.Collections.IComparer comp, IMJEquiv.IMJ2ALabel @this, IMJEquiv.IMJ2ALabel obj, Microsoft.FSharp.Core.Unit unitVar) {
       switch (@this.Tag) {
         case 1: {
           var left = (IMJEquiv.IMJ2ALabel.Move1)@this;
-          var right = (IMJEquiv.IMJ2ALabel.Move1)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.Move1)obj;
           return left.item.CompareTo(right.item, comp);
         }
         case 2: {
           var left = (IMJEquiv.IMJ2ALabel.Move2)@this;
-          var right = (IMJEquiv.IMJ2ALabel.Move2)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.Move2)obj;
           return left.item.CompareTo(right.item, comp);
         }
         case 3: {
           var left = (IMJEquiv.IMJ2ALabel.Set1Id)@this;
-          var right = (IMJEquiv.IMJ2ALabel.Set1Id)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.Set1Id)obj;
           return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpSet<int>>(comp, left.item, right.item);
         }
         case 4: {
           var left = (IMJEquiv.IMJ2ALabel.SetId2)@this;
-          var right = (IMJEquiv.IMJ2ALabel.SetId2)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.SetId2)obj;
           return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpSet<int>>(comp, left.item, right.item);
         }
         case 5: {
           var left = (IMJEquiv.IMJ2ALabel.Set1)@this;
-          var right = (IMJEquiv.IMJ2ALabel.Set1)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.Set1)obj;
           return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpSet<int>>(comp, left.item, right.item);
         }
         case 6: {
           var left = (IMJEquiv.IMJ2ALabel.Set2)@this;
-          var right = (IMJEquiv.IMJ2ALabel.Set2)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.Set2)obj;
           return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpSet<int>>(comp, left.item, right.item);
         }
         case 7: {
           var left = (IMJEquiv.IMJ2ALabel.Perm1Id)@this;
-          var right = (IMJEquiv.IMJ2ALabel.Perm1Id)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.Perm1Id)obj;
           return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, int>>(comp, left.item, right.item);
         }
         case 8: {
           var left = (IMJEquiv.IMJ2ALabel.PermId2)@this;
-          var right = (IMJEquiv.IMJ2ALabel.PermId2)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.PermId2)obj;
           return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, int>>(comp, left.item, right.item);
         }
         case 9: {
           var left = (IMJEquiv.IMJ2ALabel.Perm1)@this;
-          var right = (IMJEquiv.IMJ2ALabel.Perm1)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.Perm1)obj;
           return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, int>>(comp, left.item, right.item);
         }
         case 10: {
           var left = (IMJEquiv.IMJ2ALabel.Perm2)@this;
-          var right = (IMJEquiv.IMJ2ALabel.Perm2)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.Perm2)obj;
           return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, int>>(comp, left.item, right.item);
         }
         default: {
           var left = (IMJEquiv.IMJ2ALabel.Move12)@this;
-          var right = (IMJEquiv.IMJ2ALabel.Move12)objCast;
+          var right = (IMJEquiv.IMJ2ALabel.Move12)obj;
           int result = left.item1.CompareTo(right.item1, comp);
           if (result < 0) {
             return result;
@@ -482,8 +482,8 @@ namespace App.Automata {
       /// The result is exactly what InnerFunc returns. InnerFunc must be set, or this call throws
       /// NullReferenceException.
       /// </summary>
-      public override string Invoke(IMJEquiv.IMJAState arg20) {
-        return InnerFunc.Invoke(arg20);
+      public override string Invoke(IMJEquiv.IMJAState state) {
+        return InnerFunc.Invoke(state);
       }
     }
 
@@ -496,11 +496,10 @@ namespace App.Automata {
         this.InnerFactory = innerFactory;
       }
 
-      public override FSharpFunc<IMJEquiv.IMJAState, string> Invoke(IMJEquiv.IMJAState arg10) {
+      public override FSharpFunc<IMJEquiv.IMJAState, string> Invoke(IMJEquiv.IMJAState state) {
         // The inner factory is called once per Invoke, so each application builds a fresh wrapper.
         // Wrappers from separate calls are never shared.
-        var innerFunc = InnerFactory.Invoke(arg10);
-        return new StateComparers.StateStringFunc(innerFunc);
+        return new StateComparers.StateStringFunc(InnerFactory.Invoke(state));
       }
     }
 

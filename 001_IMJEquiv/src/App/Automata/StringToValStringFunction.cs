@@ -20,10 +20,9 @@ internal class StringToValStringFunction : FSharpFunc<string, FSharpFunc<Val, st
     this.Middle = middle;
     }
 
-    public override FSharpFunc<Val, string> Invoke(string arg20)
+    public override FSharpFunc<Val, string> Invoke(string arg)
     {
-    FSharpFunc<Val, string> inner = Middle.Invoke(arg20);
-    return new ValToStringFunction(inner);
+    return new ValToStringFunction(Middle.Invoke(arg));
     }
 }
 }

@@ -20,9 +20,9 @@ internal class ValToStringFunction : FSharpFunc<Val, string>
     this.Inner = inner;
     }
 
-    public override string Invoke(Val arg30)
+    public override string Invoke(Val arg)
     {
-    return Inner.Invoke(arg30);
+    return Inner.Invoke(arg);
     }
 }
 }
