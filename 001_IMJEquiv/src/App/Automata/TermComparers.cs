@@ -53,9 +53,7 @@ namespace App.Automata
                   // The list is compared through the generic comparer, element by element, so
                   // nested terms reach the same ordering recursively.
                   IComparer genericComparer = LanguagePrimitives.GenericComparer;
-                  FSharpList<Term> item = letCl.item4;
-                  FSharpList<Term> item2 = letCl2.item4;
-                  int num4 = item.CompareTo(item2, genericComparer);
+                  int num4 = letCl.item4.CompareTo(letCl2.item4, genericComparer);
                   if (num4 < 0)
                   {
                     result = num4;
@@ -65,9 +63,7 @@ namespace App.Automata
                     if (num4 <= 0)
                     {
                       genericComparer = LanguagePrimitives.GenericComparer;
-                      Term item3 = letCl.item5;
-                      Term item4 = letCl2.item5;
-                      result = item3.CompareTo(item4, genericComparer);
+                      result = letCl.item5.CompareTo(letCl2.item5, genericComparer);
                     }
                     else
                     {
@@ -118,16 +114,14 @@ namespace App.Automata
         Term.Num num2 = (Term.Num)obj;
         // The two values are compared rather than subtracted, because subtraction can overflow.
         // For example, int.MinValue minus 1 wraps to int.MaxValue and would give the wrong sign.
-        int item = num.item;
-        int item2 = num2.item;
         int result;
-        if (item < item2)
+        if (num.item < num2.item)
         {
           result = -1;
         }
         else
         {
-          result = (item > item2) ? 1 : 0;
+          result = (num.item > num2.item) ? 1 : 0;
         }
         return result;
       }
@@ -136,9 +130,7 @@ namespace App.Automata
         Term.Plus plus = (Term.Plus)_this;
         Term.Plus plus2 = (Term.Plus)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item3 = plus.item1;
-        Term item4 = plus2.item1;
-        int num3 = item3.CompareTo(item4, genericComparer);
+        int num3 = plus.item1.CompareTo(plus2.item1, genericComparer);
         int result;
         if (num3 < 0)
         {
@@ -149,9 +141,7 @@ namespace App.Automata
           if (num3 <= 0)
           {
             genericComparer = LanguagePrimitives.GenericComparer;
-            Term item5 = plus.item2;
-            Term item6 = plus2.item2;
-            result = item5.CompareTo(item6, genericComparer);
+            result = plus.item2.CompareTo(plus2.item2, genericComparer);
           }
           else
           {
@@ -165,9 +155,7 @@ namespace App.Automata
         Term.Minus minus = (Term.Minus)_this;
         Term.Minus minus2 = (Term.Minus)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item7 = minus.item1;
-        Term item8 = minus2.item1;
-        int num4 = item7.CompareTo(item8, genericComparer);
+        int num4 = minus.item1.CompareTo(minus2.item1, genericComparer);
         int result;
         if (num4 < 0)
         {
@@ -178,9 +166,7 @@ namespace App.Automata
           if (num4 <= 0)
           {
             genericComparer = LanguagePrimitives.GenericComparer;
-            Term item9 = minus.item2;
-            Term item10 = minus2.item2;
-            result = item9.CompareTo(item10, genericComparer);
+            result = minus.item2.CompareTo(minus2.item2, genericComparer);
           }
           else
           {
@@ -194,9 +180,7 @@ namespace App.Automata
         Term.GreaterThan gre = (Term.GreaterThan)_this;
         Term.GreaterThan gre2 = (Term.GreaterThan)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item11 = gre.item1;
-        Term item12 = gre2.item1;
-        int num5 = item11.CompareTo(item12, genericComparer);
+        int num5 = gre.item1.CompareTo(gre2.item1, genericComparer);
         int result;
         if (num5 < 0)
         {
@@ -207,9 +191,7 @@ namespace App.Automata
           if (num5 <= 0)
           {
             genericComparer = LanguagePrimitives.GenericComparer;
-            Term item13 = gre.item2;
-            Term item14 = gre2.item2;
-            result = item13.CompareTo(item14, genericComparer);
+            result = gre.item2.CompareTo(gre2.item2, genericComparer);
           }
           else
           {
@@ -223,9 +205,7 @@ namespace App.Automata
         Term.Equality eq = (Term.Equality)_this;
         Term.Equality eq2 = (Term.Equality)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item15 = eq.item1;
-        Term item16 = eq2.item1;
-        int num6 = item15.CompareTo(item16, genericComparer);
+        int num6 = eq.item1.CompareTo(eq2.item1, genericComparer);
         int result;
         if (num6 < 0)
         {
@@ -236,9 +216,7 @@ namespace App.Automata
           if (num6 <= 0)
           {
             genericComparer = LanguagePrimitives.GenericComparer;
-            Term item17 = eq.item2;
-            Term item18 = eq2.item2;
-            result = item17.CompareTo(item18, genericComparer);
+            result = eq.item2.CompareTo(eq2.item2, genericComparer);
           }
           else
           {
@@ -276,9 +254,7 @@ namespace App.Automata
         Term.Seq seq = (Term.Seq)_this;
         Term.Seq seq2 = (Term.Seq)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item19 = seq.item1;
-        Term item20 = seq2.item1;
-        int num8 = item19.CompareTo(item20, genericComparer);
+        int num8 = seq.item1.CompareTo(seq2.item1, genericComparer);
         int result;
         if (num8 < 0)
         {
@@ -289,9 +265,7 @@ namespace App.Automata
           if (num8 <= 0)
           {
             genericComparer = LanguagePrimitives.GenericComparer;
-            Term item21 = seq.item2;
-            Term item22 = seq2.item2;
-            result = item21.CompareTo(item22, genericComparer);
+            result = seq.item2.CompareTo(seq2.item2, genericComparer);
           }
           else
           {
@@ -305,9 +279,7 @@ namespace App.Automata
         Term.Cond cond = (Term.Cond)_this;
         Term.Cond cond2 = (Term.Cond)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item23 = cond.item1;
-        Term item24 = cond2.item1;
-        int num9 = item23.CompareTo(item24, genericComparer);
+        int num9 = cond.item1.CompareTo(cond2.item1, genericComparer);
         int result;
         if (num9 < 0)
         {
@@ -318,9 +290,7 @@ namespace App.Automata
           if (num9 <= 0)
           {
             genericComparer = LanguagePrimitives.GenericComparer;
-            Term item25 = cond.item2;
-            Term item26 = cond2.item2;
-            int num10 = item25.CompareTo(item26, genericComparer);
+            int num10 = cond.item2.CompareTo(cond2.item2, genericComparer);
             if (num10 < 0)
             {
               result = num10;
@@ -330,9 +300,7 @@ namespace App.Automata
               if (num10 <= 0)
               {
                 genericComparer = LanguagePrimitives.GenericComparer;
-                Term item27 = cond.item3;
-                Term item28 = cond2.item3;
-                result = item27.CompareTo(item28, genericComparer);
+                result = cond.item3.CompareTo(cond2.item3, genericComparer);
               }
               else
               {
@@ -353,9 +321,7 @@ namespace App.Automata
         Term.Assn assn = (Term.Assn)_this;
         Term.Assn assn2 = (Term.Assn)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item29 = assn.item1;
-        Term item30 = assn2.item1;
-        int num11 = item29.CompareTo(item30, genericComparer);
+        int num11 = assn.item1.CompareTo(assn2.item1, genericComparer);
         int result;
         if (num11 < 0)
         {
@@ -375,9 +341,7 @@ namespace App.Automata
               if (num12 <= 0)
               {
                 genericComparer = LanguagePrimitives.GenericComparer;
-                Term item31 = assn.item3;
-                Term item32 = assn2.item3;
-                result = item31.CompareTo(item32, genericComparer);
+                result = assn.item3.CompareTo(assn2.item3, genericComparer);
               }
               else
               {
@@ -399,9 +363,7 @@ namespace App.Automata
         Term.FieldAccess fld = (Term.FieldAccess)_this;
         Term.FieldAccess fld2 = (Term.FieldAccess)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item33 = fld.item1;
-        Term item34 = fld2.item1;
-        int num13 = item33.CompareTo(item34, genericComparer);
+        int num13 = fld.item1.CompareTo(fld2.item1, genericComparer);
         int result;
         if (num13 < 0)
         {
@@ -449,9 +411,7 @@ namespace App.Automata
         Term.Call call = (Term.Call)_this;
         Term.Call call2 = (Term.Call)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item35 = call.item1;
-        Term item36 = call2.item1;
-        int num15 = item35.CompareTo(item36, genericComparer);
+        int num15 = call.item1.CompareTo(call2.item1, genericComparer);
         int result;
         if (num15 < 0)
         {
@@ -471,9 +431,7 @@ namespace App.Automata
               if (num16 <= 0)
               {
                 genericComparer = LanguagePrimitives.GenericComparer;
-                FSharpList<Term> item37 = call.item3;
-                FSharpList<Term> item38 = call2.item3;
-                result = item37.CompareTo(item38, genericComparer);
+                result = call.item3.CompareTo(call2.item3, genericComparer);
               }
               else
               {
@@ -503,9 +461,7 @@ namespace App.Automata
           if (num17 <= 0)
           {
             IComparer genericComparer = LanguagePrimitives.GenericComparer;
-            Term item39 = cast.item2;
-            Term item40 = cast2.item2;
-            result = item39.CompareTo(item40, genericComparer);
+            result = cast.item2.CompareTo(cast2.item2, genericComparer);
           }
           else
           {
@@ -530,9 +486,7 @@ namespace App.Automata
           if (num18 <= 0)
           {
             IComparer genericComparer = LanguagePrimitives.GenericComparer;
-            Term item41 = let.item2;
-            Term item42 = let2.item2;
-            int num19 = item41.CompareTo(item42, genericComparer);
+            int num19 = let.item2.CompareTo(let2.item2, genericComparer);
             if (num19 < 0)
             {
               result = num19;
@@ -542,9 +496,7 @@ namespace App.Automata
               if (num19 <= 0)
               {
                 genericComparer = LanguagePrimitives.GenericComparer;
-                Term item43 = let.item3;
-                Term item44 = let2.item3;
-                result = item43.CompareTo(item44, genericComparer);
+                result = let.item3.CompareTo(let2.item3, genericComparer);
               }
               else
               {
@@ -594,9 +546,7 @@ namespace App.Automata
                   if (num22 <= 0)
                   {
                     IComparer genericComparer = LanguagePrimitives.GenericComparer;
-                    Term item45 = letCast.item4;
-                    Term item46 = letCast2.item4;
-                    result = item45.CompareTo(item46, genericComparer);
+                    result = letCast.item4.CompareTo(letCast2.item4, genericComparer);
                   }
                   else
                   {
@@ -626,9 +576,7 @@ namespace App.Automata
         Term.While @while = (Term.While)_this;
         Term.While while2 = (Term.While)obj;
         IComparer genericComparer = LanguagePrimitives.GenericComparer;
-        Term item47 = @while.item1;
-        Term item48 = while2.item1;
-        int num23 = item47.CompareTo(item48, genericComparer);
+        int num23 = @while.item1.CompareTo(while2.item1, genericComparer);
         int result;
         if (num23 < 0)
         {
@@ -639,9 +587,7 @@ namespace App.Automata
           if (num23 <= 0)
           {
             genericComparer = LanguagePrimitives.GenericComparer;
-            Term item49 = @while.item2;
-            Term item50 = while2.item2;
-            result = item49.CompareTo(item50, genericComparer);
+            result = @while.item2.CompareTo(while2.item2, genericComparer);
           }
           else
           {
@@ -676,9 +622,7 @@ namespace App.Automata
               if (num25 <= 0)
               {
                 IComparer genericComparer = LanguagePrimitives.GenericComparer;
-                FSharpList<MethSpec> item51 = @new.item3;
-                FSharpList<MethSpec> item52 = new2.item3;
-                result = item51.CompareTo(item52, genericComparer);
+                result = @new.item3.CompareTo(new2.item3, genericComparer);
               }
               else
               {
@@ -733,9 +677,7 @@ namespace App.Automata
             {
               // The TableDefinition values are compared only when the interface names tie.
               IComparer genericComparer = LanguagePrimitives.GenericComparer;
-              TableDefinition item = iFaceDef.item2;
-              TableDefinition item2 = iFaceDef2.item2;
-              result = item.CompareTo(item2, genericComparer);
+              result = iFaceDef.item2.CompareTo(iFaceDef2.item2, genericComparer);
             }
             else
             {
@@ -757,9 +699,7 @@ namespace App.Automata
             if (num2 <= 0)
             {
               IComparer genericComparer = LanguagePrimitives.GenericComparer;
-              TypeExpr item3 = typing.item2;
-              TypeExpr item4 = typing2.item2;
-              result = item3.CompareTo(item4, genericComparer);
+              result = typing.item2.CompareTo(typing2.item2, genericComparer);
             }
             else
             {
@@ -801,11 +741,9 @@ namespace App.Automata
           {
             if (num <= 0)
             {
-              TableDefinition item = iFaceDef.item2;
-              TableDefinition item2 = iFaceDef2.item2;
               // The supplied comparer is passed on, so nested comparison uses the caller's
               // comparer.
-              result = item.CompareTo(item2, comp);
+              result = iFaceDef.item2.CompareTo(iFaceDef2.item2, comp);
             }
             else
             {
@@ -826,9 +764,7 @@ namespace App.Automata
           {
             if (num2 <= 0)
             {
-              TypeExpr item3 = typing.item2;
-              TypeExpr item4 = typing2.item2;
-              result = item3.CompareTo(item4, comp);
+              result = typing.item2.CompareTo(typing2.item2, comp);
             }
             else
             {
