@@ -5,8 +5,6 @@ using Microsoft.FSharp.Core;
 using RegSat;
 
 namespace IMJEquiv {
-using sTbl = Dictionary<SpanState, int>;
-using tTbl = Dictionary<IMJAState, int>;
 
 public static partial class Serialise {
   /// <summary>
@@ -14,7 +12,7 @@ public static partial class Serialise {
   /// The same counter is also bumped directly for intermediate states and passed to pathList, so
   /// every state id comes from one sequence.
   /// </summary>
-  internal static int NumberSpanState(FSharpRef<int> sNum, sTbl sTbl, SpanState q) {
+  internal static int NumberSpanState(FSharpRef<int> sNum, Dictionary<SpanState, int> sTbl, SpanState q) {
     FSharpOption<int> v = HashMap.tryFind(q, sTbl);
     if (v == null) {
       sNum.contents += 1;
@@ -26,7 +24,7 @@ public static partial class Serialise {
   /// <summary>
   /// Stack symbols have their own counter, also starting at 1, separate from state ids.
   /// </summary>
-  internal static int NumberImjaState(FSharpRef<int> tNum, tTbl tTbl, IMJAState q) {
+  internal static int NumberImjaState(FSharpRef<int> tNum, Dictionary<IMJAState, int> tTbl, IMJAState q) {
     FSharpOption<int> v = HashMap.tryFind(q, tTbl);
     if (v == null) {
       tNum.contents += 1;
@@ -37,18 +35,18 @@ public static partial class Serialise {
   }
   public static Tuple<PushdownRegSystem,int,FSharpList<int>> BuildFpdrs(RegisterAutomaton p) {
     FSharpRef<int> sNum = new FSharpRef<int>(0);
-    sTbl sTbl = new sTbl();
+    var sTbl = new Dictionary<SpanState, int>();
     FSharpFunc<SpanState,int> sNumFunc = FSharpFunc<SpanState,int>.FromConverter(q => NumberSpanState(sNum,sTbl,q));
     FSharpRef<int> tNum = new FSharpRef<int>(0);
-    tTbl tTbl = new tTbl();
+    var tTbl = new Dictionary<IMJAState, int>();
 
     // Lazy, so states and stack symbols get ids only while this is enumerated. The ToList call
     // below must run before finals and the initial state are numbered.
     IEnumerable<Trans<int,StackOperation>> enumTrans() {
-      foreach (Tuple<SpanState,TLabel,SpanState> pair in p.transitionList) {
-        TLabel tl = pair.Item2;
-        SpanState q2 = pair.Item3;
-        SpanState q1 = pair.Item1;
+      foreach (Tuple<SpanState,TLabel,SpanState> transition in p.transitionList) {
+        TLabel tl = transition.Item2;
+        SpanState q2 = transition.Item3;
+        SpanState q1 = transition.Item1;
         int s1 = NumberSpanState(sNum,sTbl,q1);
         int s2 = NumberSpanState(sNum,sTbl,q2);
         switch (tl) {
