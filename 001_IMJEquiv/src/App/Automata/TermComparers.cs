@@ -649,14 +649,14 @@ namespace App.Automata
     /// </summary>
     internal static int CompareContextItems(CxtItem _this, CxtItem obj, Unit unitVar)
     {
-      bool flag = _this is CxtItem.Typing;
-      bool flag2 = obj is CxtItem.Typing;
+      bool thisIsTyping = _this is CxtItem.Typing;
+      bool objIsTyping = obj is CxtItem.Typing;
       int result;
       // The kinds differ here, so the result is 1 minus 0 when _this is a Typing (it sorts after)
       // and 0 minus 1 when obj is. Equal kinds give 0 and fall through to the field comparison.
-      if (flag != flag2)
+      if (thisIsTyping != objIsTyping)
       {
-        result = (flag ? 1 : 0) - (flag2 ? 1 : 0);
+        result = (thisIsTyping ? 1 : 0) - (objIsTyping ? 1 : 0);
       }
       else
       {
@@ -716,22 +716,22 @@ namespace App.Automata
     /// compared with the supplied comparer instead of the generic one. Keep the two methods in
     /// step, or the orderings drift apart.
     /// </summary>
-    internal static int CompareContextItemsWithComparer(IComparer comp, CxtItem _this, CxtItem objCast, Unit unitVar)
+    internal static int CompareContextItemsWithComparer(IComparer comp, CxtItem _this, CxtItem obj, Unit unitVar)
     {
-      bool flag = _this is CxtItem.Typing;
-      bool flag2 = objCast is CxtItem.Typing;
+      bool thisIsTyping = _this is CxtItem.Typing;
+      bool objIsTyping = obj is CxtItem.Typing;
       int result;
-      if (flag != flag2)
+      if (thisIsTyping != objIsTyping)
       {
         // An IFaceDef sorts before a Typing, exactly as in CompareContextItems.
-        result = (flag ? 1 : 0) - (flag2 ? 1 : 0);
+        result = (thisIsTyping ? 1 : 0) - (objIsTyping ? 1 : 0);
       }
       else
       {
         if (_this is CxtItem.IFaceDef)
         {
           CxtItem.IFaceDef iFaceDef = (CxtItem.IFaceDef)_this;
-          CxtItem.IFaceDef iFaceDef2 = (CxtItem.IFaceDef)objCast;
+          CxtItem.IFaceDef iFaceDef2 = (CxtItem.IFaceDef)obj;
           int num = string.CompareOrdinal(iFaceDef.item1, iFaceDef2.item1);
           if (num < 0)
           {
@@ -754,7 +754,7 @@ namespace App.Automata
         else
         {
           CxtItem.Typing typing = (CxtItem.Typing)_this;
-          CxtItem.Typing typing2 = (CxtItem.Typing)objCast;
+          CxtItem.Typing typing2 = (CxtItem.Typing)obj;
           int num2 = string.CompareOrdinal(typing.item1, typing2.item1);
           if (num2 < 0)
           {
