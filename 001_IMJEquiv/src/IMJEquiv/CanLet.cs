@@ -444,7 +444,7 @@ namespace IMJEquiv
             CanLet canLet = (CanLet)obj;
             if (this != null)
             {
-                if ((CanLet)obj != null)
+                if (canLet != null)
                 {
                     int num = this._tag;
                     int other = canLet._tag;
@@ -583,7 +583,7 @@ namespace IMJEquiv
             }
             else
             {
-                if ((CanLet)obj != null)
+                if (canLet != null)
                     return -1;
                 return 0;
             }
@@ -719,15 +719,11 @@ namespace IMJEquiv
                             case 0:
                                 CanLet.NullL nullL1 = (CanLet.NullL)this;
                                 CanLet.NullL nullL2 = (CanLet.NullL)canLet;
-                                TypeExpr obj1 = nullL1.item;
-                                TypeExpr obj2 = nullL2.item;
-                                return obj1.Equals((object)obj2, comp);
+                                return nullL1.item.Equals(nullL2.item, comp);
                             case 1:
                                 CanLet.Num num1 = (CanLet.Num)this;
                                 CanLet.Num num2 = (CanLet.Num)canLet;
-                                int num3 = num1.item;
-                                int num4 = num2.item;
-                                return num3 == num4;
+                                return num1.item == num2.item;
                             case 2:
                                 return true;
                             case 3:
@@ -778,11 +774,7 @@ namespace IMJEquiv
                                 if (string.Equals(call1.item1, call2.item1))
                                 {
                                     if (string.Equals(call1.item2, call2.item2))
-                                    {
-                                        FSharpList<string> fsharpList1 = call1.item3;
-                                        FSharpList<string> fsharpList2 = call2.item3;
-                                        return fsharpList1.Equals((object)fsharpList2, comp);
-                                    }
+                                        return call1.item3.Equals(call2.item3, comp);
                                     else
                                         return false;
                                 }
@@ -798,11 +790,7 @@ namespace IMJEquiv
                                 CanLet.While while1 = (CanLet.While)this;
                                 CanLet.While while2 = (CanLet.While)canLet;
                                 if (string.Equals(while1.item1, while2.item1))
-                                {
-                                    Canon canon1 = while1.item2;
-                                    Canon canon2 = while2.item2;
-                                    return canon1.Equals((object)canon2, comp);
-                                }
+                                    return while1.item2.Equals(while2.item2, comp);
                                 return false;
                             case 12:
                                 CanLet.NewB newB1 = (CanLet.NewB)this;
@@ -810,11 +798,7 @@ namespace IMJEquiv
                                 if (string.Equals(newB1.item1, newB2.item1))
                                 {
                                     if (string.Equals(newB1.item2, newB2.item2))
-                                    {
-                                        FSharpList<CanMeth> fsharpList1 = newB1.item3;
-                                        FSharpList<CanMeth> fsharpList2 = newB2.item3;
-                                        return fsharpList1.Equals((object)fsharpList2, comp);
-                                    }
+                                        return newB1.item3.Equals(newB2.item3, comp);
                                     else
                                         return false;
                                 }
@@ -840,15 +824,14 @@ namespace IMJEquiv
         /// </summary>
         public override string ToString()
         {
-            Term c = ToTerm(this);
-            return c.ToString();
+            return ToTerm(this).ToString();
         }
 
         /// <summary>
         /// Converts one binding back into a term. Operand names become bound-variable terms through
         /// Term.NewBVar. The Equal and Field names, the second Assn item, the first Cast item, the
         /// Call method name and both NewB names go in as plain strings. Operands keep their
-        /// positions: item1 is always passed before item2, even where item2 is read first.
+        /// positions: item1 is always passed before item2.
         /// </summary>
         public static Term ToTerm(CanLet cl)
         {
@@ -857,62 +840,46 @@ namespace IMJEquiv
                 case 0:
                     return Term.Null;
                 case 1:
-                    var itemIsNum = ((CanLet.Num)cl).item;
-                    return Term.NewNum(itemIsNum);
+                    return Term.NewNum(((CanLet.Num)cl).item);
                 case 2:
                     return Term.Skip;
                 case 3:
-                    CanLet.Minus itemIsMinus = (CanLet.Minus)cl;
-                    var item2 = itemIsMinus.item2;
-                    var item1 = itemIsMinus.item1;
-                    return Term.NewMinus(Term.NewBVar(item1), Term.NewBVar(item2));
+                    CanLet.Minus minus = (CanLet.Minus)cl;
+                    return Term.NewMinus(Term.NewBVar(minus.item1), Term.NewBVar(minus.item2));
                 case 4:
-                    CanLet.Plus itemIsPlus = (CanLet.Plus)cl;
-                    var item0 = itemIsPlus.item2;
-                    var item = itemIsPlus.item1;
-                    return Term.NewPlus(Term.NewBVar(item), Term.NewBVar(item0));
+                    CanLet.Plus plus = (CanLet.Plus)cl;
+                    return Term.NewPlus(Term.NewBVar(plus.item1), Term.NewBVar(plus.item2));
                 case 6:
-                    CanLet.Greater itemIsGre = (CanLet.Greater)cl;
-                    var itemIsGre2 = itemIsGre.item2;
-                    var itemIsGre1 = itemIsGre.item1;
-                    return Term.NewGre(Term.NewBVar(itemIsGre1), Term.NewBVar(itemIsGre2));
+                    CanLet.Greater gre = (CanLet.Greater)cl;
+                    return Term.NewGre(Term.NewBVar(gre.item1), Term.NewBVar(gre.item2));
                 case 5:
-                    CanLet.Equal itemIsEq = (CanLet.Equal)cl;
-                    return Term.NewVEq(itemIsEq.item1, itemIsEq.item2);
+                    CanLet.Equal eq = (CanLet.Equal)cl;
+                    return Term.NewVEq(eq.item1, eq.item2);
                 case 7:
-                    CanLet.Assn itemIsAssn = (CanLet.Assn)cl;
-                    var item5 = itemIsAssn.item3;
-                    var item4 = itemIsAssn.item1;
-                    return Term.NewAssn(Term.NewBVar(item4), itemIsAssn.item2, Term.NewBVar(item5));
+                    CanLet.Assn assn = (CanLet.Assn)cl;
+                    return Term.NewAssn(Term.NewBVar(assn.item1), assn.item2, Term.NewBVar(assn.item3));
                 case 8:
-                    CanLet.Cast itemIsCast = (CanLet.Cast)cl;
-                    var item7 = itemIsCast.item2;
-                    return Term.NewCast(itemIsCast.item1, Term.NewBVar(item7));
+                    CanLet.Cast cast = (CanLet.Cast)cl;
+                    return Term.NewCast(cast.item1, Term.NewBVar(cast.item2));
                 case 9:
-                    var itemIsCall = (CanLet.Call)cl;
-                    var item6 = itemIsCall.item1;
-                    var item8 = itemIsCall.item3;
+                    CanLet.Call call = (CanLet.Call)cl;
                     // Each argument name is mapped, in list order, through
                     // CanonTable.BoundVarFactory. An empty argument list gives an
                     // empty term list.
-                    return Term.NewCall(Term.NewBVar(item6), itemIsCall.item2, ListModule.Map<string, Term>((FSharpFunc<string, Term>)new CanonTable.BoundVarFactory(), item8));
+                    return Term.NewCall(Term.NewBVar(call.item1), call.item2, ListModule.Map<string, Term>(new CanonTable.BoundVarFactory(), call.item3));
                 case 10:
-                    CanLet.Field itemIsFld = (CanLet.Field)cl;
-                    return Term.NewVFld(itemIsFld.item1, itemIsFld.item2);
+                    CanLet.Field fld = (CanLet.Field)cl;
+                    return Term.NewVFld(fld.item1, fld.item2);
                 case 11:
-                    CanLet.While itemIsWhile = (CanLet.While)cl;
-                    var item9 = itemIsWhile.item1;
-                    var item10 = itemIsWhile.item2;
+                    CanLet.While loop = (CanLet.While)cl;
                     // The loop guard is built as the field "_val" of the bound variable named by
                     // item1. The body is converted recursively through Canon.ToTerm.
-                    return Term.NewWhile(Term.NewFld(Term.NewBVar(item9), "_val"), Canon.ToTerm(item10));
+                    return Term.NewWhile(Term.NewFld(Term.NewBVar(loop.item1), "_val"), Canon.ToTerm(loop.item2));
                 case 12:
-                    CanLet.NewB itemIsNewB = (CanLet.NewB)cl;
-                    var item11 = itemIsNewB.item1;
-                    var item13 = itemIsNewB.item3;
+                    CanLet.NewB newB = (CanLet.NewB)cl;
                     // The method list is mapped element by element through
                     // CanonTable.MethSpecMapper, keeping its order.
-                    return Term.NewNew(item11, itemIsNewB.item2, ListModule.Map<CanMeth, MethSpec>((FSharpFunc<CanMeth, MethSpec>)new CanonTable.MethSpecMapper(), item13));
+                    return Term.NewNew(newB.item1, newB.item2, ListModule.Map<CanMeth, MethSpec>(new CanonTable.MethSpecMapper(), newB.item3));
                 default:
                     return Term.Null;
             }
