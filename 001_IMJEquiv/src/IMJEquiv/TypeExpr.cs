@@ -42,7 +42,7 @@ namespace IMJEquiv
     }
 
     /// <summary>
-    /// With a starting at 0, the shift terms add nothing, so the hash is -1640531527 plus the
+    /// With hash starting at 0, the shift terms add nothing, so the hash is -1640531527 plus the
     /// payload's hash. A null payload, as the parameterless constructor leaves it, hashes to
     /// -1640531527. The comparer argument is never used.
     /// </summary>
@@ -50,16 +50,15 @@ namespace IMJEquiv
     {
       if (this != null)
       {
-        int a = 0;
-        int c = -1640531527;
-        string b = Data0;
-        int d;
-        if (b != null)
-          d = b.GetHashCode();
+        int hash = 0;
+        string data = Data0;
+        int dataHash;
+        if (data != null)
+          dataHash = data.GetHashCode();
         else
-          d = 0;
-        a = c + (d + ((a << 6) + (a >> 2)));
-        return a;
+          dataHash = 0;
+        hash = -1640531527 + (dataHash + ((hash << 6) + (hash >> 2)));
+        return hash;
       }
       else
         return 0;
@@ -114,10 +113,9 @@ namespace IMJEquiv
     /// </summary>
     public override bool Equals(object obj)
     {
-      TypeError b = this;
-      Exception a = obj as Exception;
-      if (a != null)
-        return b.Equals(a);
+      Exception other = obj as Exception;
+      if (other != null)
+        return Equals(other);
       else
         return false;
     }
@@ -233,7 +231,7 @@ namespace IMJEquiv
     [DebuggerNonUserCode]
     internal object __DebugDisplay()
     {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<TypeExpr, string>>((PrintfFormat<FSharpFunc<TypeExpr, string>, Unit, string, string>) new PrintfFormat<FSharpFunc<TypeExpr, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<TypeExpr, string>>(new PrintfFormat<FSharpFunc<TypeExpr, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
     }
 
     /// <summary>
@@ -270,9 +268,9 @@ namespace IMJEquiv
           {
             if (this is TypeExpr.Iface)
             {
-              TypeExpr.Iface objl = (TypeExpr.Iface) this;
-              TypeExpr.Iface obj2 = (TypeExpr.Iface) obj;
-              return string.CompareOrdinal(objl.item, obj2.item);
+              TypeExpr.Iface iface = (TypeExpr.Iface) this;
+              TypeExpr.Iface otherIface = (TypeExpr.Iface) obj;
+              return string.CompareOrdinal(iface.item, otherIface.item);
             }
             return 0;
           }
@@ -328,9 +326,9 @@ namespace IMJEquiv
           {
             if (this is TypeExpr.Iface)
             {
-              TypeExpr.Iface objl = (TypeExpr.Iface) this;
-              TypeExpr.Iface obj2 = (TypeExpr.Iface) objTyped;
-              return string.CompareOrdinal(objl.item, obj2.item);
+              TypeExpr.Iface iface = (TypeExpr.Iface) this;
+              TypeExpr.Iface otherIface = (TypeExpr.Iface) objTyped;
+              return string.CompareOrdinal(iface.item, otherIface.item);
             }
             return 0;
           }
@@ -362,10 +360,10 @@ namespace IMJEquiv
         }
         if (unionType is TypeExpr.Iface)
         {
-          TypeExpr.Iface objl = (TypeExpr.Iface) this;
+          TypeExpr.Iface iface = (TypeExpr.Iface) this;
           a = 2;
           int num1 = -1640531527;
-          string str = objl.item;
+          string str = iface.item;
           int num2;
           if (str != null)
             num2 = str.GetHashCode();
@@ -420,9 +418,9 @@ namespace IMJEquiv
           {
             if (this is TypeExpr.Iface)
             {
-              TypeExpr.Iface objl = (TypeExpr.Iface) this;
-              TypeExpr.Iface obj2 = (TypeExpr.Iface) a;
-              return string.Equals(objl.item, obj2.item);
+              TypeExpr.Iface iface = (TypeExpr.Iface) this;
+              TypeExpr.Iface otherIface = (TypeExpr.Iface) a;
+              return string.Equals(iface.item, otherIface.item);
             }
             return true;
           }
@@ -478,9 +476,9 @@ namespace IMJEquiv
           {
             if (this is TypeExpr.Iface)
             {
-              TypeExpr.Iface objl = (TypeExpr.Iface) this;
-              TypeExpr.Iface obj2 = (TypeExpr.Iface) obj;
-              return string.Equals(objl.item, obj2.item);
+              TypeExpr.Iface iface = (TypeExpr.Iface) this;
+              TypeExpr.Iface otherIface = (TypeExpr.Iface) obj;
+              return string.Equals(iface.item, otherIface.item);
             }
             return true;
           }
