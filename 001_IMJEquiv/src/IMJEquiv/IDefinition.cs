@@ -51,7 +51,7 @@ namespace IMJEquiv
       [DebuggerNonUserCode]
       get {
         // Field is 0 and method is 1. Anything that is not a MethodDefinition reports 0.
-        return this is IDefinition.MethodDefinition ? (int)(1) : (int)(0);
+        return this is IDefinition.MethodDefinition ? 1 : 0;
       }
     }
     [System.Runtime.CompilerServices.SpecialName]
@@ -68,7 +68,7 @@ namespace IMJEquiv
     /// </summary>
     public int CompareTo(IDefinition obj) {
       if (this == null) {
-        return (obj == null) ? (int)(0) : (int)(-1);
+        return (obj == null) ? 0 : -1;
       } else if (obj == null) {
         return 1;
       } else {
@@ -85,14 +85,14 @@ namespace IMJEquiv
               return f.CompareTo(f2, c);
             }
           } else {
-            IDefinition.MethodDefinition o3_1 = (IDefinition.MethodDefinition) this;
-            IDefinition.MethodDefinition o3_2 = (IDefinition.MethodDefinition) obj;
+            IDefinition.MethodDefinition method = (IDefinition.MethodDefinition) this;
+            IDefinition.MethodDefinition otherMethod = (IDefinition.MethodDefinition) obj;
             System.Collections.IComparer c;
             int r;
             c = LanguagePrimitives.GenericComparer;
             {
-              FSharpList<TypeExpr> f = o3_1.item1;
-              FSharpList<TypeExpr> f2 = o3_2.item1;
+              FSharpList<TypeExpr> f = method.item1;
+              FSharpList<TypeExpr> f2 = otherMethod.item1;
               r = f.CompareTo(f2, c);
             }
             // A nonzero result from the parameter lists is final, and the return types are never
@@ -101,8 +101,8 @@ namespace IMJEquiv
               return r;
             } else {
               c = LanguagePrimitives.GenericComparer;
-              TypeExpr f = o3_1.item2;
-              TypeExpr f2 = o3_2.item2;
+              TypeExpr f = method.item2;
+              TypeExpr f2 = otherMethod.item2;
               {
                 return f.CompareTo(f2, c);
               }
@@ -119,8 +119,7 @@ namespace IMJEquiv
     /// instead of returning a result.
     /// </summary>
     public int CompareTo(Object obj) {
-      IDefinition tmp = (IDefinition) obj;
-      return this.CompareTo(tmp);
+      return this.CompareTo((IDefinition) obj);
     }
     /// <summary>
     /// Follows the same order as CompareTo(IDefinition), but passes the caller's comparer down to
@@ -129,7 +128,7 @@ namespace IMJEquiv
     public int CompareTo(Object obj, System.Collections.IComparer comp) {
       IDefinition tmp = (IDefinition) obj;
       if (this == null) {
-        return (tmp == null) ? (int)(0) : (int)(-1);
+        return (tmp == null) ? 0 : -1;
       } else if (tmp == null) {
         return 1;
       } else {
@@ -147,19 +146,19 @@ namespace IMJEquiv
               }
             }
           } else {
-            IDefinition.MethodDefinition o3_1 = (IDefinition.MethodDefinition) this;
-            IDefinition.MethodDefinition o3_2 = (IDefinition.MethodDefinition) tmp;
+            IDefinition.MethodDefinition method = (IDefinition.MethodDefinition) this;
+            IDefinition.MethodDefinition otherMethod = (IDefinition.MethodDefinition) tmp;
             int r;
             {
-              FSharpList<TypeExpr> f = o3_1.item1;
-              FSharpList<TypeExpr> f2 = o3_2.item1;
+              FSharpList<TypeExpr> f = method.item1;
+              FSharpList<TypeExpr> f2 = otherMethod.item1;
               r = f.CompareTo(f2, comp);
             }
             if ((r < 0) || (r > 0)) {
               return r;
             } else {
-              TypeExpr f = o3_1.item2;
-              TypeExpr f2 = o3_2.item2;
+              TypeExpr f = method.item2;
+              TypeExpr f2 = otherMethod.item2;
               {
                 return f.CompareTo(f2, comp);
               }
@@ -182,21 +181,21 @@ namespace IMJEquiv
         switch (tag) {
           case 0: {
             IDefinition.FieldDefinition o = (IDefinition.FieldDefinition) this;
-            int hec;
-            hec= 0;
-            hec = 0 + (((o.item.GetHashCode(comp) + ((hec << 6) + (hec >> 2))) + (unchecked((int) 0x9e3779b9)))); 
-            return hec;
+            int hash;
+            hash = 0;
+            hash = 0 + (((o.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2))) + (unchecked((int) 0x9e3779b9)))); 
+            return hash;
           }
           default: {
             IDefinition.MethodDefinition o = (IDefinition.MethodDefinition) this;
-            int hec;
-            hec= 1;
+            int hash;
+            hash = 1;
             // The return type is folded in before the parameter list. With a seed of 1, (1 << 6) +
-            // (1 >> 2) = 64, so after this step hec is the return type's hash + 64 + the constant,
+            // (1 >> 2) = 64, so after this step hash is the return type's hash + 64 + the constant,
             // wrapping on overflow.
-            hec = 0 + (((o.item2.GetHashCode(comp) + ((hec << 6) + (hec >> 2))) + (unchecked((int) 0x9e3779b9)))); 
-            hec = 0 + (((o.item1.GetHashCode(comp) + ((hec << 6) + (hec >> 2))) + (unchecked((int) 0x9e3779b9)))); 
-            return hec;
+            hash = 0 + (((o.item2.GetHashCode(comp) + ((hash << 6) + (hash >> 2))) + (unchecked((int) 0x9e3779b9)))); 
+            hash = 0 + (((o.item1.GetHashCode(comp) + ((hash << 6) + (hash >> 2))) + (unchecked((int) 0x9e3779b9)))); 
+            return hash;
           }
         }
       }
