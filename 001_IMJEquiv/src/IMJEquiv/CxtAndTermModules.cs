@@ -55,9 +55,7 @@ namespace IMJEquiv {
       FSharpOption<int> xid = MapModule.TryFind<string,int>(x,uenv);
       FSharpOption<int> yid = MapModule.TryFind<string,int>(y,venv);
       if ((xid != null) && (yid != null)) {
-        int xi = xid.Value;
-        int yi = yid.Value;
-        return xi == yi;
+        return xid.Value == yid.Value;
       } else {
         if (xid != null) {
           return false;
@@ -82,7 +80,7 @@ namespace IMJEquiv {
     internal static bool TermsEquivalent(FSharpRef<int> idCount,FSharpMap<string,int> uenv,FSharpMap<string,int> venv,Term u,Term v) {
       // This is a curried wrapper over this same method, used where ForAll2 needs a two-argument
       // function once both environments are fixed.
-      FSharpFunc<FSharpMap<string,int>,FSharpFunc<FSharpMap<string,int>,FSharpFunc<Term,FSharpFunc<Term,bool>>>> asseq = new TermEquivalenceFunc(idCount);
+      FSharpFunc<FSharpMap<string,int>,FSharpFunc<FSharpMap<string,int>,FSharpFunc<Term,FSharpFunc<Term,bool>>>> termsEquivalent = new TermEquivalenceFunc(idCount);
       while (true) {
         switch (u.Tag) {
           case Term.Tags.BVar: {
@@ -214,7 +212,7 @@ namespace IMJEquiv {
             }
             // The first item and the argument list are compared together, pair by pair. ForAll2
             // throws rather than returning false when the two lists differ in length.
-            return ListModule.ForAll2<Term,Term>(FSharpFunc<FSharpMap<string,int>,FSharpMap<string,int>>.InvokeFast(asseq,uenv,venv),FSharpList<Term>.Cons(left.item1,left.item3),FSharpList<Term>.Cons(right.item1,right.item3));
+            return ListModule.ForAll2<Term,Term>(FSharpFunc<FSharpMap<string,int>,FSharpMap<string,int>>.InvokeFast(termsEquivalent,uenv,venv),FSharpList<Term>.Cons(left.item1,left.item3),FSharpList<Term>.Cons(right.item1,right.item3));
           }
           case Term.Tags.Cast: {
             if (v.Tag != Term.Tags.Cast) {
@@ -291,7 +289,7 @@ namespace IMJEquiv {
             }
             // The fifth item and the fourth-item list are checked with the new name in scope, so
             // they may refer to the name bound here. Lists of unequal length make ForAll2 throw.
-            return ListModule.ForAll2<Term,Term>(FSharpFunc<FSharpMap<string,int>,FSharpMap<string,int>>.InvokeFast(asseq,uenv2,venv2),FSharpList<Term>.Cons(left.item5,left.item4),FSharpList<Term>.Cons(right.item5,right.item4));
+            return ListModule.ForAll2<Term,Term>(FSharpFunc<FSharpMap<string,int>,FSharpMap<string,int>>.InvokeFast(termsEquivalent,uenv2,venv2),FSharpList<Term>.Cons(left.item5,left.item4),FSharpList<Term>.Cons(right.item5,right.item4));
           }
           case Term.Tags.While: {
             if (v.Tag != Term.Tags.While) {
@@ -381,9 +379,9 @@ namespace IMJEquiv {
       }
 
       public override FSharpFunc<string,FSharpFunc<string,Tuple<FSharpMap<string,int>,FSharpMap<string,int>>>> Invoke(Tuple<FSharpMap<string,int>,FSharpMap<string,int>> tupledArg) {
-        FSharpMap<string,int> acc = tupledArg.Item1;
-        FSharpMap<string,int> add = tupledArg.Item2;
-        return new FreshBinder(idCount,acc,add);
+        FSharpMap<string,int> leftMap = tupledArg.Item1;
+        FSharpMap<string,int> rightMap = tupledArg.Item2;
+        return new FreshBinder(idCount,leftMap,rightMap);
       }
     }
 
@@ -403,10 +401,10 @@ namespace IMJEquiv {
       /// getting its own fresh id, before the bodies are compared. Parameter lists of different
       /// lengths make Fold2 throw.
       /// </summary>
-      public override bool Invoke(MethSpec mth,MethSpec nth) {
-        if (string.Equals(mth.name,nth.name)) {
-          Tuple<FSharpMap<string,int>,FSharpMap<string,int>> envs = ListModule.Fold2<string,string,Tuple<FSharpMap<string,int>,FSharpMap<string,int>>>(new BinderCurry(idCount),new Tuple<FSharpMap<string,int>,FSharpMap<string,int>>(uenv,venv),mth.vars,nth.vars);
-          return TermsEquivalent(idCount,envs.Item1,envs.Item2,mth.body,nth.body);
+      public override bool Invoke(MethSpec left,MethSpec right) {
+        if (string.Equals(left.name,right.name)) {
+          Tuple<FSharpMap<string,int>,FSharpMap<string,int>> envs = ListModule.Fold2<string,string,Tuple<FSharpMap<string,int>,FSharpMap<string,int>>>(new BinderCurry(idCount),new Tuple<FSharpMap<string,int>,FSharpMap<string,int>>(uenv,venv),left.vars,right.vars);
+          return TermsEquivalent(idCount,envs.Item1,envs.Item2,left.body,right.body);
         } else {
           return false;
         }
