@@ -33,24 +33,22 @@ namespace IMJEquiv {
     public int CompareTo(global::IMJEquiv.CanMeth obj) {
       if ((object)this != null) {
         if ((object)obj != null) {
-          int num = 0;
           global::System.Collections.IComparer genericComparer = global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
           // Names are compared ordinally, so ordering ignores culture and is case-sensitive. Type
           // variables are compared only when names tie, and bodies only when both tie.
-          num = string.CompareOrdinal(this.methodName, obj.methodName);
+          int num = string.CompareOrdinal(this.methodName, obj.methodName);
           if (num < 0)
             return num;
           if (num > 0)
             return num;
-          global::System.Collections.IComparer iComparer = genericComparer;
-          int compare = this.typeVars.CompareTo((object) obj.typeVars, iComparer);
+          int compare = this.typeVars.CompareTo((object) obj.typeVars, genericComparer);
           if (compare < 0)
             return compare;
           if (compare > 0)
             return compare;
           // The body comparison uses the comparer captured before the name check, so this overload
           // always uses the default generic comparer.
-          return this.bodyCanon.CompareTo((object) obj.bodyCanon, iComparer);
+          return this.bodyCanon.CompareTo((object) obj.bodyCanon, genericComparer);
         }
         else
           return 1;
@@ -75,7 +73,7 @@ namespace IMJEquiv {
       // instance.
       global::IMJEquiv.CanMeth canMeth = (global::IMJEquiv.CanMeth)obj;
       if ((object)this != null) {
-        if ((object)((global::IMJEquiv.CanMeth)obj) != null) {
+        if ((object)canMeth != null) {
           int num = string.CompareOrdinal(this.methodName, canMeth.methodName);
           if (num < 0)
             return num;
@@ -94,7 +92,7 @@ namespace IMJEquiv {
           return 1;
       }
       else {
-        if ((object)((global::IMJEquiv.CanMeth)obj) != null)
+        if ((object)canMeth != null)
           return -1;
         else
           return 0;
