@@ -101,17 +101,17 @@ namespace IMJEquiv {
 
     public int GetHashCode(global::System.Collections.IEqualityComparer comp) {
       if ((object) this != null) {
-        int num1 = 0;
+        int seed = 0;
         // Fields are folded in reverse order (body, then type variables, then name), starting from
         // 0. Each step adds the field hash plus a shifted copy of the running value to a fixed
         // constant, so reordering the steps changes every hash.
-        int num2 = -1640531527 + (this.bodyCanon.GetHashCode(comp) + ((num1 << 6) + (num1 >> 2)));
-        int num3 = -1640531527 + (this.typeVars.GetHashCode(comp) + ((num2 << 6) + (num2 >> 2)));
-        string str = this.methodName;
+        int withBody = -1640531527 + (this.bodyCanon.GetHashCode(comp) + ((seed << 6) + (seed >> 2)));
+        int withVars = -1640531527 + (this.typeVars.GetHashCode(comp) + ((withBody << 6) + (withBody >> 2)));
+        string name = this.methodName;
         // A null name contributes 0 rather than throwing, matching the null-tolerant name
         // comparison and equality.
-        int num4 = (object) str == null ? 0 : str.GetHashCode();
-        return -1640531527 + (num4 + ((num3 << 6) + (num3 >> 2)));
+        int nameHash = (object) name == null ? 0 : name.GetHashCode();
+        return -1640531527 + (nameHash + ((withVars << 6) + (withVars >> 2)));
       }
       else
         return 0;
