@@ -91,7 +91,7 @@ namespace IMJEquiv{
 				case 2:
 					var newR = (Canon.NewR)c;
 					var cast = newR.item1;
-					var methods = ListModule.Map<CanMeth, MethSpec>((Microsoft.FSharp.Core.FSharpFunc<CanMeth, MethSpec>)new App.Automata.CanonTable.MethSpecConverter(), newR.item4);
+					var methods = ListModule.Map<CanMeth, MethSpec>(new App.Automata.CanonTable.MethSpecConverter(), newR.item4);
 					var term = Term.NewNew(newR.item2, newR.item3, methods);
 					// A null option means None, so no Cast node is added. Some wraps the whole New
 					// term.
