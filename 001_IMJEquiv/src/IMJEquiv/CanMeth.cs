@@ -33,24 +33,22 @@ namespace IMJEquiv {
     public int CompareTo(global::IMJEquiv.CanMeth obj) {
       if ((object)this != null) {
         if ((object)obj != null) {
-          int num = 0;
           global::System.Collections.IComparer genericComparer = global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
           // Names are compared ordinally, so ordering ignores culture and is case-sensitive. Type
           // variables are compared only when names tie, and bodies only when both tie.
-          num = string.CompareOrdinal(this.methodName, obj.methodName);
+          int num = string.CompareOrdinal(this.methodName, obj.methodName);
           if (num < 0)
             return num;
           if (num > 0)
             return num;
-          global::System.Collections.IComparer iComparer = genericComparer;
-          int compare = this.typeVars.CompareTo((object) obj.typeVars, iComparer);
+          int compare = this.typeVars.CompareTo((object) obj.typeVars, genericComparer);
           if (compare < 0)
             return compare;
           if (compare > 0)
             return compare;
           // The body comparison uses the comparer captured before the name check, so this overload
           // always uses the default generic comparer.
-          return this.bodyCanon.CompareTo((object) obj.bodyCanon, iComparer);
+          return this.bodyCanon.CompareTo((object) obj.bodyCanon, genericComparer);
         }
         else
           return 1;
@@ -75,7 +73,7 @@ namespace IMJEquiv {
       // instance.
       global::IMJEquiv.CanMeth canMeth = (global::IMJEquiv.CanMeth)obj;
       if ((object)this != null) {
-        if ((object)((global::IMJEquiv.CanMeth)obj) != null) {
+        if ((object)canMeth != null) {
           int num = string.CompareOrdinal(this.methodName, canMeth.methodName);
           if (num < 0)
             return num;
@@ -94,7 +92,7 @@ namespace IMJEquiv {
           return 1;
       }
       else {
-        if ((object)((global::IMJEquiv.CanMeth)obj) != null)
+        if ((object)canMeth != null)
           return -1;
         else
           return 0;
@@ -103,17 +101,17 @@ namespace IMJEquiv {
 
     public int GetHashCode(global::System.Collections.IEqualityComparer comp) {
       if ((object) this != null) {
-        int num1 = 0;
+        int seed = 0;
         // Fields are folded in reverse order (body, then type variables, then name), starting from
         // 0. Each step adds the field hash plus a shifted copy of the running value to a fixed
         // constant, so reordering the steps changes every hash.
-        int num2 = -1640531527 + (this.bodyCanon.GetHashCode(comp) + ((num1 << 6) + (num1 >> 2)));
-        int num3 = -1640531527 + (this.typeVars.GetHashCode(comp) + ((num2 << 6) + (num2 >> 2)));
-        string str = this.methodName;
+        int withBody = -1640531527 + (this.bodyCanon.GetHashCode(comp) + ((seed << 6) + (seed >> 2)));
+        int withVars = -1640531527 + (this.typeVars.GetHashCode(comp) + ((withBody << 6) + (withBody >> 2)));
+        string name = this.methodName;
         // A null name contributes 0 rather than throwing, matching the null-tolerant name
         // comparison and equality.
-        int num4 = (object) str == null ? 0 : str.GetHashCode();
-        return -1640531527 + (num4 + ((num3 << 6) + (num3 >> 2)));
+        int nameHash = (object) name == null ? 0 : name.GetHashCode();
+        return -1640531527 + (nameHash + ((withVars << 6) + (withVars >> 2)));
       }
       else
         return 0;
