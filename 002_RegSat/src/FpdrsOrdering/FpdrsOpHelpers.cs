@@ -16,12 +16,12 @@ namespace FpdrsOrdering
         /// </summary>
         internal static int CompareOps(StackOperation @this, StackOperation obj, Unit unitVar)
         {
-            if ((@this).Tag == 0)
+            if (@this.Tag == 0)
             {
                 // Single-field cases order by their integer argument alone, so LFresh 3 sorts
                 // before LFresh 7.
-                StackOperation.LFresh coreArg = (StackOperation.LFresh)@this, coreArg2 = (StackOperation.LFresh)obj;
-                int thisItem = coreArg.item, otherItem = coreArg2.item;
+                StackOperation.LFresh left = (StackOperation.LFresh)@this, right = (StackOperation.LFresh)obj;
+                int thisItem = left.item, otherItem = right.item;
                 if (thisItem < otherItem)
                 {
                     return -1;
@@ -33,10 +33,10 @@ namespace FpdrsOrdering
                     return thisItem > otherItem ? 1 : 0;
                 }
             }
-            else if ((@this).Tag == 1)
+            else if (@this.Tag == 1)
             {
-                StackOperation.GFresh coreArg3 = (StackOperation.GFresh)@this, coreArg4 = (StackOperation.GFresh)obj;
-                int thisItem = coreArg3.item, otherItem = coreArg4.item;
+                StackOperation.GFresh left = (StackOperation.GFresh)@this, right = (StackOperation.GFresh)obj;
+                int thisItem = left.item, otherItem = right.item;
                 if (thisItem < otherItem)
                 {
                     return -1;
@@ -46,22 +46,21 @@ namespace FpdrsOrdering
                     return thisItem > otherItem ? 1 : 0;
                 }
             }
-            else if ((@this).Tag == 2)
+            else if (@this.Tag == 2)
             {
                 // Two-field cases are lexicographic, item1 first and item2 only as a tie-breaker:
                 // Push(1, 9) sorts before Push(2, 0), and Push(2, 3) before Push(2, 5).
-                StackOperation.Push coreArg8 = (StackOperation.Push)@this, coreArg9 = (StackOperation.Push)obj;
-                int thisItem = coreArg8.item1, otherItem = coreArg9.item1;
-                int compareObjReturnValue;
+                StackOperation.Push left = (StackOperation.Push)@this, right = (StackOperation.Push)obj;
+                int thisItem = left.item1, otherItem = right.item1;
+                int r;
                 if (thisItem < otherItem)
                 {
-                    compareObjReturnValue = -1;
+                    r = -1;
                 }
                 else
                 {
-                    compareObjReturnValue = thisItem > otherItem ? 1 : 0;
+                    r = thisItem > otherItem ? 1 : 0;
                 }
-                int r = compareObjReturnValue;
                 if (r < 0)
                 {
                     return r;
@@ -74,7 +73,7 @@ namespace FpdrsOrdering
                     }
                     else
                     {
-                        int thisItem2 = coreArg8.item2, otherItem2 = coreArg9.item2;
+                        int thisItem2 = left.item2, otherItem2 = right.item2;
                         if (thisItem2 < otherItem2)
                         {
                             return -1;
@@ -86,20 +85,19 @@ namespace FpdrsOrdering
                     }
                 }
             }
-            else if ((@this).Tag == 3)
+            else if (@this.Tag == 3)
             {
-                StackOperation.Pop coreArg10 = (StackOperation.Pop)@this, coreArg11 = (StackOperation.Pop)obj;
-                int thisItem = coreArg10.item1, otherItem = coreArg11.item1;
-                int compareObjReturnValue;
+                StackOperation.Pop left = (StackOperation.Pop)@this, right = (StackOperation.Pop)obj;
+                int thisItem = left.item1, otherItem = right.item1;
+                int r;
                 if (thisItem < otherItem)
                 {
-                    compareObjReturnValue = -1;
+                    r = -1;
                 }
                 else
                 {
-                    compareObjReturnValue = thisItem > otherItem ? 1 : 0;
+                    r = thisItem > otherItem ? 1 : 0;
                 }
-                int r = compareObjReturnValue;
                 if (r < 0)
                 {
                     return r;
@@ -112,7 +110,7 @@ namespace FpdrsOrdering
                     }
                     else
                     {
-                        int thisItem2 = coreArg10.item2, otherItem2 = coreArg11.item2;
+                        int thisItem2 = left.item2, otherItem2 = right.item2;
                         if (thisItem2 < otherItem2)
                         {
                             return -1;
@@ -124,10 +122,10 @@ namespace FpdrsOrdering
                     }
                 }
             }
-            else if ((@this).Tag == 4)
+            else if (@this.Tag == 4)
             {
-                StackOperation.Erase coreArg14 = (StackOperation.Erase)@this, coreArg15 = (StackOperation.Erase)obj;
-                int thisItem = coreArg14.item, otherItem = coreArg15.item;
+                StackOperation.Erase left = (StackOperation.Erase)@this, right = (StackOperation.Erase)obj;
+                int thisItem = left.item, otherItem = right.item;
                 if (thisItem < otherItem)
                 {
                     return -1;
@@ -137,10 +135,10 @@ namespace FpdrsOrdering
                     return thisItem > otherItem ? 1 : 0;
                 }
             }
-            else if ((@this).Tag == 5)
+            else if (@this.Tag == 5)
             {
-                StackOperation.PopFresh coreArg16 = (StackOperation.PopFresh)@this, coreArg17 = (StackOperation.PopFresh)obj;
-                int thisItem = coreArg16.item, otherItem = coreArg17.item;
+                StackOperation.PopFresh left = (StackOperation.PopFresh)@this, right = (StackOperation.PopFresh)obj;
+                int thisItem = left.item, otherItem = right.item;
                 if (thisItem < otherItem)
                 {
                     return -1;
@@ -161,11 +159,11 @@ namespace FpdrsOrdering
         /// Gives the same result as CompareOps for the same pair and carries the same precondition
         /// that both tags match; keeping the two in step matters because sorting may use either.
         /// </summary>
-        internal static int CompareOpsSwapped(StackOperation @this, StackOperation objCast, Unit unitVar)
+        internal static int CompareOpsStructural(StackOperation @this, StackOperation other, Unit unitVar)
         {
-            if ((@this).Tag == 0)
+            if (@this.Tag == 0)
             {
-                StackOperation.LFresh left = (StackOperation.LFresh)@this, right = (StackOperation.LFresh)objCast;
+                StackOperation.LFresh left = (StackOperation.LFresh)@this, right = (StackOperation.LFresh)other;
                 int leftItem = left.item, rightItem = right.item;
                 if (leftItem < rightItem)
                 {
@@ -176,9 +174,9 @@ namespace FpdrsOrdering
                     return leftItem > rightItem ? 1 : 0;
                 }
             }
-            else if ((@this).Tag == 1)
+            else if (@this.Tag == 1)
             {
-                StackOperation.GFresh left = (StackOperation.GFresh)@this, right = (StackOperation.GFresh)objCast;
+                StackOperation.GFresh left = (StackOperation.GFresh)@this, right = (StackOperation.GFresh)other;
                 int leftItem = left.item, rightItem = right.item;
                 if (leftItem < rightItem)
                 {
@@ -189,9 +187,9 @@ namespace FpdrsOrdering
                     return leftItem > rightItem ? 1 : 0;
                 }
             }
-            else if ((@this).Tag == 2)
+            else if (@this.Tag == 2)
             {
-                StackOperation.Push left = (StackOperation.Push)@this, right = (StackOperation.Push)objCast;
+                StackOperation.Push left = (StackOperation.Push)@this, right = (StackOperation.Push)other;
                 int leftFirst = left.item1, rightFirst = right.item1;
                 int firstResult;
                 if (leftFirst < rightFirst)
@@ -221,9 +219,9 @@ namespace FpdrsOrdering
                     }
                 }
             }
-            else if ((@this).Tag == 3)
+            else if (@this.Tag == 3)
             {
-                StackOperation.Pop left = (StackOperation.Pop)@this, right = (StackOperation.Pop)objCast;
+                StackOperation.Pop left = (StackOperation.Pop)@this, right = (StackOperation.Pop)other;
                 int leftFirst = left.item1, rightFirst = right.item1;
                 int firstResult;
                 if (leftFirst < rightFirst)
@@ -251,9 +249,9 @@ namespace FpdrsOrdering
                     }
                 }
             }
-            else if ((@this).Tag == 4)
+            else if (@this.Tag == 4)
             {
-                StackOperation.Erase left = (StackOperation.Erase)@this, right = (StackOperation.Erase)objCast;
+                StackOperation.Erase left = (StackOperation.Erase)@this, right = (StackOperation.Erase)other;
                 int leftItem = left.item, rightItem = right.item;
                 if (leftItem < rightItem)
                 {
@@ -264,9 +262,9 @@ namespace FpdrsOrdering
                     return leftItem > rightItem ? 1 : 0;
                 }
             }
-            else if ((@this).Tag == 5)
+            else if (@this.Tag == 5)
             {
-                StackOperation.PopFresh left = (StackOperation.PopFresh)@this, right = (StackOperation.PopFresh)objCast;
+                StackOperation.PopFresh left = (StackOperation.PopFresh)@this, right = (StackOperation.PopFresh)other;
                 int leftItem = left.item, rightItem = right.item;
                 if (leftItem < rightItem)
                 {
@@ -291,55 +289,55 @@ namespace FpdrsOrdering
         {
             // All arithmetic wraps silently in the default unchecked context, so large arguments
             // never throw here.
-            int a = 0;
-            if ((@this).Tag == 0)
+            int hash = 0;
+            if (@this.Tag == 0)
             {
-                StackOperation.LFresh coreArg = (StackOperation.LFresh)@this;
-                (a) = 0;
-                (a) = -1640531527 + ((coreArg.item + ((a << 6) + (a >> 2))));
-                return a;
+                StackOperation.LFresh op = (StackOperation.LFresh)@this;
+                hash = 0;
+                hash = -1640531527 + ((op.item + ((hash << 6) + (hash >> 2))));
+                return hash;
             }
-            else if ((@this).Tag == 1)
+            else if (@this.Tag == 1)
             {
-                StackOperation.GFresh coreArg3 = (StackOperation.GFresh)@this;
-                (a) = 1;
-                (a) = -1640531527 + ((coreArg3.item + ((a << 6) + (a >> 2))));
-                return a;
+                StackOperation.GFresh op = (StackOperation.GFresh)@this;
+                hash = 1;
+                hash = -1640531527 + ((op.item + ((hash << 6) + (hash >> 2))));
+                return hash;
             }
-            else if ((@this).Tag == 2)
+            else if (@this.Tag == 2)
             {
-                StackOperation.Push coreArg7 = (StackOperation.Push)@this;
-                (a) = 2;
-                (a) = -1640531527 + ((coreArg7.item2 + ((a << 6) + (a >> 2))));
-                (a) = -1640531527 + ((coreArg7.item1 + ((a << 6) + (a >> 2))));
-                return a;
+                StackOperation.Push op = (StackOperation.Push)@this;
+                hash = 2;
+                hash = -1640531527 + ((op.item2 + ((hash << 6) + (hash >> 2))));
+                hash = -1640531527 + ((op.item1 + ((hash << 6) + (hash >> 2))));
+                return hash;
             }
-            else if ((@this).Tag == 3)
+            else if (@this.Tag == 3)
             {
-                StackOperation.Pop coreArg9 = (StackOperation.Pop)@this;
-                (a) = 3;
-                (a) = -1640531527 + ((coreArg9.item2 + ((a << 6) + (a >> 2))));
-                (a) = -1640531527 + ((coreArg9.item1 + ((a << 6) + (a >> 2))));
-                return a;
+                StackOperation.Pop op = (StackOperation.Pop)@this;
+                hash = 3;
+                hash = -1640531527 + ((op.item2 + ((hash << 6) + (hash >> 2))));
+                hash = -1640531527 + ((op.item1 + ((hash << 6) + (hash >> 2))));
+                return hash;
             }
-            else if ((@this).Tag == 4)
+            else if (@this.Tag == 4)
             {
-                StackOperation.Erase coreArg11 = (StackOperation.Erase)@this;
-                (a) = 4;
-                (a) = -1640531527 + ((coreArg11.item + ((a << 6) + (a >> 2))));
-                return a;
+                StackOperation.Erase op = (StackOperation.Erase)@this;
+                hash = 4;
+                hash = -1640531527 + ((op.item + ((hash << 6) + (hash >> 2))));
+                return hash;
             }
-            else if ((@this).Tag == 5)
+            else if (@this.Tag == 5)
             {
-                StackOperation.PopFresh coreArg13 = (StackOperation.PopFresh)@this;
-                (a) = 5;
-                (a) = -1640531527 + ((coreArg13.item + ((a << 6) + (a >> 2))));
-                return a;
+                StackOperation.PopFresh op = (StackOperation.PopFresh)@this;
+                hash = 5;
+                hash = -1640531527 + ((op.item + ((hash << 6) + (hash >> 2))));
+                return hash;
             }
             else
             {
-                (a) = 6;
-                return a;
+                hash = 6;
+                return hash;
             }
         }
         /// <summary>
@@ -348,50 +346,50 @@ namespace FpdrsOrdering
         /// </summary>
         internal static bool EqualsOp(StackOperation @this, StackOperation that, Unit unitVar)
         {
-            if ((@this).Tag == 0)
+            if (@this.Tag == 0)
             {
-                StackOperation.LFresh coreArg = (StackOperation.LFresh)@this, coreArg2 = (StackOperation.LFresh)that;
-                return coreArg.item == coreArg2.item;
+                StackOperation.LFresh left = (StackOperation.LFresh)@this, right = (StackOperation.LFresh)that;
+                return left.item == right.item;
             }
-            else if ((@this).Tag == 1)
+            else if (@this.Tag == 1)
             {
-                StackOperation.GFresh coreArg3 = (StackOperation.GFresh)@this, coreArg4 = (StackOperation.GFresh)that;
-                return coreArg3.item == coreArg4.item;
+                StackOperation.GFresh left = (StackOperation.GFresh)@this, right = (StackOperation.GFresh)that;
+                return left.item == right.item;
             }
-            else if ((@this).Tag == 2)
+            else if (@this.Tag == 2)
             {
-                StackOperation.Push coreArg7 = (StackOperation.Push)@this, coreArg8 = (StackOperation.Push)that;
+                StackOperation.Push left = (StackOperation.Push)@this, right = (StackOperation.Push)that;
                 // Both fields must match; the second is checked only when the first agrees.
-                if (coreArg7.item1 == coreArg8.item1)
+                if (left.item1 == right.item1)
                 {
-                    return coreArg7.item2 == coreArg8.item2 ? true : false;
+                    return left.item2 == right.item2;
                 }
                 else
                 {
                     return false;
                 }
             }
-            else if ((@this).Tag == 3)
+            else if (@this.Tag == 3)
             {
-                StackOperation.Pop coreArg9 = (StackOperation.Pop)@this, coreArg10 = (StackOperation.Pop)that;
-                if (coreArg9.item1 == coreArg10.item1)
+                StackOperation.Pop left = (StackOperation.Pop)@this, right = (StackOperation.Pop)that;
+                if (left.item1 == right.item1)
                 {
-                    return coreArg9.item2 == coreArg10.item2 ? true : false;
+                    return left.item2 == right.item2;
                 }
                 else
                 {
                     return false;
                 }
             }
-            else if ((@this).Tag == 4)
+            else if (@this.Tag == 4)
             {
-                StackOperation.Erase coreArg11 = (StackOperation.Erase)@this, coreArg12 = (StackOperation.Erase)that;
-                return coreArg11.item == coreArg12.item;
+                StackOperation.Erase left = (StackOperation.Erase)@this, right = (StackOperation.Erase)that;
+                return left.item == right.item;
             }
-            else if ((@this).Tag == 5)
+            else if (@this.Tag == 5)
             {
-                StackOperation.PopFresh coreArg13 = (StackOperation.PopFresh)@this, coreArg14 = (StackOperation.PopFresh)that;
-                return coreArg13.item == coreArg14.item;
+                StackOperation.PopFresh left = (StackOperation.PopFresh)@this, right = (StackOperation.PopFresh)that;
+                return left.item == right.item;
             }
             else
             {
@@ -405,49 +403,49 @@ namespace FpdrsOrdering
         /// </summary>
         internal static bool EqualsOpObj(StackOperation @this, StackOperation obj, Unit unitVar)
         {
-            if ((@this).Tag == 0)
+            if (@this.Tag == 0)
             {
-                StackOperation.LFresh coreArg = (StackOperation.LFresh)@this, coreArg2 = (StackOperation.LFresh)obj;
-                return coreArg.item == coreArg2.item;
+                StackOperation.LFresh left = (StackOperation.LFresh)@this, right = (StackOperation.LFresh)obj;
+                return left.item == right.item;
             }
-            else if ((@this).Tag == 1)
+            else if (@this.Tag == 1)
             {
-                StackOperation.GFresh coreArg3 = (StackOperation.GFresh)@this, coreArg4 = (StackOperation.GFresh)obj;
-                return coreArg3.item == coreArg4.item;
+                StackOperation.GFresh left = (StackOperation.GFresh)@this, right = (StackOperation.GFresh)obj;
+                return left.item == right.item;
             }
-            else if ((@this).Tag == 2)
+            else if (@this.Tag == 2)
             {
-                StackOperation.Push coreArg7 = (StackOperation.Push)@this, coreArg8 = (StackOperation.Push)obj;
-                if (coreArg7.item1 == coreArg8.item1)
+                StackOperation.Push left = (StackOperation.Push)@this, right = (StackOperation.Push)obj;
+                if (left.item1 == right.item1)
                 {
-                    return coreArg7.item2 == coreArg8.item2 ? true : false;
+                    return left.item2 == right.item2;
                 }
                 else
                 {
                     return false;
                 }
             }
-            else if ((@this).Tag == 3)
+            else if (@this.Tag == 3)
             {
-                StackOperation.Pop coreArg9 = (StackOperation.Pop)@this, coreArg10 = (StackOperation.Pop)obj;
-                if (coreArg9.item1 == coreArg10.item1)
+                StackOperation.Pop left = (StackOperation.Pop)@this, right = (StackOperation.Pop)obj;
+                if (left.item1 == right.item1)
                 {
-                    return coreArg9.item2 == coreArg10.item2 ? true : false;
+                    return left.item2 == right.item2;
                 }
                 else
                 {
                     return false;
                 }
             }
-            else if ((@this).Tag == 4)
+            else if (@this.Tag == 4)
             {
-                StackOperation.Erase coreArg11 = (StackOperation.Erase)@this, coreArg12 = (StackOperation.Erase)obj;
-                return coreArg11.item == coreArg12.item;
+                StackOperation.Erase left = (StackOperation.Erase)@this, right = (StackOperation.Erase)obj;
+                return left.item == right.item;
             }
-            else if ((@this).Tag == 5)
+            else if (@this.Tag == 5)
             {
-                StackOperation.PopFresh coreArg13 = (StackOperation.PopFresh)@this, coreArg14 = (StackOperation.PopFresh)obj;
-                return coreArg13.item == coreArg14.item;
+                StackOperation.PopFresh left = (StackOperation.PopFresh)@this, right = (StackOperation.PopFresh)obj;
+                return left.item == right.item;
             }
             else
             {

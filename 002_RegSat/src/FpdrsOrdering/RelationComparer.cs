@@ -8,7 +8,7 @@ namespace FpdrsOrdering
     {
         internal static int CompareRelations(RegSat.RegRel thisRel, RegSat.RegRel objRel, Microsoft.FSharp.Core.Unit unitVar)
         {
-            int a;
+            int firstCompare;
 
             // Only thisRel's case is checked; objRel is cast to that case without a test.
             if (thisRel is RegSat.RegRel.Eq)
@@ -17,45 +17,41 @@ namespace FpdrsOrdering
 
                 var objEq = (RegSat.RegRel.Eq)objRel;
 
-                int i = thisEq.item1;
+                int thisEqFirst = thisEq.item1;
 
-                var i_1 = objEq.item1;
-
-                int patternInputTemp;
+                var objEqFirst = objEq.item1;
 
                 // Three-way compare written out, giving -1, 0 or 1; plain subtraction could
                 // overflow.
-                if (i < i_1)
+                if (thisEqFirst < objEqFirst)
                 {
-                    patternInputTemp = -1;
+                    firstCompare = -1;
                 }
                 else
                 {
-                    patternInputTemp = i > i_1 ? 1 : 0;
+                    firstCompare = thisEqFirst > objEqFirst ? 1 : 0;
                 }
 
-                a = patternInputTemp;
-
-                if (a < 0)
+                if (firstCompare < 0)
                 {
-                    return a;
+                    return firstCompare;
                 }
-                else if (a > 0)
+                else if (firstCompare > 0)
                 {
-                    return a;
+                    return firstCompare;
                 }
                 else
                 {
-                    int i1 = thisEq.item2;
+                    int thisEqSecond = thisEq.item2;
 
-                    var i1_1 = objEq.item2;
+                    var objEqSecond = objEq.item2;
 
-                    if (i1 < i1_1)
+                    if (thisEqSecond < objEqSecond)
                     {
                         return -1;
                     }
 
-                    return i1 > i1_1 ? 1 : 0;
+                    return thisEqSecond > objEqSecond ? 1 : 0;
                 }
             }
 
@@ -64,142 +60,130 @@ namespace FpdrsOrdering
 
             var objNeq = (RegSat.RegRel.NEq)objRel;
 
-            int i_2 = thisNeq.item1;
+            int thisNeqFirst = thisNeq.item1;
 
-            var i1_1_1 = objNeq.item1;
+            var objNeqFirst = objNeq.item1;
 
-            int patternInputTemp_1;
-
-            if (i_2 < i1_1_1)
+            if (thisNeqFirst < objNeqFirst)
             {
-                patternInputTemp_1 = -1;
+                firstCompare = -1;
             }
             else
             {
-                patternInputTemp_1 = i_2 > i1_1_1 ? 1 : 0;
+                firstCompare = thisNeqFirst > objNeqFirst ? 1 : 0;
             }
 
-            a = patternInputTemp_1;
-
-            if (a < 0)
+            if (firstCompare < 0)
             {
-                return a;
+                return firstCompare;
             }
-            else if (a > 0)
+            else if (firstCompare > 0)
             {
-                return a;
+                return firstCompare;
             }
             else
             {
-                int i1_2 = thisNeq.item2;
+                int thisNeqSecond = thisNeq.item2;
 
-                var i1_1_2 = objNeq.item2;
+                var objNeqSecond = objNeq.item2;
 
-                if (i1_2 < i1_1_2)
+                if (thisNeqSecond < objNeqSecond)
                 {
                     return -1;
                 }
 
-                return i1_2 > i1_1_2 ? 1 : 0;
+                return thisNeqSecond > objNeqSecond ? 1 : 0;
             }
         }
 
         /// <summary>
         /// Same body as CompareRelations, so both give the same order for any pair of relations.
         /// </summary>
-        internal static int CompareRelationPairs(RegSat.RegRel thisRel, RegSat.RegRel objCast, Microsoft.FSharp.Core.Unit unitVar)
+        internal static int CompareRelationPairs(RegSat.RegRel thisRel, RegSat.RegRel objRel, Microsoft.FSharp.Core.Unit unitVar)
         {
-            int a;
+            int firstCompare;
 
             if (thisRel is RegSat.RegRel.Eq)
             {
                 var thisEq = (RegSat.RegRel.Eq)thisRel;
 
                 // Casts without a type test; an Eq paired with an NEq throws InvalidCastException.
-                var objEq = (RegSat.RegRel.Eq)objCast;
+                var objEq = (RegSat.RegRel.Eq)objRel;
 
-                int i = thisEq.item1;
+                int thisEqFirst = thisEq.item1;
 
-                var i_1 = objEq.item1;
+                var objEqFirst = objEq.item1;
 
-                int patternInputTemp;
-
-                if (i < i_1)
+                if (thisEqFirst < objEqFirst)
                 {
-                    patternInputTemp = -1;
+                    firstCompare = -1;
                 }
                 else
                 {
-                    patternInputTemp = i > i_1 ? 1 : 0;
+                    firstCompare = thisEqFirst > objEqFirst ? 1 : 0;
                 }
 
-                a = patternInputTemp;
-
-                if (a < 0)
+                if (firstCompare < 0)
                 {
-                    return a;
+                    return firstCompare;
                 }
-                else if (a > 0)
+                else if (firstCompare > 0)
                 {
-                    return a;
+                    return firstCompare;
                 }
                 else
                 {
-                    int i1 = thisEq.item2;
+                    int thisEqSecond = thisEq.item2;
 
-                    var i1_1 = objEq.item2;
+                    var objEqSecond = objEq.item2;
 
-                    if (i1 < i1_1)
+                    if (thisEqSecond < objEqSecond)
                     {
                         return -1;
                     }
 
-                    return i1 > i1_1 ? 1 : 0;
+                    return thisEqSecond > objEqSecond ? 1 : 0;
                 }
             }
 
             // Reached only when thisRel is not Eq, so it is treated as NEq.
             var thisNeq = (RegSat.RegRel.NEq)thisRel;
 
-            var objNeq = (RegSat.RegRel.NEq)objCast;
+            var objNeq = (RegSat.RegRel.NEq)objRel;
 
-            int i_2 = thisNeq.item1;
+            int thisNeqFirst = thisNeq.item1;
 
-            var i1_1_1 = objNeq.item1;
+            var objNeqFirst = objNeq.item1;
 
-            int patternInputTemp_1;
-
-            if (i_2 < i1_1_1)
+            if (thisNeqFirst < objNeqFirst)
             {
-                patternInputTemp_1 = -1;
+                firstCompare = -1;
             }
             else
             {
-                patternInputTemp_1 = i_2 > i1_1_1 ? 1 : 0;
+                firstCompare = thisNeqFirst > objNeqFirst ? 1 : 0;
             }
 
-            a = patternInputTemp_1;
-
-            if (a < 0)
+            if (firstCompare < 0)
             {
-                return a;
+                return firstCompare;
             }
-            else if (a > 0)
+            else if (firstCompare > 0)
             {
-                return a;
+                return firstCompare;
             }
             else
             {
-                int i1_2 = thisNeq.item2;
+                int thisNeqSecond = thisNeq.item2;
 
-                var i1_1_2 = objNeq.item2;
+                var objNeqSecond = objNeq.item2;
 
-                if (i1_2 < i1_1_2)
+                if (thisNeqSecond < objNeqSecond)
                 {
                     return -1;
                 }
 
-                return i1_2 > i1_1_2 ? 1 : 0;
+                return thisNeqSecond > objNeqSecond ? 1 : 0;
             }
         }
     }

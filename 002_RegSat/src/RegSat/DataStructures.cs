@@ -210,7 +210,7 @@ namespace RegSat
           int thisTag = this._tag;
           int otherTag = other._tag;
           if (thisTag == otherTag)
-            return FpdrsOpHelpers.CompareOpsSwapped(this, other, null);
+            return FpdrsOpHelpers.CompareOpsStructural(this, other, null);
           return thisTag - otherTag;
         }
         return 1;
