@@ -26,7 +26,7 @@ namespace RegSat
         /// This property returns the stored array itself, not a copy. Changing an element after the
         /// object has gone into a set or map changes its hash and ordering.
         /// </summary>
-        [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, (int)(0))]
+        [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
         public global::Microsoft.FSharp.Core.FSharpOption<int>[] Eq
         {
             get
@@ -35,7 +35,7 @@ namespace RegSat
             }
         }
 
-        [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, (int)(1))]
+        [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
         public global::Microsoft.FSharp.Collections.FSharpSet<int>[] NEq
         {
             get
@@ -44,7 +44,7 @@ namespace RegSat
             }
         }
 
-        [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, (int)(2))]
+        [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
         public global::Microsoft.FSharp.Collections.FSharpSet<int> GFre
         {
             get
@@ -70,9 +70,9 @@ namespace RegSat
         /// </summary>
         public int CompareTo(RegManip obj)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                if (((object)(obj)) == ((object)(null)))
+                if (obj == null)
                 {
                     return 0;
                 }
@@ -83,7 +83,7 @@ namespace RegSat
             }
             else
             {
-                if (((object)(obj)) == ((object)(null)))
+                if (obj == null)
                 {
                     return 1;
                 }
@@ -128,7 +128,7 @@ namespace RegSat
 
         public int CompareTo(object obj)
         {
-            return CompareTo(((RegManip)(obj)));
+            return CompareTo((RegManip)obj);
         }
 
         /// <summary>
@@ -137,10 +137,10 @@ namespace RegSat
         /// </summary>
         public int CompareTo(object obj, global::System.Collections.IComparer comp)
         {
-            RegManip obj_Typed = ((RegManip)(obj));
-            if (((object)(this)) == ((object)(null)))
+            RegManip other = (RegManip)obj;
+            if (this == null)
             {
-                if (((object)(((RegManip)(obj)))) == ((object)(null)))
+                if (other == null)
                 {
                     return 0;
                 }
@@ -151,13 +151,13 @@ namespace RegSat
             }
             else
             {
-                if (((object)(((RegManip)(obj)))) == ((object)(null)))
+                if (other == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    int eqCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.eqValues, obj_Typed.eqValues);
+                    int eqCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.eqValues, other.eqValues);
                     if (eqCompare < 0)
                     {
                         return eqCompare;
@@ -170,7 +170,7 @@ namespace RegSat
                         }
                         else
                         {
-                            int neqCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.neqSets, obj_Typed.neqSets);
+                            int neqCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.neqSets, other.neqSets);
                             if (neqCompare < 0)
                             {
                                 return neqCompare;
@@ -183,7 +183,7 @@ namespace RegSat
                                 }
                                 else
                                 {
-                                    return LanguagePrimitives.GenericComparisonWithComparer(comp, this.gfreSet, obj_Typed.gfreSet);
+                                    return LanguagePrimitives.GenericComparisonWithComparer(comp, this.gfreSet, other.gfreSet);
                                 }
                             }
                         }
@@ -198,7 +198,7 @@ namespace RegSat
         /// </summary>
         public int GetHashCode(global::System.Collections.IEqualityComparer comp)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
                 return 0;
             }
@@ -223,9 +223,9 @@ namespace RegSat
         /// </summary>
         public bool Equals(object obj, System.Collections.IEqualityComparer comp)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                return (((object)(((RegManip)(obj)))) == ((object)(null)));
+                return ((RegManip)obj == null);
             }
             else
             {
@@ -257,13 +257,13 @@ namespace RegSat
 
         public bool Equals(RegManip obj)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                return (((object)(obj)) == ((object)(null)));
+                return (obj == null);
             }
             else
             {
-                if (((object)(obj)) == ((object)(null)))
+                if (obj == null)
                 {
                     return false;
                 }
@@ -295,7 +295,7 @@ namespace RegSat
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (((object)(this)) == ((object)(obj)))
+            if (this == obj)
             {
                 return true;
             }

@@ -68,8 +68,7 @@ namespace RegSat
             [DebuggerNonUserCode]
             get
             {
-                RegRel _unionEqualityPattern__;
-                return (_unionEqualityPattern__ = (RegRel)this) is RegRel.NEq ? 1 : 0;
+                return this is RegRel.NEq ? 1 : 0;
             }
         }
 
@@ -251,9 +250,9 @@ namespace RegSat
         /// </summary>
         public int CompareTo(RegRel obj)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                if (((object)(obj)) == ((object)(null)))
+                if (obj == null)
                 {
                     return 0;
                 }
@@ -264,19 +263,19 @@ namespace RegSat
             }
             else
             {
-                if (((object)(obj)) == ((object)(null)))
+                if (obj == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    int tagc = (int)(((RegRel)(((object)(this)))).Tag);
-                    int tagc2 = (int)(((RegRel)(((object)(obj)))).Tag);
-                    if (tagc != tagc2)
+                    int thisTag = this.Tag;
+                    int otherTag = obj.Tag;
+                    if (thisTag != otherTag)
                     {
                         // Tags are only 0 or 1, so the difference is always -1 or 1 and the
                         // subtraction cannot overflow.
-                        return tagc - tagc2;
+                        return thisTag - otherTag;
                     }
                     else
                     {
@@ -301,10 +300,10 @@ namespace RegSat
         {
             // The cast throws for a non-null object of another type, so mixed-type comparison is
             // not supported.
-            RegRel obj_Typed = ((RegRel)(obj));
-            if (((object)(this)) == ((object)(null)))
+            RegRel other = (RegRel)obj;
+            if (this == null)
             {
-                if (((object)(((RegRel)(obj)))) == ((object)(null)))
+                if (other == null)
                 {
                     return 0;
                 }
@@ -315,21 +314,21 @@ namespace RegSat
             }
             else
             {
-                if (((object)(((RegRel)(obj)))) == ((object)(null)))
+                if (other == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    int tagc = (int)(((RegRel)(((object)(this)))).Tag);
-                    int tagc2 = (int)(((RegRel)(((object)(((RegRel)(obj)))))).Tag);
-                    if (tagc != tagc2)
+                    int thisTag = this.Tag;
+                    int otherTag = other.Tag;
+                    if (thisTag != otherTag)
                     {
-                        return tagc - tagc2;
+                        return thisTag - otherTag;
                     }
                     else
                     {
-                        return FpdrsOrdering.RelationComparer.CompareRelationPairs(this, obj_Typed, null);
+                        return FpdrsOrdering.RelationComparer.CompareRelationPairs(this, other, null);
                     }
                 }
             }
@@ -342,40 +341,39 @@ namespace RegSat
         /// </summary>
         public int GetHashCode(System.Collections.IEqualityComparer comp)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
                 return 0;
             }
             else
             {
-                int tag1 = (int)(((RegRel)(((object)(this)))).Tag);
-                int res1 = 0;
+                int tag = this.Tag;
+                int hash = 0;
                 {
-                    RegRel _unionPatternMatch_Val_;
-                    if ((_unionPatternMatch_Val_ = (RegRel)this) is RegRel.Eq)
+                    if (this is RegRel.Eq)
                     {
-                        RegRel.Eq _unionPatternMatch_Case_Val_ = ((RegRel.Eq)(_unionPatternMatch_Val_));
+                        RegRel.Eq thisEq = (RegRel.Eq)this;
                         {
-                            int item1 = _unionPatternMatch_Case_Val_.item1;
-                            int item2 = _unionPatternMatch_Case_Val_.item2;
+                            int item1 = thisEq.item1;
+                            int item2 = thisEq.item2;
                             // Seeding with the tag is the only thing that separates the two cases,
                             // since both have the same item layout.
-                            res1 = tag1;
-                            res1 = (-1640531527 + (item2 + (((res1 << 6) + (res1 >> 2)))));
-                            res1 = (-1640531527 + (item1 + (((res1 << 6) + (res1 >> 2)))));
-                            return res1;
+                            hash = tag;
+                            hash = (-1640531527 + (item2 + (((hash << 6) + (hash >> 2)))));
+                            hash = (-1640531527 + (item1 + (((hash << 6) + (hash >> 2)))));
+                            return hash;
                         }
                     }
                     else
                     {
-                        RegRel.NEq _unionPatternMatch_Case_Val_ = ((RegRel.NEq)(_unionPatternMatch_Val_));
+                        RegRel.NEq thisNeq = (RegRel.NEq)this;
                         {
-                            int item1 = _unionPatternMatch_Case_Val_.item1;
-                            int item2 = _unionPatternMatch_Case_Val_.item2;
-                            res1 = tag1;
-                            res1 = (-1640531527 + (item2 + (((res1 << 6) + (res1 >> 2)))));
-                            res1 = (-1640531527 + (item1 + (((res1 << 6) + (res1 >> 2)))));
-                            return res1;
+                            int item1 = thisNeq.item1;
+                            int item2 = thisNeq.item2;
+                            hash = tag;
+                            hash = (-1640531527 + (item2 + (((hash << 6) + (hash >> 2)))));
+                            hash = (-1640531527 + (item1 + (((hash << 6) + (hash >> 2)))));
+                            return hash;
                         }
                     }
                 }
@@ -397,9 +395,9 @@ namespace RegSat
         /// </summary>
         public bool Equals(object obj, System.Collections.IEqualityComparer comp)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                return (((object)(((RegRel)(obj)))) == ((object)(null)));
+                return ((RegRel)obj == null);
             }
             else
             {
@@ -410,8 +408,8 @@ namespace RegSat
                 }
                 else
                 {
-                    int tag1 = (int)(((RegRel)(((object)(this)))).Tag);
-                    int tag2 = (int)(((RegRel)(((object)(((RegRel)(objTyped)))))).Tag);
+                    int tag1 = this.Tag;
+                    int tag2 = objTyped.Tag;
                     if (tag1 != tag2)
                     {
                         return false;
@@ -419,28 +417,27 @@ namespace RegSat
                     else
                     {
                         {
-                            RegRel _unionPatternMatch_Val_;
-                            if ((_unionPatternMatch_Val_ = (RegRel)this) is RegRel.Eq)
+                            if (this is RegRel.Eq)
                             {
-                                RegRel.Eq _unionPatternMatch_Case_Val_ = ((RegRel.Eq)(_unionPatternMatch_Val_));
+                                RegRel.Eq thisEq = (RegRel.Eq)this;
                                 {
-                                    RegRel.Eq _unionPatternMatch_Case_Val_Inner = ((RegRel.Eq)(((object)(objTyped))));
+                                    RegRel.Eq otherEq = (RegRel.Eq)objTyped;
                                     {
-                                        int thisItem1 = _unionPatternMatch_Case_Val_.item1;
-                                        int otherItem1 = _unionPatternMatch_Case_Val_Inner.item1;
+                                        int thisItem1 = thisEq.item1;
+                                        int otherItem1 = otherEq.item1;
                                         {
-                                            int thisItem2 = _unionPatternMatch_Case_Val_.item2;
-                                            int otherItem2 = _unionPatternMatch_Case_Val_Inner.item2;
+                                            int thisItem2 = thisEq.item2;
+                                            int otherItem2 = otherEq.item2;
                                             // Items are compared positionally, so a relation and
                                             // its swapped form are unequal even though they state
                                             // the same fact.
-                                            if ((!(thisItem1 == otherItem1)))
+                                            if (thisItem1 != otherItem1)
                                             {
                                                 return false;
                                             }
                                             else
                                             {
-                                                return (thisItem2 == otherItem2);
+                                                return thisItem2 == otherItem2;
                                             }
                                         }
                                     }
@@ -448,22 +445,22 @@ namespace RegSat
                             }
                             else
                             {
-                                RegRel.NEq _unionPatternMatch_Case_Val_ = ((RegRel.NEq)(_unionPatternMatch_Val_));
+                                RegRel.NEq thisNeq = (RegRel.NEq)this;
                                 {
-                                    RegRel.NEq _unionPatternMatch_Case_Val_Inner = ((RegRel.NEq)(objTyped));
+                                    RegRel.NEq otherNeq = (RegRel.NEq)objTyped;
                                     {
-                                        int thisItem1 = _unionPatternMatch_Case_Val_.item1;
-                                        int otherItem1 = _unionPatternMatch_Case_Val_Inner.item1;
+                                        int thisItem1 = thisNeq.item1;
+                                        int otherItem1 = otherNeq.item1;
                                         {
-                                            int thisItem2 = _unionPatternMatch_Case_Val_.item2;
-                                            int otherItem2 = _unionPatternMatch_Case_Val_Inner.item2;
-                                            if ((!(thisItem1 == otherItem1)))
+                                            int thisItem2 = thisNeq.item2;
+                                            int otherItem2 = otherNeq.item2;
+                                            if (thisItem1 != otherItem1)
                                             {
                                                 return false;
                                             }
                                             else
                                             {
-                                                return (thisItem2 == otherItem2);
+                                                return thisItem2 == otherItem2;
                                             }
                                         }
                                     }
@@ -480,20 +477,20 @@ namespace RegSat
         /// </summary>
         public bool Equals(RegRel obj)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                return (((object)(obj)) == ((object)(null)));
+                return (obj == null);
             }
             else
             {
-                if (((object)(obj)) == ((object)(null)))
+                if (obj == null)
                 {
                     return false;
                 }
                 else
                 {
-                    int tag1 = (int)(((RegRel)(((object)(this)))).Tag);
-                    int tag2 = (int)(((RegRel)(((object)(((RegRel)(obj)))))).Tag);
+                    int tag1 = this.Tag;
+                    int tag2 = obj.Tag;
                     if (tag1 != tag2)
                     {
                         return false;
@@ -501,25 +498,24 @@ namespace RegSat
                     else
                     {
                         {
-                            RegRel _unionPatternMatch_Val_;
-                            if ((_unionPatternMatch_Val_ = (RegRel)this) is RegRel.Eq)
+                            if (this is RegRel.Eq)
                             {
-                                RegRel.Eq _unionPatternMatch_Case_Val_ = ((RegRel.Eq)(_unionPatternMatch_Val_));
+                                RegRel.Eq thisEq = (RegRel.Eq)this;
                                 {
-                                    RegRel.Eq _unionPatternMatch_Case_Val_Inner = ((RegRel.Eq)(obj));
+                                    RegRel.Eq otherEq = (RegRel.Eq)obj;
                                     {
-                                        int thisItem1 = _unionPatternMatch_Case_Val_.item1;
-                                        int otherItem1 = _unionPatternMatch_Case_Val_Inner.item1;
+                                        int thisItem1 = thisEq.item1;
+                                        int otherItem1 = otherEq.item1;
                                         {
-                                            int thisItem2 = _unionPatternMatch_Case_Val_.item2;
-                                            int otherItem2 = _unionPatternMatch_Case_Val_Inner.item2;
-                                            if ((!(thisItem1 == otherItem1)))
+                                            int thisItem2 = thisEq.item2;
+                                            int otherItem2 = otherEq.item2;
+                                            if (thisItem1 != otherItem1)
                                             {
                                                 return false;
                                             }
                                             else
                                             {
-                                                return (thisItem2 == otherItem2);
+                                                return thisItem2 == otherItem2;
                                             }
                                         }
                                     }
@@ -527,22 +523,22 @@ namespace RegSat
                             }
                             else
                             {
-                                RegRel.NEq _unionPatternMatch_Case_Val_ = ((RegRel.NEq)(_unionPatternMatch_Val_));
+                                RegRel.NEq thisNeq = (RegRel.NEq)this;
                                 {
-                                    RegRel.NEq _unionPatternMatch_Case_Val_Inner = ((RegRel.NEq)(obj));
+                                    RegRel.NEq otherNeq = (RegRel.NEq)obj;
                                     {
-                                        int thisItem1 = _unionPatternMatch_Case_Val_.item1;
-                                        int otherItem1 = _unionPatternMatch_Case_Val_Inner.item1;
+                                        int thisItem1 = thisNeq.item1;
+                                        int otherItem1 = otherNeq.item1;
                                         {
-                                            int thisItem2 = _unionPatternMatch_Case_Val_.item2;
-                                            int otherItem2 = _unionPatternMatch_Case_Val_Inner.item2;
-                                            if ((!(thisItem1 == otherItem1)))
+                                            int thisItem2 = thisNeq.item2;
+                                            int otherItem2 = otherNeq.item2;
+                                            if (thisItem1 != otherItem1)
                                             {
                                                 return false;
                                             }
                                             else
                                             {
-                                                return (thisItem2 == otherItem2);
+                                                return thisItem2 == otherItem2;
                                             }
                                         }
                                     }
@@ -559,7 +555,7 @@ namespace RegSat
         /// </summary>
         public sealed override bool Equals(object obj)
         {
-            if (((object)(this)) == ((object)(obj)))
+            if (this == obj)
             {
                 return true;
             }

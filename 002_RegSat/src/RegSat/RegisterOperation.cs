@@ -217,7 +217,7 @@ namespace RegSat
             // Null sorts before everything, and the kind orders next: Read < ReadFresh < RegMan,
             // using the tag difference. Within Read, item1 decides and item2 only breaks a tie.
             // For example, Read(1,9) < Read(2,0), and Read(1,3) < Read(1,4).
-            return this == null && obj == null ? 0 : this == null ? -1 : obj == null ? 1 : ((this is RegisterOperation.RegMan ? 2 : this is RegisterOperation.ReadFresh ? 1 : 0) == (obj is RegisterOperation.RegMan ? 2 : obj is RegisterOperation.ReadFresh ? 1 : 0) ? this is RegisterOperation.Read ? ((((IComparer)LanguagePrimitives.GenericComparer).Compare(((RegisterOperation.Read)this).item1, ((RegisterOperation.Read)obj).item1) == 0) ? ((IComparer)LanguagePrimitives.GenericComparer).Compare(((RegisterOperation.Read)this).item2, ((RegisterOperation.Read)obj).item2) : (((IComparer)LanguagePrimitives.GenericComparer).Compare(((RegisterOperation.Read)this).item1, ((RegisterOperation.Read)obj).item1))) : this is RegisterOperation.ReadFresh ? ((IComparer)LanguagePrimitives.GenericComparer).Compare(((RegisterOperation.ReadFresh)this).item, ((RegisterOperation.ReadFresh)obj).item) : ((RegisterOperation.RegMan)this).item.CompareTo((RegManip)((RegisterOperation.RegMan)obj).item, LanguagePrimitives.GenericComparer) : ((this is RegisterOperation.RegMan ? 2 : this is RegisterOperation.ReadFresh ? 1 : 0) - (obj is RegisterOperation.RegMan ? 2 : obj is RegisterOperation.ReadFresh ? 1 : 0)));
+            return this == null && obj == null ? 0 : this == null ? -1 : obj == null ? 1 : ((this is RegisterOperation.RegMan ? 2 : this is RegisterOperation.ReadFresh ? 1 : 0) == (obj is RegisterOperation.RegMan ? 2 : obj is RegisterOperation.ReadFresh ? 1 : 0) ? this is RegisterOperation.Read ? ((LanguagePrimitives.GenericComparer.Compare(((RegisterOperation.Read)this).item1, ((RegisterOperation.Read)obj).item1) == 0) ? LanguagePrimitives.GenericComparer.Compare(((RegisterOperation.Read)this).item2, ((RegisterOperation.Read)obj).item2) : (LanguagePrimitives.GenericComparer.Compare(((RegisterOperation.Read)this).item1, ((RegisterOperation.Read)obj).item1))) : this is RegisterOperation.ReadFresh ? LanguagePrimitives.GenericComparer.Compare(((RegisterOperation.ReadFresh)this).item, ((RegisterOperation.ReadFresh)obj).item) : ((RegisterOperation.RegMan)this).item.CompareTo(((RegisterOperation.RegMan)obj).item, LanguagePrimitives.GenericComparer) : ((this is RegisterOperation.RegMan ? 2 : this is RegisterOperation.ReadFresh ? 1 : 0) - (obj is RegisterOperation.RegMan ? 2 : obj is RegisterOperation.ReadFresh ? 1 : 0)));
         }
         /// <summary>
         /// The cast throws InvalidCastException when obj is not a RegisterOperation.
@@ -233,7 +233,7 @@ namespace RegSat
             RegisterOperation that = (RegisterOperation)obj;
             // A non-zero tag difference can be -2..2 rather than only -1 or 1. Callers should test
             // the sign only.
-            return this == null && that == null ? 0 : this == null ? -1 : that == null ? 1 : ((this is RegisterOperation.RegMan ? 2 : this is RegisterOperation.ReadFresh ? 1 : 0) == (that is RegisterOperation.RegMan ? 2 : that is RegisterOperation.ReadFresh ? 1 : 0) ? this is RegisterOperation.Read ? ((((RegisterOperation.Read)this).item1.CompareTo(((RegisterOperation.Read)that).item1) == 0) ? ((RegisterOperation.Read)this).item2.CompareTo(((RegisterOperation.Read)that).item2) : ((RegisterOperation.Read)this).item1.CompareTo(((RegisterOperation.Read)that).item1)) : this is RegisterOperation.ReadFresh ? ((RegisterOperation.ReadFresh)this).item.CompareTo(((RegisterOperation.ReadFresh)that).item) : (int)(((RegisterOperation.RegMan)this).item.CompareTo((RegManip)((RegisterOperation.RegMan)that).item, comp)) : ((this is RegisterOperation.RegMan ? 2 : this is RegisterOperation.ReadFresh ? 1 : 0) - (that is RegisterOperation.RegMan ? 2 : that is RegisterOperation.ReadFresh ? 1 : 0)));
+            return this == null && that == null ? 0 : this == null ? -1 : that == null ? 1 : ((this is RegisterOperation.RegMan ? 2 : this is RegisterOperation.ReadFresh ? 1 : 0) == (that is RegisterOperation.RegMan ? 2 : that is RegisterOperation.ReadFresh ? 1 : 0) ? this is RegisterOperation.Read ? ((((RegisterOperation.Read)this).item1.CompareTo(((RegisterOperation.Read)that).item1) == 0) ? ((RegisterOperation.Read)this).item2.CompareTo(((RegisterOperation.Read)that).item2) : ((RegisterOperation.Read)this).item1.CompareTo(((RegisterOperation.Read)that).item1)) : this is RegisterOperation.ReadFresh ? ((RegisterOperation.ReadFresh)this).item.CompareTo(((RegisterOperation.ReadFresh)that).item) : (((RegisterOperation.RegMan)this).item.CompareTo(((RegisterOperation.RegMan)that).item, comp)) : ((this is RegisterOperation.RegMan ? 2 : this is RegisterOperation.ReadFresh ? 1 : 0) - (that is RegisterOperation.RegMan ? 2 : that is RegisterOperation.ReadFresh ? 1 : 0)));
         }
         public int GetHashCode(IEqualityComparer comp){
             if (this == null)
@@ -242,34 +242,34 @@ namespace RegSat
             }
             else
             {
-                int num;
+                int hash;
                 if (this is RegisterOperation.Read)
                 {
                     RegisterOperation.Read read = (RegisterOperation.Read)this;
-                    num = 0;
-                    // Fields are mixed last to first, starting from the tag. Each step is num =
-                    // 0x9E3779B9 (as a signed int) + field + (num<<6) + (num>>2). The seed makes
+                    hash = 0;
+                    // Fields are mixed last to first, starting from the tag. Each step is hash =
+                    // 0x9E3779B9 (as a signed int) + field + (hash<<6) + (hash>>2). The seed makes
                     // the three kinds hash differently even for equal field values.
-                    num = (-1640531527 + read.item2 + ((num << 6) + (num >> 2)));
-                    num = (-1640531527 + read.item1 + ((num << 6) + (num >> 2)));
+                    hash = (-1640531527 + read.item2 + ((hash << 6) + (hash >> 2)));
+                    hash = (-1640531527 + read.item1 + ((hash << 6) + (hash >> 2)));
                 }
                 else if (this is RegisterOperation.ReadFresh)
                 {
                     RegisterOperation.ReadFresh readFresh = (RegisterOperation.ReadFresh)this;
-                    num = 1;
+                    hash = 1;
                     // The starting value 1 is the ReadFresh tag. It keeps ReadFresh(k) apart from
                     // the other kinds' hashes.
-                    num = (-1640531527 + readFresh.item + ((num << 6) + (num >> 2)));
+                    hash = (-1640531527 + readFresh.item + ((hash << 6) + (hash >> 2)));
                 }
                 else
                 {
                     RegisterOperation.RegMan regMan = (RegisterOperation.RegMan)this;
-                    num = 2;
+                    hash = 2;
                     // The payload hash is taken under the same comparer, so that it agrees with
                     // Equals(object, IEqualityComparer).
-                    num = (-1640531527 + regMan.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+                    hash = (-1640531527 + regMan.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
                 }
-                return num;
+                return hash;
             }
         }
         public sealed override int GetHashCode(){
@@ -308,11 +308,9 @@ namespace RegSat
                         {
                             RegisterOperation.RegMan regMan = (RegisterOperation.RegMan)this;
                             RegisterOperation.RegMan regMan2 = (RegisterOperation.RegMan)operation;
-                            RegManip regManip = regMan.item;
-                            RegManip obj2 = regMan2.item;
                             // RegManip equality is delegated with comp passed through. The typed
                             // Equals uses RegManip.Equals without a comparer.
-                            result = regManip.Equals(obj2, comp);
+                            result = regMan.item.Equals(regMan2.item, comp);
                         }
                         return result;
                     }

@@ -64,9 +64,9 @@ namespace RegSat
         /// </summary>
         public int CompareTo(Trans<a, b> obj)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                if (((object)(obj)) == ((object)(null)))
+                if (obj == null)
                 {
                     return 0;
                 }
@@ -77,7 +77,7 @@ namespace RegSat
             }
             else
             {
-                if (((object)(obj)) == ((object)(null)))
+                if (obj == null)
                 {
                     return 1;
                 }
@@ -129,7 +129,7 @@ namespace RegSat
         /// </summary>
         public int CompareTo(object obj)
         {
-            return CompareTo(((Trans<a, b>)(obj)));
+            return CompareTo((Trans<a, b>)obj);
         }
 
         /// <summary>
@@ -138,12 +138,12 @@ namespace RegSat
         /// </summary>
         public int CompareTo(object obj, System.Collections.IComparer comp)
         {
-            Trans<a, b> obj2 = ((Trans<a, b>)(obj));
-            // The comparison is done on the cast copy in obj2. Both null checks run on the cast,
+            Trans<a, b> other = (Trans<a, b>)obj;
+            // The comparison and both null checks use the cast value in other,
             // so a foreign type throws before any field is read.
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                if (((object)(((Trans<a, b>)(obj)))) == ((object)(null)))
+                if (other == null)
                 {
                     return 0;
                 }
@@ -154,13 +154,13 @@ namespace RegSat
             }
             else
             {
-                if (((object)(((Trans<a, b>)(obj)))) == ((object)(null)))
+                if (other == null)
                 {
                     return 1;
                 }
                 else
                 {
-                    int startCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.startState, obj2.startState);
+                    int startCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.startState, other.startState);
                     if (startCompare < 0)
                     {
                         return startCompare;
@@ -173,7 +173,7 @@ namespace RegSat
                         }
                         else
                         {
-                            int opCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.operation, obj2.operation);
+                            int opCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.operation, other.operation);
                             if (opCompare < 0)
                             {
                                 return opCompare;
@@ -186,7 +186,7 @@ namespace RegSat
                                 }
                                 else
                                 {
-                                    int endCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.endState, obj2.endState);
+                                    int endCompare = LanguagePrimitives.GenericComparisonWithComparer(comp, this.endState, other.endState);
                                     return endCompare;
                                 }
                             }
@@ -202,7 +202,7 @@ namespace RegSat
         /// </summary>
         public int GetHashCode(System.Collections.IEqualityComparer comp)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
                 return 0;
             }
@@ -235,9 +235,9 @@ namespace RegSat
         /// </summary>
         public bool Equals(object obj, System.Collections.IEqualityComparer comp)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                return (((object)(((Trans<a, b>)(obj)))) == ((object)(null)));
+                return ((Trans<a, b>)obj == null);
             }
             else
             {
@@ -269,13 +269,13 @@ namespace RegSat
 
         public bool Equals(Trans<a, b> obj)
         {
-            if (((object)(this)) == ((object)(null)))
+            if (this == null)
             {
-                return (((object)(obj)) == ((object)(null)));
+                return (obj == null);
             }
             else
             {
-                if (((object)(obj)) == ((object)(null)))
+                if (obj == null)
                 {
                     return false;
                 }
@@ -308,7 +308,7 @@ namespace RegSat
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (((object)(this)) == ((object)(obj)))
+            if (this == obj)
             {
                 return true;
             }
