@@ -15,9 +15,9 @@ namespace RegSat {
         /// "erase(2)", and PopFresh 1 becomes "pop(1,*)".
         /// </summary>
         internal static string DescribeOp(StackOperation op) {
-            StackOperation.LFresh opLFresh0 = op as StackOperation.LFresh;
-            if (opLFresh0 != null) {
-                int l = opLFresh0.Item;
+            StackOperation.LFresh opLFresh = op as StackOperation.LFresh;
+            if (opLFresh != null) {
+                int l = opLFresh.Item;
                 return (l.ToString() + "*");
             }
             StackOperation.GFresh opGFresh = op as StackOperation.GFresh;
@@ -60,15 +60,14 @@ namespace RegSat {
 
         [CompilationArgumentCounts(new int[] { 1, 1 })]
         public static string toDot(PushdownRegSystem p, FSharpList<int> finals) {
-            PushdownRegSystem p2 = p;
-            FSharpList<string> tail = SeqModule.ToList<string>(DotLineSequence(p2));
-            string text = string.Join("\n", SeqModule.ToArray<string>(tail));
-            FSharpList<string> strs = ListModule.Map<int, string>(new FinalStateLabel(), finals);
-            string text2 = string.Join("\n", SeqModule.ToArray<string>(strs));
+            FSharpList<string> edgeLines = SeqModule.ToList<string>(DotLineSequence(p));
+            string edges = string.Join("\n", SeqModule.ToArray<string>(edgeLines));
+            FSharpList<string> finalLines = ListModule.Map<int, string>(new FinalStateLabel(), finals);
+            string finalStates = string.Join("\n", SeqModule.ToArray<string>(finalLines));
             FSharpFunc<string, FSharpFunc<string, string>> format = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<string, FSharpFunc<string, string>>>(new IdentityDigraph(), new PrintfFormat<FSharpFunc<string, FSharpFunc<string, string>>, Unit, string, string, Tuple<string, string>>("digraph auto {\n%s\n%s\n}"));
-            // InvokeFast applies two arguments to a curried function. Swapping text2 and text
-            // would put the transition edges above the doublecircle declarations.
-            return FSharpFunc<string, string>.InvokeFast<string>(new PartialDigraph(format), text2, text);
+            // InvokeFast applies two arguments to a curried function. Swapping finalStates and
+            // edges would put the transition edges above the doublecircle declarations.
+            return FSharpFunc<string, string>.InvokeFast<string>(new PartialDigraph(format), finalStates, edges);
         }
 
         [CompilationArgumentCounts(new int[] { 1, 1 })]
@@ -94,7 +93,7 @@ namespace RegSat {
         private static IEnumerable<string> DotLineSequence(PushdownRegSystem automaton) {
             // Groups come out in whatever order the Dictionary enumerates them. Within a group,
             // transitions appear in the reverse of the order they were given in.
-            foreach (KeyValuePair<int, FSharpList<Trans<int, StackOperation>>> currentEntry in (IEnumerable<KeyValuePair<int, FSharpList<Trans<int, StackOperation>>>>)automaton.transitions) {
+            foreach (KeyValuePair<int, FSharpList<Trans<int, StackOperation>>> currentEntry in automaton.transitions) {
                 // The formatter is fetched once per group. It creates a new TransitionToDot each
                 // time, and that object holds no state.
                 foreach (string currentLine in ListModule.Map<Trans<int, StackOperation>, string>(TransitionFormatter<int>(), currentEntry.Value)) {
@@ -122,8 +121,8 @@ namespace RegSat {
                     this.InnerPushFormat = innerPushFormat;
                 }
 
-                public override string Invoke(int arg20) {
-                    return InnerPushFormat.Invoke(arg20);
+                public override string Invoke(int second) {
+                    return InnerPushFormat.Invoke(second);
                 }
             }
 
@@ -137,8 +136,8 @@ namespace RegSat {
                     this.PushProducer = pushProducer;
                 }
 
-                public override FSharpFunc<int, string> Invoke(int arg10) {
-                    FSharpFunc<int, string> func = this.PushProducer.Invoke(arg10);
+                public override FSharpFunc<int, string> Invoke(int first) {
+                    FSharpFunc<int, string> func = this.PushProducer.Invoke(first);
                     return new BoundPushFormat(func);
                 }
             }
@@ -158,8 +157,8 @@ namespace RegSat {
                     this.InnerPopFormat = innerPopFormat;
                 }
 
-                public override string Invoke(int arg20) {
-                    return InnerPopFormat.Invoke(arg20);
+                public override string Invoke(int second) {
+                    return InnerPopFormat.Invoke(second);
                 }
             }
 
@@ -172,8 +171,8 @@ namespace RegSat {
                     this.PopProducer = popProducer;
                 }
 
-                public override FSharpFunc<int, string> Invoke(int arg10) {
-                    FSharpFunc<int, string> func = this.PopProducer.Invoke(arg10);
+                public override FSharpFunc<int, string> Invoke(int first) {
+                    FSharpFunc<int, string> func = this.PopProducer.Invoke(first);
                     return new BoundPopFormat(func);
                 }
             }
@@ -220,8 +219,8 @@ namespace RegSat {
                     this.InnerLabel = innerLabel;
                 }
 
-                public override string Invoke(string arg30) {
-                    return InnerLabel.Invoke(arg30);
+                public override string Invoke(string third) {
+                    return InnerLabel.Invoke(third);
                 }
             }
 
@@ -231,8 +230,8 @@ namespace RegSat {
                     this.LabelProducer = labelProducer;
                 }
 
-                public override FSharpFunc<string, string> Invoke(string arg20) {
-                    FSharpFunc<string, string> func = this.LabelProducer.Invoke(arg20);
+                public override FSharpFunc<string, string> Invoke(string second) {
+                    FSharpFunc<string, string> func = this.LabelProducer.Invoke(second);
                     return new BoundLabel(func);
                 }
             }
@@ -247,8 +246,8 @@ namespace RegSat {
                     this.LabelFormatProducer = labelFormatProducer;
                 }
 
-                public override FSharpFunc<string, FSharpFunc<string, string>> Invoke(string arg10) {
-                    FSharpFunc<string, FSharpFunc<string, string>> func = this.LabelFormatProducer.Invoke(arg10);
+                public override FSharpFunc<string, FSharpFunc<string, string>> Invoke(string first) {
+                    FSharpFunc<string, FSharpFunc<string, string>> func = this.LabelFormatProducer.Invoke(first);
                     return new PartialLabel(func);
                 }
             }
@@ -309,8 +308,8 @@ namespace RegSat {
                     this.InnerDigraph = innerDigraph;
                 }
 
-                public override string Invoke(string arg20) {
-                    return InnerDigraph.Invoke(arg20);
+                public override string Invoke(string second) {
+                    return InnerDigraph.Invoke(second);
                 }
             }
 
@@ -324,8 +323,8 @@ namespace RegSat {
                     this.DigraphProducer = digraphProducer;
                 }
 
-                public override FSharpFunc<string, string> Invoke(string arg10) {
-                    FSharpFunc<string, string> func = this.DigraphProducer.Invoke(arg10);
+                public override FSharpFunc<string, string> Invoke(string first) {
+                    FSharpFunc<string, string> func = this.DigraphProducer.Invoke(first);
                     return new BoundDigraph(func);
                 }
             }
@@ -364,8 +363,8 @@ namespace RegSat {
                     HashMap.updateOrDefault<int, FSharpList<Trans<int, StackOperation>>>(t.endState, new PrependTransition(t), FSharpList<Trans<int, StackOperation>>.Cons(t, FSharpList<Trans<int, StackOperation>>.Empty), TransitionsByTarget);
                     // The Add results are ignored. A state that repeats across transitions is
                     // simply kept once, which makes hs.Count a count of distinct states.
-                    bool item = StateSet.Add(t.startState);
-                    item = StateSet.Add(t.endState);
+                    StateSet.Add(t.startState);
+                    StateSet.Add(t.endState);
                     // Returning null is how Unit is represented here, so the callback has no
                     // result to use.
                     return null;

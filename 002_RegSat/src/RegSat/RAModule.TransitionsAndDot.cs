@@ -31,9 +31,9 @@ namespace RegSat {
             // The state set holds only states named by some transition, so n is passed on
             // unchanged rather than derived from it.
             ListModule.Iterate(FuncConvert.ToFSharpFunc<Trans<int, RegisterOperation>>(t => {
-                bool newTransition = AddTransition(transMap, t);
-                newTransition = states.Add(t.startState);
-                newTransition = states.Add(t.endState);
+                AddTransition(transMap, t);
+                states.Add(t.startState);
+                states.Add(t.endState);
             }),
             ts);
 
@@ -85,8 +85,8 @@ namespace RegSat {
 
         internal static string FormatOp(Dictionary<RegManip, int> rmMap, FSharpRef<int> rmNum, RegisterOperation op) {
             if (op is RegisterOperation.ReadFresh) {
-                var rro = (RegisterOperation.ReadFresh)op;
-                var r = rro.Item;
+                var readFresh = (RegisterOperation.ReadFresh)op;
+                var r = readFresh.Item;
                 return "(" + r.ToString() + ",*)";
             } else if (op is RegisterOperation.RegMan) {
                 var man = ((RegisterOperation.RegMan) op).Item;
@@ -107,9 +107,9 @@ namespace RegSat {
             else {
                 // Anything that is neither ReadFresh nor RegMan is cast to Read, and the cast
                 // throws for any other case.
-                var rok = (RegisterOperation.Read)op;
-                var r = rok.Item1;
-                var k = rok.Item2;
+                var read = (RegisterOperation.Read)op;
+                var r = read.Item1;
+                var k = read.Item2;
                 return "(" + r.ToString() + "," + k.ToString() + ")";
             }
         }
@@ -144,7 +144,7 @@ namespace RegSat {
             var ejs = r.neqSets.SelectMany((js, i) =>
                             FormatInequalities(i, SetModule.ToList(js)));
 
-            var strs = ((IEnumerable<string>)Option.collect(es)).Concat(ejs);
+            var strs = Option.collect(es).Concat(ejs);
 
             return "{ " + string.Join(", ", strs.ToArray()) + " }";
         }
@@ -163,8 +163,8 @@ namespace RegSat {
                 }).ToArray());
 
             // Print states
-            var states = string.Join("\n", a.StateSet.Select(es =>
-                    printState(es) + "[label=\"" + effectOnString(es) + "\"]").ToArray());
+            var states = string.Join("\n", a.StateSet.Select(q =>
+                    printState(q) + "[label=\"" + effectOnString(q) + "\"]").ToArray());
 
             // Print RMs
             var rms = string.Join("\n", rmMap.Select(kvp =>
