@@ -56,9 +56,9 @@ namespace RegSat
 
             var neqArr = ArrayModule.Create(n + 1, SetModule.Singleton(i));
 
-            var lf = SetModule.Empty<int>();
+            var freshSet = SetModule.Empty<int>();
 
-            return new RegManip(eqArr, neqArr, lf);
+            return new RegManip(eqArr, neqArr, freshSet);
         }
         /// <summary>
         /// Like locallyFresh, but i also goes into the fresh set, which compose adds to every
@@ -76,9 +76,9 @@ namespace RegSat
 
             var neqArr = ArrayModule.Create(n + 1, SetModule.Singleton(i));
 
-            var lf = SetModule.Singleton(i);
+            var freshSet = SetModule.Singleton(i);
 
-            return new RegManip(eqArr, neqArr, lf);
+            return new RegManip(eqArr, neqArr, freshSet);
         }
         /// <summary>
         /// Builds exactly what globallyFresh builds for the same n and i.
@@ -95,9 +95,9 @@ namespace RegSat
 
             var neqArr = ArrayModule.Create(n + 1, SetModule.Singleton(i));
 
-            var lf = SetModule.Singleton(i);
+            var freshSet = SetModule.Singleton(i);
 
-            return new RegManip(eqArr, neqArr, lf);
+            return new RegManip(eqArr, neqArr, freshSet);
         }
         /// <summary>
         /// Fails at once if j is recorded as unequal to i; with no value for i, j must not be the
@@ -140,19 +140,18 @@ namespace RegSat
         /// </summary>
         public static RegManip assertLFre(int i, RegManip r)
         {
-            var eqArr = r.eqValues;
             var neqSets = r.neqSets;
             if (neqSets == null)
             {
                 throw new System.ArgumentNullException("array");
             }
             var length = neqSets.Length;
-            var array = new FSharpSet<int>[length];
+            var neqArr = new FSharpSet<int>[length];
             for (int k = 0; k < length; k++)
             {
-                array[k] = neqSets[k].Add(i);
+                neqArr[k] = neqSets[k].Add(i);
             }
-            return new RegManip(eqArr, array, r.gfreSet);
+            return new RegManip(r.eqValues, neqArr, r.gfreSet);
         }
 
         /// <summary>
@@ -164,8 +163,7 @@ namespace RegSat
             var x = r.eqValues[i];
             if (x != null)
             {
-                var x1 = x.Value;
-                return s.eqValues[x1];
+                return s.eqValues[x.Value];
             }
             return null;
         }
@@ -182,9 +180,8 @@ namespace RegSat
                 ? s.neqSets[image.Value]
                 : SetModule.Empty<int>();
             // Entries of r's set with no value in s are dropped, not carried through.
-            var x1 = SetModule.Fold(new ImageAccumulator(s), acc, r.neqSets[i]);
-            var x2 = s.gfreSet;
-            return x1 + x2;
+            var images = SetModule.Fold(new ImageAccumulator(s), acc, r.neqSets[i]);
+            return images + s.gfreSet;
         }
 
         /// <summary>
@@ -195,24 +192,24 @@ namespace RegSat
             FSharpFunc<FSharpSet<int>, FSharpFunc<int, FSharpFunc<FSharpOption<int>, FSharpSet<int>>>> folder =
                 new ComposedSetFolder(r);
 
-            var r4 = r.eqValues.Length;
+            var length = r.eqValues.Length;
 
-            var ivals = new FSharpOption<int>[r4];
-            for (var x = 0; x <= r4 - 1; x++)
+            var eqArr = new FSharpOption<int>[length];
+            for (var x = 0; x <= length - 1; x++)
             {
-                ivals[x] = ComposeEqAt(r, s, x);
+                eqArr[x] = ComposeEqAt(r, s, x);
             }
             // Fresh set of the result: s's fresh set plus s's value at each index that r's fresh
             // set contains.
-            var bs1 = Array.foldi(folder, s.gfreSet, s.eqValues);
+            var freshSet = Array.foldi(folder, s.gfreSet, s.eqValues);
 
-            var initialValues = new FSharpSet<int>[r4];
-            for (var x = 0; x <= r4 - 1; x++)
+            var neqArr = new FSharpSet<int>[length];
+            for (var x = 0; x <= length - 1; x++)
             {
-                initialValues[x] = ComposeNeqAt(r, s, x);
+                neqArr[x] = ComposeNeqAt(r, s, x);
             }
 
-            return new RegManip(ivals, initialValues, bs1);
+            return new RegManip(eqArr, neqArr, freshSet);
         }
 
         /// <summary>
