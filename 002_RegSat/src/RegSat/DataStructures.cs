@@ -26,16 +26,16 @@ namespace RegSat
     /// the tag and helper path, not through reference identity.
     /// </summary>
     [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-    internal static readonly StackOperation _unique_Eps = new StackOperation(6);
+    internal static readonly StackOperation EpsInstance = new StackOperation(6);
 
     /// <summary>
     /// Internal, so cases come only from the New factories and the Eps property, which keeps each
     /// tag paired with its matching subclass.
     /// </summary>
     [DebuggerNonUserCode]
-    internal StackOperation(int _tag)
+    internal StackOperation(int tag)
     {
-      this._tag = _tag;
+      this._tag = tag;
     }
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
@@ -134,7 +134,7 @@ namespace RegSat
       [CompilationMapping(SourceConstructFlags.UnionCase, 6)]
       get
       {
-        return StackOperation._unique_Eps;
+        return StackOperation.EpsInstance;
       }
     }
 
