@@ -16,7 +16,7 @@ namespace FpdrsOrdering
         /// </summary>
         internal static int CompareOps(StackOperation @this, StackOperation obj, Unit unitVar)
         {
-            if (@this.Tag == 0)
+            if ((@this).Tag == 0)
             {
                 // Single-field cases order by their integer argument alone, so LFresh 3 sorts
                 // before LFresh 7.
@@ -33,7 +33,7 @@ namespace FpdrsOrdering
                     return thisItem > otherItem ? 1 : 0;
                 }
             }
-            else if (@this.Tag == 1)
+            else if ((@this).Tag == 1)
             {
                 StackOperation.GFresh left = (StackOperation.GFresh)@this, right = (StackOperation.GFresh)obj;
                 int thisItem = left.item, otherItem = right.item;
@@ -46,7 +46,7 @@ namespace FpdrsOrdering
                     return thisItem > otherItem ? 1 : 0;
                 }
             }
-            else if (@this.Tag == 2)
+            else if ((@this).Tag == 2)
             {
                 // Two-field cases are lexicographic, item1 first and item2 only as a tie-breaker:
                 // Push(1, 9) sorts before Push(2, 0), and Push(2, 3) before Push(2, 5).
@@ -85,7 +85,7 @@ namespace FpdrsOrdering
                     }
                 }
             }
-            else if (@this.Tag == 3)
+            else if ((@this).Tag == 3)
             {
                 StackOperation.Pop left = (StackOperation.Pop)@this, right = (StackOperation.Pop)obj;
                 int thisItem = left.item1, otherItem = right.item1;
@@ -122,7 +122,7 @@ namespace FpdrsOrdering
                     }
                 }
             }
-            else if (@this.Tag == 4)
+            else if ((@this).Tag == 4)
             {
                 StackOperation.Erase left = (StackOperation.Erase)@this, right = (StackOperation.Erase)obj;
                 int thisItem = left.item, otherItem = right.item;
@@ -135,7 +135,7 @@ namespace FpdrsOrdering
                     return thisItem > otherItem ? 1 : 0;
                 }
             }
-            else if (@this.Tag == 5)
+            else if ((@this).Tag == 5)
             {
                 StackOperation.PopFresh left = (StackOperation.PopFresh)@this, right = (StackOperation.PopFresh)obj;
                 int thisItem = left.item, otherItem = right.item;
@@ -161,7 +161,7 @@ namespace FpdrsOrdering
         /// </summary>
         internal static int CompareOpsStructural(StackOperation @this, StackOperation other, Unit unitVar)
         {
-            if (@this.Tag == 0)
+            if ((@this).Tag == 0)
             {
                 StackOperation.LFresh left = (StackOperation.LFresh)@this, right = (StackOperation.LFresh)other;
                 int leftItem = left.item, rightItem = right.item;
@@ -174,7 +174,7 @@ namespace FpdrsOrdering
                     return leftItem > rightItem ? 1 : 0;
                 }
             }
-            else if (@this.Tag == 1)
+            else if ((@this).Tag == 1)
             {
                 StackOperation.GFresh left = (StackOperation.GFresh)@this, right = (StackOperation.GFresh)other;
                 int leftItem = left.item, rightItem = right.item;
@@ -187,7 +187,7 @@ namespace FpdrsOrdering
                     return leftItem > rightItem ? 1 : 0;
                 }
             }
-            else if (@this.Tag == 2)
+            else if ((@this).Tag == 2)
             {
                 StackOperation.Push left = (StackOperation.Push)@this, right = (StackOperation.Push)other;
                 int leftFirst = left.item1, rightFirst = right.item1;
@@ -219,7 +219,7 @@ namespace FpdrsOrdering
                     }
                 }
             }
-            else if (@this.Tag == 3)
+            else if ((@this).Tag == 3)
             {
                 StackOperation.Pop left = (StackOperation.Pop)@this, right = (StackOperation.Pop)other;
                 int leftFirst = left.item1, rightFirst = right.item1;
@@ -249,7 +249,7 @@ namespace FpdrsOrdering
                     }
                 }
             }
-            else if (@this.Tag == 4)
+            else if ((@this).Tag == 4)
             {
                 StackOperation.Erase left = (StackOperation.Erase)@this, right = (StackOperation.Erase)other;
                 int leftItem = left.item, rightItem = right.item;
@@ -262,7 +262,7 @@ namespace FpdrsOrdering
                     return leftItem > rightItem ? 1 : 0;
                 }
             }
-            else if (@this.Tag == 5)
+            else if ((@this).Tag == 5)
             {
                 StackOperation.PopFresh left = (StackOperation.PopFresh)@this, right = (StackOperation.PopFresh)other;
                 int leftItem = left.item, rightItem = right.item;
@@ -290,21 +290,21 @@ namespace FpdrsOrdering
             // All arithmetic wraps silently in the default unchecked context, so large arguments
             // never throw here.
             int hash = 0;
-            if (@this.Tag == 0)
+            if ((@this).Tag == 0)
             {
                 StackOperation.LFresh op = (StackOperation.LFresh)@this;
                 hash = 0;
                 hash = -1640531527 + ((op.item + ((hash << 6) + (hash >> 2))));
                 return hash;
             }
-            else if (@this.Tag == 1)
+            else if ((@this).Tag == 1)
             {
                 StackOperation.GFresh op = (StackOperation.GFresh)@this;
                 hash = 1;
                 hash = -1640531527 + ((op.item + ((hash << 6) + (hash >> 2))));
                 return hash;
             }
-            else if (@this.Tag == 2)
+            else if ((@this).Tag == 2)
             {
                 StackOperation.Push op = (StackOperation.Push)@this;
                 hash = 2;
@@ -312,7 +312,7 @@ namespace FpdrsOrdering
                 hash = -1640531527 + ((op.item1 + ((hash << 6) + (hash >> 2))));
                 return hash;
             }
-            else if (@this.Tag == 3)
+            else if ((@this).Tag == 3)
             {
                 StackOperation.Pop op = (StackOperation.Pop)@this;
                 hash = 3;
@@ -320,14 +320,14 @@ namespace FpdrsOrdering
                 hash = -1640531527 + ((op.item1 + ((hash << 6) + (hash >> 2))));
                 return hash;
             }
-            else if (@this.Tag == 4)
+            else if ((@this).Tag == 4)
             {
                 StackOperation.Erase op = (StackOperation.Erase)@this;
                 hash = 4;
                 hash = -1640531527 + ((op.item + ((hash << 6) + (hash >> 2))));
                 return hash;
             }
-            else if (@this.Tag == 5)
+            else if ((@this).Tag == 5)
             {
                 StackOperation.PopFresh op = (StackOperation.PopFresh)@this;
                 hash = 5;
@@ -346,17 +346,17 @@ namespace FpdrsOrdering
         /// </summary>
         internal static bool EqualsOp(StackOperation @this, StackOperation that, Unit unitVar)
         {
-            if (@this.Tag == 0)
+            if ((@this).Tag == 0)
             {
                 StackOperation.LFresh left = (StackOperation.LFresh)@this, right = (StackOperation.LFresh)that;
                 return left.item == right.item;
             }
-            else if (@this.Tag == 1)
+            else if ((@this).Tag == 1)
             {
                 StackOperation.GFresh left = (StackOperation.GFresh)@this, right = (StackOperation.GFresh)that;
                 return left.item == right.item;
             }
-            else if (@this.Tag == 2)
+            else if ((@this).Tag == 2)
             {
                 StackOperation.Push left = (StackOperation.Push)@this, right = (StackOperation.Push)that;
                 // Both fields must match; the second is checked only when the first agrees.
@@ -369,7 +369,7 @@ namespace FpdrsOrdering
                     return false;
                 }
             }
-            else if (@this.Tag == 3)
+            else if ((@this).Tag == 3)
             {
                 StackOperation.Pop left = (StackOperation.Pop)@this, right = (StackOperation.Pop)that;
                 if (left.item1 == right.item1)
@@ -381,12 +381,12 @@ namespace FpdrsOrdering
                     return false;
                 }
             }
-            else if (@this.Tag == 4)
+            else if ((@this).Tag == 4)
             {
                 StackOperation.Erase left = (StackOperation.Erase)@this, right = (StackOperation.Erase)that;
                 return left.item == right.item;
             }
-            else if (@this.Tag == 5)
+            else if ((@this).Tag == 5)
             {
                 StackOperation.PopFresh left = (StackOperation.PopFresh)@this, right = (StackOperation.PopFresh)that;
                 return left.item == right.item;
@@ -403,17 +403,17 @@ namespace FpdrsOrdering
         /// </summary>
         internal static bool EqualsOpObj(StackOperation @this, StackOperation obj, Unit unitVar)
         {
-            if (@this.Tag == 0)
+            if ((@this).Tag == 0)
             {
                 StackOperation.LFresh left = (StackOperation.LFresh)@this, right = (StackOperation.LFresh)obj;
                 return left.item == right.item;
             }
-            else if (@this.Tag == 1)
+            else if ((@this).Tag == 1)
             {
                 StackOperation.GFresh left = (StackOperation.GFresh)@this, right = (StackOperation.GFresh)obj;
                 return left.item == right.item;
             }
-            else if (@this.Tag == 2)
+            else if ((@this).Tag == 2)
             {
                 StackOperation.Push left = (StackOperation.Push)@this, right = (StackOperation.Push)obj;
                 if (left.item1 == right.item1)
@@ -425,7 +425,7 @@ namespace FpdrsOrdering
                     return false;
                 }
             }
-            else if (@this.Tag == 3)
+            else if ((@this).Tag == 3)
             {
                 StackOperation.Pop left = (StackOperation.Pop)@this, right = (StackOperation.Pop)obj;
                 if (left.item1 == right.item1)
@@ -437,12 +437,12 @@ namespace FpdrsOrdering
                     return false;
                 }
             }
-            else if (@this.Tag == 4)
+            else if ((@this).Tag == 4)
             {
                 StackOperation.Erase left = (StackOperation.Erase)@this, right = (StackOperation.Erase)obj;
                 return left.item == right.item;
             }
-            else if (@this.Tag == 5)
+            else if ((@this).Tag == 5)
             {
                 StackOperation.PopFresh left = (StackOperation.PopFresh)@this, right = (StackOperation.PopFresh)obj;
                 return left.item == right.item;

@@ -431,13 +431,13 @@ namespace RegSat
                                             // Items are compared positionally, so a relation and
                                             // its swapped form are unequal even though they state
                                             // the same fact.
-                                            if (thisItem1 != otherItem1)
+                                            if ((!(thisItem1 == otherItem1)))
                                             {
                                                 return false;
                                             }
                                             else
                                             {
-                                                return thisItem2 == otherItem2;
+                                                return (thisItem2 == otherItem2);
                                             }
                                         }
                                     }
@@ -454,13 +454,13 @@ namespace RegSat
                                         {
                                             int thisItem2 = thisNeq.item2;
                                             int otherItem2 = otherNeq.item2;
-                                            if (thisItem1 != otherItem1)
+                                            if ((!(thisItem1 == otherItem1)))
                                             {
                                                 return false;
                                             }
                                             else
                                             {
-                                                return thisItem2 == otherItem2;
+                                                return (thisItem2 == otherItem2);
                                             }
                                         }
                                     }
@@ -509,13 +509,13 @@ namespace RegSat
                                         {
                                             int thisItem2 = thisEq.item2;
                                             int otherItem2 = otherEq.item2;
-                                            if (thisItem1 != otherItem1)
+                                            if ((!(thisItem1 == otherItem1)))
                                             {
                                                 return false;
                                             }
                                             else
                                             {
-                                                return thisItem2 == otherItem2;
+                                                return (thisItem2 == otherItem2);
                                             }
                                         }
                                     }
@@ -532,13 +532,13 @@ namespace RegSat
                                         {
                                             int thisItem2 = thisNeq.item2;
                                             int otherItem2 = otherNeq.item2;
-                                            if (thisItem1 != otherItem1)
+                                            if ((!(thisItem1 == otherItem1)))
                                             {
                                                 return false;
                                             }
                                             else
                                             {
-                                                return thisItem2 == otherItem2;
+                                                return (thisItem2 == otherItem2);
                                             }
                                         }
                                     }
