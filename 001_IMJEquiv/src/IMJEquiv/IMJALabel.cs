@@ -149,10 +149,9 @@ namespace IMJEquiv
             [System.Diagnostics.DebuggerNonUserCode]
             get
             {
-                IMJALabel moveSet = this;
                 // Must stay in step with the case numbers in CompareTo, Equals and GetHashCode,
                 // which compute the same rank inline rather than reading this property.
-                return moveSet is IMJALabel.PermL ? 2 : moveSet is IMJALabel.SetL ? 1 : 0;
+                return this is IMJALabel.PermL ? Tags.PermL : this is IMJALabel.SetL ? Tags.SetL : Tags.MoveL;
             }
         }
         [System.Runtime.CompilerServices.SpecialName]
@@ -234,21 +233,19 @@ namespace IMJEquiv
                 {
                     // Cases are ranked by their position in the union: MoveL is 0, SetL is 1 and
                     // PermL is 2, the same numbers Tag returns.
-                    int num = this is IMJALabel.PermL ? 2 : this is IMJALabel.SetL ? 1 : 0;
-                    IMJALabel mv = obj;
-                    int num2 = mv is IMJALabel.PermL ? 2 : mv is IMJALabel.SetL ? 1 : 0;
+                    int thisTag = this is IMJALabel.PermL ? Tags.PermL : this is IMJALabel.SetL ? Tags.SetL : Tags.MoveL;
+                    int objTag = obj is IMJALabel.PermL ? Tags.PermL : obj is IMJALabel.SetL ? Tags.SetL : Tags.MoveL;
                     // Only when both ranks match is it valid to cast both sides to the same case
                     // and compare their contents.
-                    if (num == num2)
+                    if (thisTag == objTag)
                     {
-                        IMJALabel mv2 = this;
-                        if (mv2 is IMJALabel.SetL)
+                        if (this is IMJALabel.SetL)
                         {
                             IMJALabel.SetL setL = (IMJALabel.SetL)this;
                             IMJALabel.SetL setL2 = (IMJALabel.SetL)obj;
                             return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpSet<int>>(LanguagePrimitives.GenericComparer, setL.item, setL2.item);
                         }
-                        if (mv2 is IMJALabel.PermL)
+                        if (this is IMJALabel.PermL)
                         {
                             IMJALabel.PermL permL = (IMJALabel.PermL)this;
                             IMJALabel.PermL permL2 = (IMJALabel.PermL)obj;
@@ -256,13 +253,12 @@ namespace IMJEquiv
                         }
                         IMJALabel.MoveL moveL = (IMJALabel.MoveL)this;
                         IMJALabel.MoveL moveL2 = (IMJALabel.MoveL)obj;
-                        System.Collections.IComparer genericComparer = LanguagePrimitives.GenericComparer;
-                        return moveL.item.CompareTo(moveL2.item, genericComparer);
+                        return moveL.item.CompareTo(moveL2.item, LanguagePrimitives.GenericComparer);
                     }
                     // Labels of different cases are ordered by case rank alone, so every MoveL
                     // sorts before every SetL and every SetL before every PermL, whatever their
                     // contents. The result is the rank difference, from -2 to 2, not just -1 or 1.
-                    return num - num2;
+                    return thisTag - objTag;
                 }
                 // A non-null label sorts after null.
                 return 1;
@@ -287,38 +283,36 @@ namespace IMJEquiv
         {
             // The cast throws InvalidCastException when obj is not an IMJALabel, so comparing
             // against another type fails rather than returning an ordering.
-            IMJALabel moveSet = (IMJALabel)obj;
+            IMJALabel other = (IMJALabel)obj;
             if (this != null)
             {
-                if ((IMJALabel)obj != null)
+                if (other != null)
                 {
-                    int num = this is IMJALabel.PermL ? 2 : this is IMJALabel.SetL ? 1 : 0;
-                    IMJALabel moveSet2 = moveSet;
-                    int num2 = moveSet2 is IMJALabel.PermL ? 2 : moveSet2 is IMJALabel.SetL ? 1 : 0;
-                    if (num == num2)
+                    int thisTag = this is IMJALabel.PermL ? Tags.PermL : this is IMJALabel.SetL ? Tags.SetL : Tags.MoveL;
+                    int otherTag = other is IMJALabel.PermL ? Tags.PermL : other is IMJALabel.SetL ? Tags.SetL : Tags.MoveL;
+                    if (thisTag == otherTag)
                     {
-                        IMJALabel mv = this;
-                        if (mv is IMJALabel.SetL)
+                        if (this is IMJALabel.SetL)
                         {
                             IMJALabel.SetL setL = (IMJALabel.SetL)this;
-                            IMJALabel.SetL setL2 = (IMJALabel.SetL)moveSet;
+                            IMJALabel.SetL setL2 = (IMJALabel.SetL)other;
                             return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpSet<int>>(comp, setL.item, setL2.item);
                         }
-                        if (mv is IMJALabel.PermL)
+                        if (this is IMJALabel.PermL)
                         {
                             IMJALabel.PermL permL = (IMJALabel.PermL)this;
-                            IMJALabel.PermL permL2 = (IMJALabel.PermL)moveSet;
+                            IMJALabel.PermL permL2 = (IMJALabel.PermL)other;
                             return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, int>>(comp, permL.item, permL2.item);
                         }
                         IMJALabel.MoveL moveL = (IMJALabel.MoveL)this;
-                        IMJALabel.MoveL moveL2 = (IMJALabel.MoveL)moveSet;
+                        IMJALabel.MoveL moveL2 = (IMJALabel.MoveL)other;
                         return moveL.item.CompareTo(moveL2.item, comp);
                     }
-                    return num - num2;
+                    return thisTag - otherTag;
                 }
                 return 1;
             }
-            if ((IMJALabel)obj != null)
+            if (other != null)
             {
                 return -1;
             }
@@ -328,35 +322,34 @@ namespace IMJEquiv
         {
             if (this != null)
             {
-                int num = 0;
-                IMJALabel mv = this;
-                if (mv is IMJALabel.SetL)
+                int hash = 0;
+                if (this is IMJALabel.SetL)
                 {
                     IMJALabel.SetL setL = (IMJALabel.SetL)this;
-                    num = 1;
+                    hash = Tags.SetL;
                     // The case rank is folded in with the item hash, so a SetL and a PermL whose
-                    // items happen to hash alike still get different hashes. For SetL, num is 1
+                    // items happen to hash alike still get different hashes. For SetL, hash is 1
                     // and (1 << 6) + (1 >> 2) is 64, so the result is the constant plus the set
                     // hash plus 64.
-                    num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpSet<int>>(comp, setL.item) + ((num << 6) + (num >> 2)));
-                    return num;
+                    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpSet<int>>(comp, setL.item) + ((hash << 6) + (hash >> 2)));
+                    return hash;
                 }
-                if (mv is IMJALabel.PermL)
+                if (this is IMJALabel.PermL)
                 {
                     IMJALabel.PermL permL = (IMJALabel.PermL)this;
-                    num = 2;
-                    // For PermL, num is 2 and (2 << 6) + (2 >> 2) is 128 + 0, so the result is the
+                    hash = Tags.PermL;
+                    // For PermL, hash is 2 and (2 << 6) + (2 >> 2) is 128 + 0, so the result is the
                     // constant plus the map hash plus 128. The additions are unchecked and may
                     // wrap around.
-                    num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<int, int>>(comp, permL.item) + ((num << 6) + (num >> 2)));
-                    return num;
+                    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<int, int>>(comp, permL.item) + ((hash << 6) + (hash >> 2)));
+                    return hash;
                 }
                 IMJALabel.MoveL moveL = (IMJALabel.MoveL)this;
-                num = 0;
-                // For MoveL, num is 0 and the shift term is 0, so the result is the constant plus
+                hash = Tags.MoveL;
+                // For MoveL, hash is 0 and the shift term is 0, so the result is the constant plus
                 // the move's own hash.
-                num = -1640531527 + (moveL.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                return num;
+                hash = -1640531527 + (moveL.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                return hash;
             }
             return 0;
         }
@@ -372,29 +365,27 @@ namespace IMJEquiv
             {
                 // Any object that is not an IMJALabel, including null, compares unequal here
                 // rather than throwing.
-                IMJALabel moveSet = obj as IMJALabel;
-                if (moveSet != null)
+                IMJALabel other = obj as IMJALabel;
+                if (other != null)
                 {
-                    int num = this is IMJALabel.PermL ? 2 : this is IMJALabel.SetL ? 1 : 0;
-                    IMJALabel moveSet2 = moveSet;
-                    int num2 = moveSet2 is IMJALabel.PermL ? 2 : moveSet2 is IMJALabel.SetL ? 1 : 0;
-                    if (num == num2)
+                    int thisTag = this is IMJALabel.PermL ? Tags.PermL : this is IMJALabel.SetL ? Tags.SetL : Tags.MoveL;
+                    int otherTag = other is IMJALabel.PermL ? Tags.PermL : other is IMJALabel.SetL ? Tags.SetL : Tags.MoveL;
+                    if (thisTag == otherTag)
                     {
-                        IMJALabel mv = this;
-                        if (mv is IMJALabel.SetL)
+                        if (this is IMJALabel.SetL)
                         {
                             IMJALabel.SetL setL = (IMJALabel.SetL)this;
-                            IMJALabel.SetL setL2 = (IMJALabel.SetL)moveSet;
+                            IMJALabel.SetL setL2 = (IMJALabel.SetL)other;
                             return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, setL.item, setL2.item);
                         }
-                        if (mv is IMJALabel.PermL)
+                        if (this is IMJALabel.PermL)
                         {
                             IMJALabel.PermL permL = (IMJALabel.PermL)this;
-                            IMJALabel.PermL permL2 = (IMJALabel.PermL)moveSet;
+                            IMJALabel.PermL permL2 = (IMJALabel.PermL)other;
                             return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<int, int>>(comp, permL.item, permL2.item);
                         }
                         IMJALabel.MoveL moveL = (IMJALabel.MoveL)this;
-                        IMJALabel.MoveL moveL2 = (IMJALabel.MoveL)moveSet;
+                        IMJALabel.MoveL moveL2 = (IMJALabel.MoveL)other;
                         return moveL.item.Equals(moveL2.item, comp);
                     }
                     return false;
@@ -410,13 +401,11 @@ namespace IMJEquiv
             {
                 if (obj != null)
                 {
-                    int num = this is IMJALabel.PermL ? 2 : this is IMJALabel.SetL ? 1 : 0;
-                    IMJALabel mv = obj;
-                    int num2 = mv is IMJALabel.PermL ? 2 : mv is IMJALabel.SetL ? 1 : 0;
-                    if (num == num2)
+                    int thisTag = this is IMJALabel.PermL ? Tags.PermL : this is IMJALabel.SetL ? Tags.SetL : Tags.MoveL;
+                    int objTag = obj is IMJALabel.PermL ? Tags.PermL : obj is IMJALabel.SetL ? Tags.SetL : Tags.MoveL;
+                    if (thisTag == objTag)
                     {
-                        IMJALabel mv2 = this;
-                        if (mv2 is IMJALabel.SetL)
+                        if (this is IMJALabel.SetL)
                         {
                             IMJALabel.SetL setL = (IMJALabel.SetL)this;
                             IMJALabel.SetL setL2 = (IMJALabel.SetL)obj;
@@ -424,7 +413,7 @@ namespace IMJEquiv
                             // separately built sets with the same integers are equal.
                             return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpSet<int>>(setL.item, setL2.item);
                         }
-                        if (mv2 is IMJALabel.PermL)
+                        if (this is IMJALabel.PermL)
                         {
                             IMJALabel.PermL permL = (IMJALabel.PermL)this;
                             IMJALabel.PermL permL2 = (IMJALabel.PermL)obj;
@@ -445,10 +434,10 @@ namespace IMJEquiv
         public sealed override bool Equals(object obj)
         {
             // Other types and null give false. The typed overload does the case-by-case check.
-            IMJALabel moveSet = obj as IMJALabel;
-            if (moveSet != null)
+            IMJALabel other = obj as IMJALabel;
+            if (other != null)
             {
-                return this.Equals(moveSet);
+                return this.Equals(other);
             }
             return false;
         }
@@ -511,38 +500,27 @@ namespace IMJEquiv
             {
                 if (obj != null)
                 {
-                    int num;
-                    System.Collections.IComparer genericComparer = LanguagePrimitives.GenericComparer;
-                    IMJAState start = this.startState;
-                    IMJAState startobj = obj.startState;
-                    num = start.CompareTo(startobj, genericComparer);
-                    if (num < 0)
+                    int startOrder = this.startState.CompareTo(obj.startState, LanguagePrimitives.GenericComparer);
+                    if (startOrder < 0)
                     {
-                        return num;
+                        return startOrder;
                     }
-                    if (num > 0)
+                    if (startOrder > 0)
                     {
-                        return num;
+                        return startOrder;
                     }
-                    // The comparer is re-fetched before each field, but it is the same generic
+                    // The comparer is fetched again for each field, but it is the same generic
                     // comparer every time.
-                    genericComparer = LanguagePrimitives.GenericComparer;
-                    int num2;
-                    IMJALabel label = this.transitionLabel;
-                    IMJALabel labelobj = obj.transitionLabel;
-                    num2 = label.CompareTo(labelobj, genericComparer);
-                    if (num2 < 0)
+                    int labelOrder = this.transitionLabel.CompareTo(obj.transitionLabel, LanguagePrimitives.GenericComparer);
+                    if (labelOrder < 0)
                     {
-                        return num2;
+                        return labelOrder;
                     }
-                    if (num2 > 0)
+                    if (labelOrder > 0)
                     {
-                        return num2;
+                        return labelOrder;
                     }
-                    genericComparer = LanguagePrimitives.GenericComparer;
-                    start = this.endState;
-                    startobj = obj.endState;
-                    return start.CompareTo(startobj, genericComparer);
+                    return this.endState.CompareTo(obj.endState, LanguagePrimitives.GenericComparer);
                 }
                 return 1;
             }
@@ -563,41 +541,33 @@ namespace IMJEquiv
             IMJATransition transition = (IMJATransition)obj;
             if (this != null)
             {
-                if ((IMJATransition)obj != null)
+                if (transition != null)
                 {
-                    int num;
-                    IMJAState start = this.startState;
-                    IMJAState startobj = transition.startState;
-                    num = start.CompareTo(startobj, comp);
-                    if (num < 0)
+                    int startOrder = this.startState.CompareTo(transition.startState, comp);
+                    if (startOrder < 0)
                     {
-                        return num;
+                        return startOrder;
                     }
-                    if (num > 0)
+                    if (startOrder > 0)
                     {
-                        return num;
+                        return startOrder;
                     }
-                    int num2;
-                    IMJALabel label = this.transitionLabel;
-                    IMJALabel labelobj = transition.transitionLabel;
-                    // Casting to object selects the comparer-taking overload, so the caller's
-                    // comparer also governs label comparison.
-                    num2 = label.CompareTo((object)labelobj, comp);
-                    if (num2 < 0)
+                    // The comparer-taking overload is used, so the caller's comparer also governs
+                    // label comparison.
+                    int labelOrder = this.transitionLabel.CompareTo(transition.transitionLabel, comp);
+                    if (labelOrder < 0)
                     {
-                        return num2;
+                        return labelOrder;
                     }
-                    if (num2 > 0)
+                    if (labelOrder > 0)
                     {
-                        return num2;
+                        return labelOrder;
                     }
-                    start = this.endState;
-                    startobj = transition.endState;
-                    return start.CompareTo(startobj, comp);
+                    return this.endState.CompareTo(transition.endState, comp);
                 }
                 return 1;
             }
-            if ((IMJATransition)obj != null)
+            if (transition != null)
             {
                 return -1;
             }
@@ -609,14 +579,14 @@ namespace IMJEquiv
             {
                 // Starting from 0, the first step adds the constant plus the end state's hash,
                 // because the shift term of 0 is 0.
-                int num = 0;
+                int hash = 0;
                 // Fields are mixed in reverse order, end first and start last, so each earlier
                 // field's hash is shifted and added on top of the later ones. Reordering these
                 // lines changes every hash but keeps hashes consistent with Equals.
-                num = -1640531527 + (this.endState.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (this.transitionLabel.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (this.startState.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-                return num;
+                hash = -1640531527 + (this.endState.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + (this.transitionLabel.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + (this.startState.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+                return hash;
             }
             return 0;
         }
@@ -633,19 +603,13 @@ namespace IMJEquiv
                 IMJATransition transition = obj as IMJATransition;
                 if (transition != null)
                 {
-                    IMJAState start = this.startState;
-                    IMJAState startobj = transition.startState;
                     // Comparison stops at the first unequal part, so the label and the end state
                     // are only examined when the starts match.
-                    if (start.Equals(startobj, comp))
+                    if (this.startState.Equals(transition.startState, comp))
                     {
-                        IMJALabel label = this.transitionLabel;
-                        IMJALabel labelobj = transition.transitionLabel;
-                        if (label.Equals(labelobj, comp))
+                        if (this.transitionLabel.Equals(transition.transitionLabel, comp))
                         {
-                            start = this.endState;
-                            startobj = transition.endState;
-                            return start.Equals(startobj, comp);
+                            return this.endState.Equals(transition.endState, comp);
                         }
                         return false;
                     }
