@@ -35,7 +35,7 @@ namespace IMJEquiv
     {
       // Formats the whole value with F#'s structured "%A" printer, so the debugger shows the case
       // name and its fields instead of the type name.
-      return ExtraTopLevelOperators.PrintFormatToString((PrintfFormat<FSharpFunc<MoveLabel, string>, Unit, string, string>)new PrintfFormat<FSharpFunc<MoveLabel, string>, Unit, string, string, string>("%+0.8A")).Invoke((MoveLabel)this);
+      return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<MoveLabel, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
     }
     /// <summary>
     /// Builds a push label. Its fields are an int set, the move paired with its map, the IMJAState,
@@ -109,7 +109,7 @@ namespace IMJEquiv
       {
         // NoopL is tested first and PushL is the fallback. Any new case would therefore report 0
         // and be mistaken for PushL.
-        return this is MoveLabel.NoopL ? 2 : (this is MoveLabel.PopL ? 1 : 0);
+        return this is MoveLabel.NoopL ? Tags.NoopL : (this is MoveLabel.PopL ? Tags.PopL : Tags.PushL);
       }
     }
 
@@ -162,20 +162,16 @@ namespace IMJEquiv
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap1 = tuple1.Item2;
           Move move2 = tuple2.Item1;
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap2 = tuple2.Item2;
-          // Move must implement IStructuralComparable or this cast throws. The map is compared
-          // only when the two Moves tie.
-          int num8 = ((IStructuralComparable)move1).CompareTo((object)move2, comparer1);
+          // The map is compared only when the two Moves tie.
+          int num8 = move1.CompareTo(move2, comparer1);
           int num9 = num8 == 0 ? LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comparer1, fsharpMap1, fsharpMap2) : num8;
           if (num9 < 0)
             return num9;
           if (num9 > 0)
             return num9;
-          IComparer comparer2 = LanguagePrimitives.GenericComparer;
-          IMJAState imjaState1 = popL1.item3;
-          IMJAState imjaState2 = popL2.item3;
-          // IMJAState is compared through IStructuralComparable with the generic comparer, so its
-          // own structural ordering decides ties at this point.
-          int num10 = ((IStructuralComparable)imjaState1).CompareTo((object)imjaState2, comparer2);
+          // IMJAState is compared with the generic comparer, so its own structural ordering
+          // decides ties at this point.
+          int num10 = popL1.item3.CompareTo(popL2.item3, LanguagePrimitives.GenericComparer);
           if (num10 < 0)
             return num10;
           if (num10 > 0)
@@ -204,7 +200,7 @@ namespace IMJEquiv
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap1 = tuple1.Item2;
           Move move2 = tuple2.Item1;
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap2 = tuple2.Item2;
-          int num13 = ((IStructuralComparable)move1).CompareTo((object)move2, comparer1);
+          int num13 = move1.CompareTo(move2, comparer1);
           return num13 != 0 ? num13 : LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comparer1, fsharpMap1, fsharpMap2);
         }
         else
@@ -224,16 +220,13 @@ namespace IMJEquiv
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap1 = tuple1.Item2;
           Move move2 = tuple2.Item1;
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap2 = tuple2.Item2;
-          int num4 = ((IStructuralComparable)move1).CompareTo((object)move2, comparer1);
+          int num4 = move1.CompareTo(move2, comparer1);
           int num5 = num4 == 0 ? LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comparer1, fsharpMap1, fsharpMap2) : num4;
           if (num5 < 0)
             return num5;
           if (num5 > 0)
             return num5;
-          IComparer comparer2 = LanguagePrimitives.GenericComparer;
-          IMJAState imjaState1 = pushL1.item3;
-          IMJAState imjaState2 = pushL2.item3;
-          int num6 = ((IStructuralComparable)imjaState1).CompareTo((object)imjaState2, comparer2);
+          int num6 = pushL1.item3.CompareTo(pushL2.item3, LanguagePrimitives.GenericComparer);
           if (num6 < 0)
             return num6;
           if (num6 > 0)
@@ -261,10 +254,10 @@ namespace IMJEquiv
     public int CompareTo(object obj, IComparer comp)
     {
       // Throws InvalidCastException for a non-MoveLabel argument, just as CompareTo(object) does.
-      MoveLabel moveLabel = (MoveLabel)obj;
+      MoveLabel other = (MoveLabel)obj;
       if (this == null)
-        return (MoveLabel)obj == null ? 0 : -1;
-      else if ((MoveLabel)obj == null)
+        return other == null ? 0 : -1;
+      else if (other == null)
         return 1;
       else
       {
@@ -276,9 +269,9 @@ namespace IMJEquiv
         else
           num1 = 0;
         int num2;
-        if (moveLabel is MoveLabel.NoopL)
+        if (other is MoveLabel.NoopL)
           num2 = 2;
-        else if (moveLabel is MoveLabel.PopL)
+        else if (other is MoveLabel.PopL)
           num2 = 1;
         else
           num2 = 0;
@@ -287,7 +280,7 @@ namespace IMJEquiv
         if (this is MoveLabel.PopL)
         {
           MoveLabel.PopL popL1 = (MoveLabel.PopL)this;
-          MoveLabel.PopL popL2 = (MoveLabel.PopL)moveLabel;
+          MoveLabel.PopL popL2 = (MoveLabel.PopL)other;
           int num7 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpSet<int>>(comp, popL1.item1, popL2.item1);
           if (num7 < 0)
             return num7;
@@ -299,15 +292,13 @@ namespace IMJEquiv
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap1 = tuple1.Item2;
           Move move2 = tuple2.Item1;
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap2 = tuple2.Item2;
-          int num8 = ((IStructuralComparable)move1).CompareTo((object)move2, comp);
+          int num8 = move1.CompareTo(move2, comp);
           int num9 = num8 == 0 ? LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comp, fsharpMap1, fsharpMap2) : num8;
           if (num9 < 0)
             return num9;
           if (num9 > 0)
             return num9;
-          IMJAState imjaState1 = popL1.item3;
-          IMJAState imjaState2 = popL2.item3;
-          int num10 = ((IStructuralComparable)imjaState1).CompareTo((object)imjaState2, comp);
+          int num10 = popL1.item3.CompareTo(popL2.item3, comp);
           if (num10 < 0)
             return num10;
           if (num10 > 0)
@@ -323,7 +314,7 @@ namespace IMJEquiv
         else if (this is MoveLabel.NoopL)
         {
           MoveLabel.NoopL noopL1 = (MoveLabel.NoopL)this;
-          MoveLabel.NoopL noopL2 = (MoveLabel.NoopL)moveLabel;
+          MoveLabel.NoopL noopL2 = (MoveLabel.NoopL)other;
           int num12 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpSet<int>>(comp, noopL1.item1, noopL2.item1);
           if (num12 < 0)
             return num12;
@@ -335,13 +326,13 @@ namespace IMJEquiv
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap1 = tuple1.Item2;
           Move move2 = tuple2.Item1;
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap2 = tuple2.Item2;
-          int num13 = ((IStructuralComparable)move1).CompareTo((object)move2, comp);
+          int num13 = move1.CompareTo(move2, comp);
           return num13 != 0 ? num13 : LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comp, fsharpMap1, fsharpMap2);
         }
         else
         {
           MoveLabel.PushL pushL1 = (MoveLabel.PushL)this;
-          MoveLabel.PushL pushL2 = (MoveLabel.PushL)moveLabel;
+          MoveLabel.PushL pushL2 = (MoveLabel.PushL)other;
           int num3 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpSet<int>>(comp, pushL1.item1, pushL2.item1);
           if (num3 < 0)
             return num3;
@@ -353,15 +344,13 @@ namespace IMJEquiv
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap1 = tuple1.Item2;
           Move move2 = tuple2.Item1;
           FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> fsharpMap2 = tuple2.Item2;
-          int num4 = ((IStructuralComparable)move1).CompareTo((object)move2, comp);
+          int num4 = move1.CompareTo(move2, comp);
           int num5 = num4 == 0 ? LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comp, fsharpMap1, fsharpMap2) : num4;
           if (num5 < 0)
             return num5;
           if (num5 > 0)
             return num5;
-          IMJAState imjaState1 = pushL1.item3;
-          IMJAState imjaState2 = pushL2.item3;
-          int num6 = ((IStructuralComparable)imjaState1).CompareTo((object)imjaState2, comp);
+          int num6 = pushL1.item3.CompareTo(pushL2.item3, comp);
           if (num6 < 0)
             return num6;
           if (num6 > 0)
@@ -449,8 +438,8 @@ namespace IMJEquiv
         return obj == null;
       // A failed 'as' cast yields null, so any non-MoveLabel argument returns false instead of
       // throwing.
-      MoveLabel moveLabel = obj as MoveLabel;
-      if (moveLabel == null)
+      MoveLabel other = obj as MoveLabel;
+      if (other == null)
         return false;
       int num1;
       if (this is MoveLabel.NoopL)
@@ -460,9 +449,9 @@ namespace IMJEquiv
       else
         num1 = 0;
       int num2;
-      if (moveLabel is MoveLabel.NoopL)
+      if (other is MoveLabel.NoopL)
         num2 = 2;
-      else if (moveLabel is MoveLabel.PopL)
+      else if (other is MoveLabel.PopL)
         num2 = 1;
       else
         num2 = 0;
@@ -472,42 +461,38 @@ namespace IMJEquiv
       if (this is MoveLabel.PopL)
       {
         MoveLabel.PopL popL1 = (MoveLabel.PopL)this;
-        MoveLabel.PopL popL2 = (MoveLabel.PopL)moveLabel;
+        MoveLabel.PopL popL2 = (MoveLabel.PopL)other;
         if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, popL1.item1, popL2.item1))
           return false;
         Tuple<Move, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> tuple3 = popL1.item2;
         Tuple<Move, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> tuple4 = popL2.item2;
         // The map is only compared once the two Moves are equal, which avoids walking nested maps
         // for most mismatches.
-        if (!((IStructuralEquatable)tuple3.Item1).Equals((object)tuple4.Item1, comp) || !LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comp, tuple3.Item2, tuple4.Item2))
+        if (!tuple3.Item1.Equals(tuple4.Item1, comp) || !LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comp, tuple3.Item2, tuple4.Item2))
           return false;
-        IMJAState imjaState3 = popL1.item3;
-        IMJAState imjaState4 = popL2.item3;
         // PopL equality needs both trailing sets, item4 and item5, to match.
-        return ((IStructuralEquatable)imjaState3).Equals((object)imjaState4, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, popL1.item4, popL2.item4) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, popL1.item5, popL2.item5);
+        return popL1.item3.Equals(popL2.item3, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, popL1.item4, popL2.item4) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, popL1.item5, popL2.item5);
       }
       if (this is MoveLabel.NoopL)
       {
         MoveLabel.NoopL noopL1 = (MoveLabel.NoopL)this;
-        MoveLabel.NoopL noopL2 = (MoveLabel.NoopL)moveLabel;
+        MoveLabel.NoopL noopL2 = (MoveLabel.NoopL)other;
         if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, noopL1.item1, noopL2.item1))
           return false;
         Tuple<Move, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> tuple5 = noopL1.item2;
         Tuple<Move, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> tuple6 = noopL2.item2;
         // NoopL has no IMJAState or further sets, so the move pair is its last check.
-        return ((IStructuralEquatable)tuple5.Item1).Equals((object)tuple6.Item1, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comp, tuple5.Item2, tuple6.Item2);
+        return tuple5.Item1.Equals(tuple6.Item1, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comp, tuple5.Item2, tuple6.Item2);
       }
       MoveLabel.PushL pushL1 = (MoveLabel.PushL)this;
-      MoveLabel.PushL pushL2 = (MoveLabel.PushL)moveLabel;
+      MoveLabel.PushL pushL2 = (MoveLabel.PushL)other;
       if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, pushL1.item1, pushL2.item1))
         return false;
       Tuple<Move, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> tuple1 = pushL1.item2;
       Tuple<Move, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>> tuple2 = pushL2.item2;
-      if (!((IStructuralEquatable)tuple1.Item1).Equals((object)tuple2.Item1, comp) || !LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comp, tuple1.Item2, tuple2.Item2))
+      if (!tuple1.Item1.Equals(tuple2.Item1, comp) || !LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>(comp, tuple1.Item2, tuple2.Item2))
         return false;
-      IMJAState imjaState1 = pushL1.item3;
-      IMJAState imjaState2 = pushL2.item3;
-      return ((IStructuralEquatable)imjaState1).Equals((object)imjaState2, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, pushL1.item4, pushL2.item4);
+      return pushL1.item3.Equals(pushL2.item3, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpSet<int>>(comp, pushL1.item4, pushL2.item4);
     }
 
     /// <summary>
@@ -565,9 +550,9 @@ namespace IMJEquiv
     /// </summary>
     public sealed override bool Equals(object obj)
     {
-      MoveLabel MoveLabel1 = obj as MoveLabel;
-      if (MoveLabel1 != null)
-        return this.Equals(MoveLabel1);
+      MoveLabel other = obj as MoveLabel;
+      if (other != null)
+        return this.Equals(other);
       else
         return false;
     }
