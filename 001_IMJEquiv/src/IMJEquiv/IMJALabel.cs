@@ -322,34 +322,34 @@ namespace IMJEquiv
         {
             if (this != null)
             {
-                int hash = 0;
+                int num = 0;
                 if (this is IMJALabel.SetL)
                 {
                     IMJALabel.SetL setL = (IMJALabel.SetL)this;
-                    hash = Tags.SetL;
+                    num = 1;
                     // The case rank is folded in with the item hash, so a SetL and a PermL whose
-                    // items happen to hash alike still get different hashes. For SetL, hash is 1
+                    // items happen to hash alike still get different hashes. For SetL, num is 1
                     // and (1 << 6) + (1 >> 2) is 64, so the result is the constant plus the set
                     // hash plus 64.
-                    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpSet<int>>(comp, setL.item) + ((hash << 6) + (hash >> 2)));
-                    return hash;
+                    num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpSet<int>>(comp, setL.item) + ((num << 6) + (num >> 2)));
+                    return num;
                 }
                 if (this is IMJALabel.PermL)
                 {
                     IMJALabel.PermL permL = (IMJALabel.PermL)this;
-                    hash = Tags.PermL;
-                    // For PermL, hash is 2 and (2 << 6) + (2 >> 2) is 128 + 0, so the result is the
+                    num = 2;
+                    // For PermL, num is 2 and (2 << 6) + (2 >> 2) is 128 + 0, so the result is the
                     // constant plus the map hash plus 128. The additions are unchecked and may
                     // wrap around.
-                    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<int, int>>(comp, permL.item) + ((hash << 6) + (hash >> 2)));
-                    return hash;
+                    num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<int, int>>(comp, permL.item) + ((num << 6) + (num >> 2)));
+                    return num;
                 }
                 IMJALabel.MoveL moveL = (IMJALabel.MoveL)this;
-                hash = Tags.MoveL;
-                // For MoveL, hash is 0 and the shift term is 0, so the result is the constant plus
+                num = 0;
+                // For MoveL, num is 0 and the shift term is 0, so the result is the constant plus
                 // the move's own hash.
-                hash = -1640531527 + (moveL.item.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
-                return hash;
+                num = -1640531527 + (moveL.item.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+                return num;
             }
             return 0;
         }
@@ -579,14 +579,14 @@ namespace IMJEquiv
             {
                 // Starting from 0, the first step adds the constant plus the end state's hash,
                 // because the shift term of 0 is 0.
-                int hash = 0;
+                int num = 0;
                 // Fields are mixed in reverse order, end first and start last, so each earlier
                 // field's hash is shifted and added on top of the later ones. Reordering these
                 // lines changes every hash but keeps hashes consistent with Equals.
-                hash = -1640531527 + (this.endState.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
-                hash = -1640531527 + (this.transitionLabel.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
-                hash = -1640531527 + (this.startState.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
-                return hash;
+                num = -1640531527 + (this.endState.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (this.transitionLabel.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (this.startState.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+                return num;
             }
             return 0;
         }
