@@ -17,7 +17,7 @@ namespace IMJEquiv{
     internal readonly  int _tag;
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal static readonly Player _unique_O = new Player(0);
+    internal static readonly Player _unique_First = new Player(0);
 
     [System.Diagnostics.DebuggerNonUserCode]
     internal Player(int _tag) {
@@ -29,7 +29,7 @@ namespace IMJEquiv{
 public static Player First {
       [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
       get { 
-        return Player._unique_O; 
+        return Player._unique_First; 
       }
     }
 
@@ -41,14 +41,14 @@ public bool IsFirst {
     }
 
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal static readonly Player _unique_P = new Player(1);
+    internal static readonly Player _unique_Second = new Player(1);
 
     [System.Diagnostics.DebuggerNonUserCode]
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public static Player Second {
       [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
       get { 
-        return Player._unique_P; 
+        return Player._unique_Second; 
       }
     }
 
@@ -82,12 +82,10 @@ public bool IsSecond {
       public   int CompareTo(IMJEquiv.Player obj) {
     if (this != null) {
           if (obj != null) {
-            Player b = obj;
-            Player a = this;
-            int r = a._tag;
-            int rj = b._tag;
-            return r == rj? 0 
-            : r < rj? -1 
+            int thisTag = this._tag;
+            int objTag = obj._tag;
+            return thisTag == objTag? 0 
+            : thisTag < objTag? -1 
             : 1;
           } else
           return 1;
@@ -101,25 +99,22 @@ public bool IsSecond {
       /// an ordering.
       /// </summary>
       public   int CompareTo(object obj) {
-    Player i = ((Player)obj);
-    return this.CompareTo(i);
+    return this.CompareTo((Player)obj);
   }
 
       public   int CompareTo(object obj, System.Collections.IComparer comp) {
-    Player i = ((Player)obj);
+    Player other = ((Player)obj);
     if (this != null) {
-          if (((Player)obj) != null) {
-            var a = ((Player)obj);
-            Player b = this;
-            int r = b._tag;
-            int rj = a._tag;
-            return r == rj? 0
-            : r < rj? -1 
+          if (other != null) {
+            int thisTag = this._tag;
+            int otherTag = other._tag;
+            return thisTag == otherTag? 0
+            : thisTag < otherTag? -1 
             : 1;
           } else
           return 1;
         } else
-          return ((Player)obj) != null? -1 
+          return other != null? -1 
             : 0;
   }
 
@@ -129,13 +124,10 @@ public bool IsSecond {
       /// </summary>
       public   int GetHashCode(System.Collections.IEqualityComparer comp) {
     if (this != null) {
-          int rj = 0;
           if (this.Tag == 0) {
-            rj = 0;
-            return rj;
+            return 0;
           } else {
-            rj = 1;
-            return rj;
+            return 1;
           }
         } else
           return 0;
@@ -150,13 +142,9 @@ public bool IsSecond {
       /// </summary>
       public   bool Equals(object obj, System.Collections.IEqualityComparer comp) {
     if (this != null) {
-          var i = (obj as IMJEquiv.Player);
-          if (i != null) {
-            var a = i;
-            Player b = this;
-            int r = b._tag;
-            int rj = a._tag;
-            return r == rj;
+          var other = (obj as IMJEquiv.Player);
+          if (other != null) {
+            return this._tag == other._tag;
           } else
           return false;
         } else
@@ -167,11 +155,7 @@ public bool IsSecond {
       public   bool Equals(IMJEquiv.Player obj) {
     if (this != null) {
           if (obj != null) {
-            Player b = obj;
-            Player a = this;
-            int r = a._tag;
-            int rj = b._tag;
-            return r == rj;
+            return this._tag == obj._tag;
           } else
           return false;
         } else
@@ -184,10 +168,10 @@ public bool IsSecond {
       /// </summary>
       [System.Diagnostics.DebuggerNonUserCode]
       public sealed override  bool Equals(object obj) {
-        IMJEquiv.Player i;
+        IMJEquiv.Player other;
         return
-          (i = (obj as Player)) != null &&
-          this.Equals(i);
+          (other = (obj as Player)) != null &&
+          this.Equals(other);
       }
 }
 
