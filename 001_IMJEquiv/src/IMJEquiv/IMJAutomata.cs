@@ -259,20 +259,20 @@ public bool IsSecond {
       public   int CompareTo(IMJEquiv.Automaton obj) {
     if (this != null) {
           if (obj != null) {
-            int a = (this.States.CompareTo(obj.States, Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer));
-            if (a != 0)
-              return a;
-            int b = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, this.Owner, obj.Owner);
-            if (b != 0)
-              return b;
-            int i = this.InitS.CompareTo((object)obj.InitS, Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer);
+            int statesOrder = (this.States.CompareTo(obj.States, Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer));
+            if (statesOrder != 0)
+              return statesOrder;
+            int ownerOrder = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, this.Owner, obj.Owner);
+            if (ownerOrder != 0)
+              return ownerOrder;
+            int initOrder = this.InitS.CompareTo((object)obj.InitS, Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer);
             // Only a negative InitS result returns here; zero and positive results go on, passed
             // as the argument to CompareAutomata.
-            if (i < 0)
-              return i;
+            if (initOrder < 0)
+              return initOrder;
             // The remaining ordering is decided by CompareAutomata, which receives both automata
             // and the InitS comparison result.
-            return App.Automata.StateComparer.CompareAutomata(this, obj, i, null);
+            return App.Automata.StateComparer.CompareAutomata(this, obj, initOrder, null);
           } else
           return 1;
         } else
@@ -281,8 +281,7 @@ public bool IsSecond {
   }
 
       public   int CompareTo(object obj) {
-    var a = ((Automaton)obj);
-    return this.CompareTo(a);
+    return this.CompareTo((Automaton)obj);
   }
 
       /// <summary>
@@ -290,23 +289,23 @@ public bool IsSecond {
       /// of the generic one.
       /// </summary>
       public   int CompareTo(object obj, System.Collections.IComparer comp) {
-    var a = ((Automaton)obj);
+    var other = ((Automaton)obj);
     if (this != null) {
-          if (((Automaton)obj) != null) {
-            int b = (this.States.CompareTo(a.States, comp));
-            if (b != 0)
-              return b;
-            int z = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(comp, this.Owner, a.Owner);
-            if (z != 0)
-              return z;
-            int i = this.InitS.CompareTo((object)a.InitS, comp);
-            if (i < 0)
-              return i;
-            return App.Automata.StateComparer.CompareAutomataWithComparer(comp, this, a, i, null);
+          if (other != null) {
+            int statesOrder = (this.States.CompareTo(other.States, comp));
+            if (statesOrder != 0)
+              return statesOrder;
+            int ownerOrder = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(comp, this.Owner, other.Owner);
+            if (ownerOrder != 0)
+              return ownerOrder;
+            int initOrder = this.InitS.CompareTo((object)other.InitS, comp);
+            if (initOrder < 0)
+              return initOrder;
+            return App.Automata.StateComparer.CompareAutomataWithComparer(comp, this, other, initOrder, null);
           } else
           return 1;
         } else
-          return ((Automaton)obj) != null? -1 
+          return other != null? -1 
             : 0;
   }
 
@@ -316,18 +315,18 @@ public bool IsSecond {
       /// </summary>
       public   int GetHashCode(System.Collections.IEqualityComparer comp) {
     if (this != null) {
-          int a = 0;
-          // Example: a starts at 0, so both shift terms are 0 and the first step gives the
+          int hash = 0;
+          // Example: hash starts at 0, so both shift terms are 0 and the first step gives the
           // constant plus hash(Rank). Later steps mix the previous value, shifted left 6 and right
           // 2, into the next field's hash.
-          a=(-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>>(comp, this.Rank) + ( (a <<6) + (a >>2) )));
-          a=(-1640531527 + (this.Final.GetHashCode(comp) + ( (a <<6) + (a >>2) )));
-          a=(-1640531527 + (this.InitR.GetHashCode(comp) + ( (a <<6) + (a >>2) )));
-          a=(-1640531527 + (this.TransRel.GetHashCode(comp) + ( (a <<6) + (a >>2) )));
-          a=(-1640531527 + (this.InitS.GetHashCode(comp) + ( (a <<6) + (a >>2) )));
-          a=(-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(comp, this.Owner) + ( (a <<6) + (a >>2) )));
-          a=(-1640531527 + (this.States.GetHashCode(comp) + ( (a <<6) + (a >>2) )));
-          return a;
+          hash=(-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>>(comp, this.Rank) + ( (hash <<6) + (hash >>2) )));
+          hash=(-1640531527 + (this.Final.GetHashCode(comp) + ( (hash <<6) + (hash >>2) )));
+          hash=(-1640531527 + (this.InitR.GetHashCode(comp) + ( (hash <<6) + (hash >>2) )));
+          hash=(-1640531527 + (this.TransRel.GetHashCode(comp) + ( (hash <<6) + (hash >>2) )));
+          hash=(-1640531527 + (this.InitS.GetHashCode(comp) + ( (hash <<6) + (hash >>2) )));
+          hash=(-1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(comp, this.Owner) + ( (hash <<6) + (hash >>2) )));
+          hash=(-1640531527 + (this.States.GetHashCode(comp) + ( (hash <<6) + (hash >>2) )));
+          return hash;
         } else
           return 0;
   }
@@ -337,12 +336,11 @@ public bool IsSecond {
 
       public   bool Equals(object obj, System.Collections.IEqualityComparer comp) {
     if (this != null) {
-          var b = (obj as IMJEquiv.Automaton);
-          if (b != null) {
-            var r = b;
+          var other = (obj as IMJEquiv.Automaton);
+          if (other != null) {
             // All seven fields are joined with short-circuiting &&, so evaluation stops at the
             // first field that differs; States is checked first.
-            return (((this.States.Equals(r.States, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(comp, this.Owner, r.Owner)) && this.InitS.Equals((object)r.InitS, comp)) && this.TransRel.Equals(r.TransRel, comp)) && this.InitR.Equals(r.InitR, comp) && this.Final.Equals(r.Final, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>>(comp, this.Rank, r.Rank);
+            return (((this.States.Equals(other.States, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<IMJAState,IMJEquiv.Player>>(comp, this.Owner, other.Owner)) && this.InitS.Equals((object)other.InitS, comp)) && this.TransRel.Equals(other.TransRel, comp)) && this.InitR.Equals(other.InitR, comp) && this.Final.Equals(other.Final, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpMap<IMJAState,FSharpMap<int,Tuple<string,FSharpMap<string,Val>>>>>(comp, this.Rank, other.Rank);
           } else
           return false;
         } else
@@ -365,10 +363,10 @@ public bool IsSecond {
       
       [System.Diagnostics.DebuggerNonUserCode]
       public sealed override  bool Equals(object obj) {
-        Automaton b;
+        Automaton other;
         return
-          (b = (obj as Automaton)) != null &&
-          this.Equals(b);
+          (other = (obj as Automaton)) != null &&
+          this.Equals(other);
       }
 }
 
