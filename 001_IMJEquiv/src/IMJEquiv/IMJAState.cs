@@ -69,9 +69,8 @@ namespace IMJEquiv
       [DebuggerNonUserCode]
       get
       {
-        IMJAState iMJAState = this;
         int result;
-        if (iMJAState is IMJAState.Hiding)
+        if (this is IMJAState.Hiding)
         {
           result = 1;
         }
@@ -87,11 +86,9 @@ namespace IMJEquiv
     [SpecialName]
     internal object __DebugDisplay()
     {
-      IMJAState p = this;
       // "%+0.8A" prints the structure in F#'s own notation for the debugger view. This is separate
       // from ToString, which gives the shorter form.
-      string message = ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<IMJAState, string>>(new PrintfFormat<FSharpFunc<IMJAState, string>, Unit, string, string, string>("%+0.8A")).Invoke(p);
-      return message;
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<IMJAState, string>>(new PrintfFormat<FSharpFunc<IMJAState, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
     }
 
     /// <summary>
@@ -100,15 +97,13 @@ namespace IMJEquiv
     /// </summary>
     public int CompareTo(IMJAState obj)
     {
-      IMJAState obj2 = this;
       int num;
-      if (obj2 != null)
+      if (this != null)
       {
         if (obj != null)
         {
-          IMJAState iMJAState = this;
           int num2;
-          if (iMJAState is IMJAState.Hiding)
+          if (this is IMJAState.Hiding)
           {
             num2 = 1;
           }
@@ -117,9 +112,8 @@ namespace IMJEquiv
             num2 = 0;
           }
           num = num2;
-          IMJAState iMJAState2 = obj;
           int num3;
-          if (iMJAState2 is IMJAState.Hiding)
+          if (obj is IMJAState.Hiding)
           {
             num3 = 1;
           }
@@ -206,16 +200,14 @@ namespace IMJEquiv
     /// </summary>
     public int CompareTo(object obj, IComparer comp)
     {
-      IMJAState obj2 = (IMJAState)obj;
-      IMJAState obj3 = this;
+      IMJAState other = (IMJAState)obj;
       int num;
-      if (obj3 != null)
+      if (this != null)
       {
-        if ((IMJAState)obj != null)
+        if (other != null)
         {
-          IMJAState iMJAState = this;
           int num2;
-          if (iMJAState is IMJAState.Hiding)
+          if (this is IMJAState.Hiding)
           {
             num2 = 1;
           }
@@ -224,9 +216,8 @@ namespace IMJEquiv
             num2 = 0;
           }
           num = num2;
-          IMJAState iMJAState2 = obj2;
           int num3;
-          if (iMJAState2 is IMJAState.Hiding)
+          if (other is IMJAState.Hiding)
           {
             num3 = 1;
           }
@@ -241,7 +232,7 @@ namespace IMJEquiv
             if (this is IMJAState.Simple)
             {
               IMJAState.Simple simple = (IMJAState.Simple)this;
-              IMJAState.Simple simple2 = (IMJAState.Simple)obj2;
+              IMJAState.Simple simple2 = (IMJAState.Simple)other;
               int item = simple.item;
               int item2 = simple2.item;
               if (item < item2)
@@ -257,7 +248,7 @@ namespace IMJEquiv
             else
             {
               IMJAState.Hiding hiding = (IMJAState.Hiding)this;
-              IMJAState.Hiding hiding2 = (IMJAState.Hiding)obj2;
+              IMJAState.Hiding hiding2 = (IMJAState.Hiding)other;
               IMJAState item3 = hiding.item1;
               IMJAState item4 = hiding2.item1;
               int num5 = item3.CompareTo(item4, comp);
@@ -282,7 +273,7 @@ namespace IMJEquiv
         }
         return 1;
       }
-      if ((IMJAState)obj != null)
+      if (other != null)
       {
         return -1;
       }
@@ -295,9 +286,8 @@ namespace IMJEquiv
     /// </summary>
     public int GetHashCode(IEqualityComparer comp)
     {
-      IMJAState obj = this;
       int num;
-      if (obj != null)
+      if (this != null)
       {
         int num2 = 0;
         if (this is IMJAState.Simple)
@@ -341,7 +331,7 @@ namespace IMJEquiv
     /// </summary>
     public sealed override int GetHashCode()
     {
-      return ((IStructuralEquatable)this).GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+      return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
     }
 
     /// <summary>
@@ -350,16 +340,14 @@ namespace IMJEquiv
     /// </summary>
     public bool Equals(object obj, IEqualityComparer comp)
     {
-      IMJAState obj2 = this;
       bool result;
-      if (obj2 != null)
+      if (this != null)
       {
-        IMJAState iMJAState = obj as IMJAState;
-        if (iMJAState != null)
+        IMJAState other = obj as IMJAState;
+        if (other != null)
         {
-          IMJAState iMJAState2 = this;
           int num;
-          if (iMJAState2 is IMJAState.Hiding)
+          if (this is IMJAState.Hiding)
           {
             num = 1;
           }
@@ -368,9 +356,8 @@ namespace IMJEquiv
             num = 0;
           }
           int tag = num;
-          IMJAState iMJAState3 = iMJAState;
           int num2;
-          if (iMJAState3 is IMJAState.Hiding)
+          if (other is IMJAState.Hiding)
           {
             num2 = 1;
           }
@@ -385,13 +372,13 @@ namespace IMJEquiv
             if (this is IMJAState.Simple)
             {
               IMJAState.Simple simple = (IMJAState.Simple)this;
-              IMJAState.Simple simple2 = (IMJAState.Simple)iMJAState;
+              IMJAState.Simple simple2 = (IMJAState.Simple)other;
               flag = (simple.item == simple2.item);
             }
             else
             {
               IMJAState.Hiding hiding = (IMJAState.Hiding)this;
-              IMJAState.Hiding hiding2 = (IMJAState.Hiding)iMJAState;
+              IMJAState.Hiding hiding2 = (IMJAState.Hiding)other;
               IMJAState item = hiding.item1;
               IMJAState item2 = hiding2.item1;
               // The inner states are compared before the tables, which are the costlier part, so a
@@ -427,17 +414,16 @@ namespace IMJEquiv
       if (this is IMJAState.Hiding)
       {
         IMJAState.Hiding hiding = (IMJAState.Hiding)this;
-        FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> item = hiding.item2;
-        IMJAState item2 = hiding.item1;
+        FSharpMap<int, Tuple<string, FSharpMap<string, Val>>> table = hiding.item2;
+        IMJAState inner = hiding.item1;
         // Builds a curried printer that writes the pair as "(inner,table)" using %O, which calls
         // ToString. Nested states therefore print recursively.
-        FSharpFunc<IMJAState, FSharpFunc<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, string>> format = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, FSharpFunc<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, string>>>((FSharpFunc<string, string>)new App.Automata.StateComparer.IdentityStringFunc(), new PrintfFormat<FSharpFunc<IMJAState, FSharpFunc<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, string>>, Unit, string, string, Tuple<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>>("(%O,%O)"));
-        return FSharpFunc<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>.InvokeFast<string>((FSharpFunc<IMJAState, FSharpFunc<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, string>>)new App.Automata.StateComparer.StateFormatterFactory(format), item2, item);
+        FSharpFunc<IMJAState, FSharpFunc<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, string>> format = PrintfModule.PrintFormatToStringThen<string, FSharpFunc<IMJAState, FSharpFunc<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, string>>>(new App.Automata.StateComparer.IdentityStringFunc(), new PrintfFormat<FSharpFunc<IMJAState, FSharpFunc<FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>, string>>, Unit, string, string, Tuple<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>>("(%O,%O)"));
+        return FSharpFunc<IMJAState, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>.InvokeFast<string>(new App.Automata.StateComparer.StateFormatterFactory(format), inner, table);
       }
       // Every state that is not Hiding is Simple, so this cast cannot fail.
       IMJAState.Simple simple = (IMJAState.Simple)this;
-      int item3 = simple.item;
-      return item3.ToString();
+      return simple.item.ToString();
     }
 
     /// <summary>
@@ -446,15 +432,13 @@ namespace IMJEquiv
     /// </summary>
     public bool Equals(IMJAState obj)
     {
-      IMJAState obj2 = this;
       bool result;
-      if (obj2 != null)
+      if (this != null)
       {
         if (obj != null)
         {
-          IMJAState iMJAState = this;
           int num;
-          if (iMJAState is IMJAState.Hiding)
+          if (this is IMJAState.Hiding)
           {
             num = 1;
           }
@@ -463,9 +447,8 @@ namespace IMJEquiv
             num = 0;
           }
           int tag = num;
-          IMJAState iMJAState2 = obj;
           int num2;
-          if (iMJAState2 is IMJAState.Hiding)
+          if (obj is IMJAState.Hiding)
           {
             num2 = 1;
           }
@@ -515,11 +498,11 @@ namespace IMJEquiv
     public sealed override bool Equals(object obj)
     {
       // Objects of any other type, and null, are unequal without reaching the typed Equals.
-      IMJAState obj2 = obj as IMJAState;
+      IMJAState other = obj as IMJAState;
       bool result;
-      if (obj2 != null)
+      if (other != null)
       {
-        result = ((IEquatable<IMJAState>)this).Equals(obj2);
+        result = this.Equals(other);
       }
       else
       {
