@@ -5,7 +5,7 @@ namespace IMJEquiv {
     [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
     internal string methodName;
     [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal global::Microsoft.FSharp.Collections.FSharpList<string> typeVars;
+    internal global::Microsoft.FSharp.Collections.FSharpList<string> vars;
     [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
     internal global::IMJEquiv.Canon bodyCanon;
 
@@ -16,7 +16,7 @@ namespace IMJEquiv {
 
     [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
     public global::Microsoft.FSharp.Collections.FSharpList<string> Vars { get {
-      return this.typeVars;
+      return this.vars;
     }}
 
     [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
@@ -26,7 +26,7 @@ namespace IMJEquiv {
 
     public CanMeth(string name, global::Microsoft.FSharp.Collections.FSharpList<string> vars, global::IMJEquiv.Canon body) {
       this.methodName = name;
-      this.typeVars = vars;
+      this.vars = vars;
       this.bodyCanon = body;
     }
 
@@ -41,7 +41,7 @@ namespace IMJEquiv {
             return num;
           if (num > 0)
             return num;
-          int compare = this.typeVars.CompareTo((object) obj.typeVars, genericComparer);
+          int compare = this.vars.CompareTo((object) obj.vars, genericComparer);
           if (compare < 0)
             return compare;
           if (compare > 0)
@@ -79,7 +79,7 @@ namespace IMJEquiv {
             return num;
           if (num > 0)
             return num;
-          int compare1 = this.typeVars.CompareTo((object) canMeth.typeVars, comp);
+          int compare1 = this.vars.CompareTo((object) canMeth.vars, comp);
           if (compare1 < 0)
             return compare1;
           if (compare1 > 0)
@@ -106,7 +106,7 @@ namespace IMJEquiv {
         // 0. Each step adds the field hash plus a shifted copy of the running value to a fixed
         // constant, so reordering the steps changes every hash.
         int withBody = -1640531527 + (this.bodyCanon.GetHashCode(comp) + ((seed << 6) + (seed >> 2)));
-        int withVars = -1640531527 + (this.typeVars.GetHashCode(comp) + ((withBody << 6) + (withBody >> 2)));
+        int withVars = -1640531527 + (this.vars.GetHashCode(comp) + ((withBody << 6) + (withBody >> 2)));
         string name = this.methodName;
         // A null name contributes 0 rather than throwing, matching the null-tolerant name
         // comparison and equality.
@@ -129,7 +129,7 @@ namespace IMJEquiv {
         if ((object)canMeth != null) {
           // Equality uses the same three fields as ordering, so records that compare as 0 are also
           // equal.
-          if (string.Equals(this.methodName, canMeth.methodName) && this.typeVars.Equals((object) canMeth.typeVars, comp))
+          if (string.Equals(this.methodName, canMeth.methodName) && this.vars.Equals((object) canMeth.vars, comp))
             return this.bodyCanon.Equals((object) canMeth.bodyCanon, comp);
           else
             return false;
@@ -149,13 +149,13 @@ namespace IMJEquiv {
 
     public static MethSpec ToMethSpec(CanMeth cm)
     {
-      return new MethSpec(cm.methodName, cm.typeVars, Canon.ToTerm(cm.bodyCanon));
+      return new MethSpec(cm.methodName, cm.vars, Canon.ToTerm(cm.bodyCanon));
     }
 
     public bool Equals(CanMeth obj) {
       if ((object)this != null) {
         if ((object)obj != null) {
-          if (string.Equals(this.methodName, obj.methodName) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<global::Microsoft.FSharp.Collections.FSharpList<string>>(this.typeVars, obj.typeVars))
+          if (string.Equals(this.methodName, obj.methodName) && global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<global::Microsoft.FSharp.Collections.FSharpList<string>>(this.vars, obj.vars))
             return this.bodyCanon.Equals(obj.bodyCanon);
           else
             return false;

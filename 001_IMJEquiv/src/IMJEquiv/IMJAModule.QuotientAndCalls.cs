@@ -133,9 +133,9 @@ namespace IMJEquiv
       // l, in that order.
       FSharpList<Move> alpha = Microsoft.FSharp.Core.Operators.op_Append<Move>(mu, FSharpList<Move>.Cons(Move.NewValM(Val.NewVReg(rk)), ListModule.Map<Val, Move>(new ValueMoveWrapper(), l)));
       // The context is g extended with x of interface type i, followed by the method's type
-      // variables paired with its parameter types. Map2 throws if mth.typeVars and those types
+      // variables paired with its parameter types. Map2 throws if mth.vars and those types
       // differ in length.
-      return IMJAModule.fromCanon(d, Microsoft.FSharp.Core.Operators.op_Append<Tuple<string, TypeExpr>>(g, FSharpList<Tuple<string, TypeExpr>>.Cons(new Tuple<string, TypeExpr>(x, TypeExpr.NewIface(i)), ListModule.Map2<string, TypeExpr, Tuple<string, TypeExpr>>(new NameTypePairFactory(), mth.typeVars, item2))), mth.bodyCanon, alpha, st);
+      return IMJAModule.fromCanon(d, Microsoft.FSharp.Core.Operators.op_Append<Tuple<string, TypeExpr>>(g, FSharpList<Tuple<string, TypeExpr>>.Cons(new Tuple<string, TypeExpr>(x, TypeExpr.NewIface(i)), ListModule.Map2<string, TypeExpr, Tuple<string, TypeExpr>>(new NameTypePairFactory(), mth.vars, item2))), mth.bodyCanon, alpha, st);
     }
   }
 }
