@@ -21,13 +21,13 @@ namespace IMJEquiv
             return "_x" + CanonTable.IdCounter.contents;
         }
 
-        internal static string atm { get { return CanonTable.FreshVarOne; } }
-        internal static string atn { get { return CanonTable.FreshVarTwo; } }
-        internal static string ato { get { return CanonTable.FreshVarThree; } }
-        internal static string atp { get { return CanonTable.FreshVarFour; } }
-        internal static Canon atq { get { return CanonTable.SkipLet; } }
-        internal static Canon atr { get { return CanonTable.WhileLoopLet; } }
-        internal static Canon ats { get { return CanonTable.AssignLet; } }
-        internal static Canon att { get { return CanonTable.OneLet; } }
+        internal static string FreshVarOne { get { return CanonTable.FreshVarOne; } }
+        internal static string FreshVarTwo { get { return CanonTable.FreshVarTwo; } }
+        internal static string FreshVarThree { get { return CanonTable.FreshVarThree; } }
+        internal static string FreshVarFour { get { return CanonTable.FreshVarFour; } }
+        internal static Canon SkipLet { get { return CanonTable.SkipLet; } }
+        internal static Canon WhileLoopLet { get { return CanonTable.WhileLoopLet; } }
+        internal static Canon AssignLet { get { return CanonTable.AssignLet; } }
+        internal static Canon OneLet { get { return CanonTable.OneLet; } }
     }
 }

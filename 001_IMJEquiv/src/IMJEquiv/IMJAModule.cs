@@ -33,7 +33,7 @@ namespace IMJEquiv{
 				FSharpOption<Tuple<Move, FSharpMap<int, Tuple<string, FSharpMap<string, Val>>>>
 				>.None);
 		}
-		internal static FSharpRef<int> stateCount{get{return StateComparer.CallCounter;}}
+		internal static FSharpRef<int> stateCount{get{return StateComparer.StateCounter;}}
 		/// <summary>
 		/// Returns Some renaming when both moves are the same kind, with equal names for calls and
 		/// returns, and the stores plus arguments match; returns null (None) otherwise, including

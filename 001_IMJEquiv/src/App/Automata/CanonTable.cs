@@ -185,17 +185,17 @@ namespace App.Automata
             FreshVarThree = IMJEquiv.Canonical.newVar();
             FreshVarFour = IMJEquiv.Canonical.newVar();
             // Binds the bound name to a skip and then returns that name.
-            SkipLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.atp, IMJEquiv.CanLet.Skip, IMJEquiv.Canon.NewVar(IMJEquiv.Canonical.atp));
-            // Binds a while loop over atm and atq, then returns the bound name.
-            WhileLoopLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.atn, IMJEquiv.CanLet.NewWhile(IMJEquiv.Canonical.atm, IMJEquiv.Canonical.atq), IMJEquiv.Canon.NewVar(IMJEquiv.Canonical.atn));
+            SkipLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.FreshVarFour, IMJEquiv.CanLet.Skip, IMJEquiv.Canon.NewVar(IMJEquiv.Canonical.FreshVarFour));
+            // Binds a while loop over FreshVarOne and SkipLet, then returns the bound name.
+            WhileLoopLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.FreshVarTwo, IMJEquiv.CanLet.NewWhile(IMJEquiv.Canonical.FreshVarOne, IMJEquiv.Canonical.SkipLet), IMJEquiv.Canon.NewVar(IMJEquiv.Canonical.FreshVarTwo));
             // Gets a fresh name that nothing else refers to; only the assignment's effect on the
-            // "_val" field of atm matters.
-            AssignLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.newVar(), IMJEquiv.CanLet.NewAssn(IMJEquiv.Canonical.atm, "_val", IMJEquiv.Canonical.ato), IMJEquiv.Canonical.atr);
-            // Binds ato to the literal 1 before the ats continuation.
-            OneLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.ato, IMJEquiv.CanLet.NewNum(1), IMJEquiv.Canonical.ats);
-            // Binds atm to a new object with field name "_VarInt" and no methods, then continues
-            // with att.
-            ObjectLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.atm, IMJEquiv.CanLet.NewNewB(IMJEquiv.Canonical.newVar(), "_VarInt", FSharpList<IMJEquiv.CanMeth>.Empty), IMJEquiv.Canonical.att);
+            // "_val" field of FreshVarOne matters.
+            AssignLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.newVar(), IMJEquiv.CanLet.NewAssn(IMJEquiv.Canonical.FreshVarOne, "_val", IMJEquiv.Canonical.FreshVarThree), IMJEquiv.Canonical.WhileLoopLet);
+            // Binds FreshVarThree to the literal 1 before the AssignLet continuation.
+            OneLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.FreshVarThree, IMJEquiv.CanLet.NewNum(1), IMJEquiv.Canonical.AssignLet);
+            // Binds FreshVarOne to a new object with field name "_VarInt" and no methods, then
+            // continues with OneLet.
+            ObjectLet = IMJEquiv.Canon.NewLet(IMJEquiv.Canonical.FreshVarOne, IMJEquiv.CanLet.NewNewB(IMJEquiv.Canonical.newVar(), "_VarInt", FSharpList<IMJEquiv.CanMeth>.Empty), IMJEquiv.Canonical.OneLet);
         }
 
         /// <summary>

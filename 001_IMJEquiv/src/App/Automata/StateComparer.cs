@@ -9,12 +9,12 @@ using RegSat;
 namespace App.Automata {
   /// <summary>
   /// Orders automata field by field. Also holds small function objects for text output and two
-  /// shared static fields, CallCounter and LastResult. Both are static, so every caller in the
+  /// shared static fields, StateCounter and LastResult. Both are static, so every caller in the
   /// process shares them, and nothing here locks them.
   /// </summary>
   internal static class StateComparer {
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal static readonly Microsoft.FSharp.Core.FSharpRef<int> CallCounter = new Microsoft.FSharp.Core.FSharpRef<int>(0);
+    internal static readonly Microsoft.FSharp.Core.FSharpRef<int> StateCounter = new Microsoft.FSharp.Core.FSharpRef<int>(0);
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
     internal static int LastResult;
     internal static int CompareAutomata(IMJEquiv.Automaton @this, IMJEquiv.Automaton obj, int n, Microsoft.FSharp.Core.Unit unitVar) {

@@ -815,11 +815,11 @@ namespace App.Automata
       /// forwarder, so every stage of the call chain is one of these serializable wrapper types.
       /// </summary>
       [Serializable]
-      internal class TermCompareCurry1 : FSharpFunc<Term, FSharpFunc<Term, string>>
+      internal class TermTermCurry1 : FSharpFunc<Term, FSharpFunc<Term, string>>
       {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<Term, FSharpFunc<Term, string>> WrappedFunc;
-        internal TermCompareCurry1(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
+        internal TermTermCurry1(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
         {
           this.WrappedFunc = wrappedFunc;
         }
@@ -858,11 +858,11 @@ namespace App.Automata
         }
       }
       [Serializable]
-      internal class TermCompareCurry2 : FSharpFunc<Term, FSharpFunc<Term, string>>
+      internal class TermTermCurry2 : FSharpFunc<Term, FSharpFunc<Term, string>>
       {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<Term, FSharpFunc<Term, string>> WrappedFunc;
-        internal TermCompareCurry2(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
+        internal TermTermCurry2(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
         {
           this.WrappedFunc = wrappedFunc;
         }
@@ -901,11 +901,11 @@ namespace App.Automata
         }
       }
       [Serializable]
-      internal class TermCompareCurry3 : FSharpFunc<Term, FSharpFunc<Term, string>>
+      internal class TermTermCurry3 : FSharpFunc<Term, FSharpFunc<Term, string>>
       {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<Term, FSharpFunc<Term, string>> WrappedFunc;
-        internal TermCompareCurry3(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
+        internal TermTermCurry3(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
         {
           this.WrappedFunc = wrappedFunc;
         }
@@ -944,11 +944,11 @@ namespace App.Automata
         }
       }
       [Serializable]
-      internal class TermCompareCurry4 : FSharpFunc<Term, FSharpFunc<Term, string>>
+      internal class TermTermCurry4 : FSharpFunc<Term, FSharpFunc<Term, string>>
       {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<Term, FSharpFunc<Term, string>> WrappedFunc;
-        internal TermCompareCurry4(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
+        internal TermTermCurry4(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
         {
           this.WrappedFunc = wrappedFunc;
         }
@@ -1030,11 +1030,11 @@ namespace App.Automata
         }
       }
       [Serializable]
-      internal class TermCompareCurry5 : FSharpFunc<Term, FSharpFunc<Term, string>>
+      internal class TermTermCurry5 : FSharpFunc<Term, FSharpFunc<Term, string>>
       {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<Term, FSharpFunc<Term, string>> WrappedFunc;
-        internal TermCompareCurry5(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
+        internal TermTermCurry5(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
         {
           this.WrappedFunc = wrappedFunc;
         }
@@ -1073,11 +1073,11 @@ namespace App.Automata
         }
       }
       [Serializable]
-      internal class TermCompareCurry6 : FSharpFunc<Term, FSharpFunc<Term, string>>
+      internal class TermTermCurry6 : FSharpFunc<Term, FSharpFunc<Term, string>>
       {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<Term, FSharpFunc<Term, string>> WrappedFunc;
-        internal TermCompareCurry6(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
+        internal TermTermCurry6(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
         {
           this.WrappedFunc = wrappedFunc;
         }
@@ -1105,7 +1105,7 @@ namespace App.Automata
         public override FSharpFunc<Term, FSharpFunc<Term, string>> Invoke(Term arg)
         {
           FSharpFunc<Term, FSharpFunc<Term, string>> clo = WrappedFunc.Invoke(arg);
-          return new TermCompareCurry6(clo);
+          return new TermTermCurry6(clo);
         }
       }
       [Serializable]
@@ -1399,11 +1399,11 @@ namespace App.Automata
         }
       }
       [Serializable]
-      internal class TermCompareCurry7 : FSharpFunc<Term, FSharpFunc<Term, string>>
+      internal class TermTermCurry7 : FSharpFunc<Term, FSharpFunc<Term, string>>
       {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<Term, FSharpFunc<Term, string>> WrappedFunc;
-        internal TermCompareCurry7(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
+        internal TermTermCurry7(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
         {
           this.WrappedFunc = wrappedFunc;
         }
@@ -1431,7 +1431,7 @@ namespace App.Automata
         public override FSharpFunc<Term, FSharpFunc<Term, string>> Invoke(string arg)
         {
           FSharpFunc<Term, FSharpFunc<Term, string>> clo = WrappedFunc.Invoke(arg);
-          return new TermCompareCurry7(clo);
+          return new TermTermCurry7(clo);
         }
       }
       [Serializable]
@@ -1638,11 +1638,11 @@ namespace App.Automata
         }
       }
       [Serializable]
-      internal class TermCompareCurry8 : FSharpFunc<Term, FSharpFunc<Term, string>>
+      internal class TermTermCurry8 : FSharpFunc<Term, FSharpFunc<Term, string>>
       {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<Term, FSharpFunc<Term, string>> WrappedFunc;
-        internal TermCompareCurry8(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
+        internal TermTermCurry8(FSharpFunc<Term, FSharpFunc<Term, string>> wrappedFunc)
         {
           this.WrappedFunc = wrappedFunc;
         }
